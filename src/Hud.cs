@@ -1,0 +1,49 @@
+using DG.Tweening;
+using UnityEngine;
+
+public class Hud : MonoBehaviour
+{
+    public Color[] color;
+    public float height = 50f;
+    public float continueTime = 1f;
+
+    void Start()
+    {
+        DOTween.Init();
+    }
+
+    /// <summary>
+    /// Floating combat text is created at the Hud origin and positioned by HudText each frame; the
+    /// type value indexes color, so it must be within the array.
+    /// </summary>
+    public void Display(string text, ActionType type, Vector3 pos, bool isPartner)
+    {
+        GameObject obj = BattleResMgr.Instance.GetUIGameobject("HudText");
+        if (obj == null)
+        {
+            return;
+        }
+
+        GameObject sub = Instantiate(obj) as GameObject;
+        RectTransform r = sub.GetComponent<RectTransform>();
+        r.SetParent(GetComponent<RectTransform>());
+        r.localPosition = Vector3.zero;
+        // Divides the scale by Global.PiexlsPerUnit to convert pixel size into world units.
+        r.localScale *= (1.0f / (Global.PiexlsPerUnit));
+        r.localEulerAngles = Vector3.zero;
+        var text0 = sub.GetComponent<HudText>();
+        if (text0 != null)
+        {
+            text0.Init(text, color[(int)type], pos, isPartner);
+        }
+    }
+
+    private void DestroySub(GameObject obj)
+    {
+        Destroy(obj, 0.5f);
+    }
+
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SDK {
+	public static void Log (string log) {
+	}
+}

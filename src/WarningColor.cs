@@ -1,0 +1,43 @@
+using UnityEngine;
+
+[RequireComponent(typeof(TrailRenderer))]
+public class WarningColor : MonoBehaviour {
+		public float mWarningDuration = 1;		
+		
+		public Color mColorTo;
+		private float mWarningEllapsed;
+
+		private Color mOldColor;
+		private Color mCurColor;
+		private Color mTargetColor;
+		
+		void Start()
+		{
+				// -1 marks the warning as idle; zero or more means it is timing.
+				mWarningEllapsed = -1;
+		}
+		
+		public void SetEffectStart(bool isStart)   
+		{
+				// Every call restarts the timing from zero.
+				mWarningEllapsed = 0;
+		}
+	
+		private void WaringColorChange(float deltaTime)
+		{
+				if (mWarningEllapsed < 0) {
+						return;
+				}
+				mWarningEllapsed += deltaTime;
+				// Returns to idle once the summed deltaTime reaches mWarningDuration.
+				if (mWarningEllapsed >= mWarningDuration) {
+						mWarningEllapsed = -1;
+				}
+		}
+
+		
+	public void OnUpdate(float deltaTime)
+	{
+			WaringColorChange(deltaTime);
+	}
+}
