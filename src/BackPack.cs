@@ -90,7 +90,7 @@ public class BackPack
     /// Removes number units of id across stacks, fails without changing anything if the total is
     /// short; index is not used.
     /// </summary>
-    public bool DeleteProp(int id, int number, int index)
+    public bool DeleteProp(int id, int number, int index = 0)
     {
         int totalNum = GetTotalNumById(id);
         if (totalNum < number)

@@ -244,7 +244,7 @@ public class BattleDamage
         {
             return false;
         }
-        if (attacker.Camp == beAttacker.Camp || attacker.Camp == RoleCampType.Null || beAttacker.Camp == RoleCampType.Null)
+        if (attacker.Camp == beAttacker.Camp || attacker.Camp == RoleCamp.Null || beAttacker.Camp == RoleCamp.Null)
         {
             return false;
         }

@@ -352,7 +352,7 @@ public class BattleScene : GameScene
 
         data.mAttack = monster.attack;
         data.mDefense = monster.defense;
-        data.mCrit = monster.crit;
+        data.mCrit = (float)monster.crit;
         data.mTough = monster.tough;
         data.mEuqipAttack = 0;        
         data.mFightPoint = 0;

@@ -253,7 +253,7 @@ public class DataCache
                     gItem.gId = item.id;
                     gItem.triggerEvent = (TriggerEvent)item.trigger;
                     gItem.needCompId = item.needCompleteId;
-                    gItem.state = GuideItemState.Waiting;
+                    gItem.state = GuideItemState.Wait;
                     gItem.levelLimit = item.levelLimit;
                     gItem.addiProps = item.hasProps;
                     gItem.actionType = item.actionType;

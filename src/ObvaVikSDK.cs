@@ -1,5 +1,4 @@
 using UnityEngine;
-using Kernal;
 
 public class ObvaVikSDK : MonoBehaviour {
 	

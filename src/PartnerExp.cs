@@ -9,7 +9,7 @@ public class PartnerExp : MonoBehaviour {
          mProgress.SetRange(min, max);
     }
 
-    public void SetValue(int value, bool immediately)
+    public void SetValue(int value, bool immediately = false)
     {
         mProgress.UpdateValue(value);
     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Effect;
 using UnityEngine.UI;
 
 /// <summary>

@@ -2,20 +2,20 @@ using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using Skill;
 
 /// <summary>
 /// 阵营
 /// </summary>
 public enum RoleCamp {
+    Null,
     /// <summary>
     /// 敌人
     /// </summary>
-    enemy,
+    CampTwo,
     /// <summary>
     /// 我方
     /// </summary>
-    Myself,
+    CampOne,
 }
 
 public class Role
@@ -373,7 +373,7 @@ public class Role
 	/// </summary>
 	/// <param name="hitTarget">被击的人</param>
 	/// <param name="skill">技能对象</param>
-	public void OnBeHit( Role hitTarget, Skill.Skill skill ) {
+	public void OnBeHit( Role hitTarget, Skill skill ) {
         mRoleControl.BeHitEffectPlay( skill.BeHitEffName );
 	}
 

@@ -1,4 +1,3 @@
-using Net;
 using UnityEngine;
 /// <summary>
 /// Scene-side view of a role: facing, hit boxes, health bar, hit and buff effects and sound, bound
@@ -6,6 +5,9 @@ using UnityEngine;
 /// </summary>
 public class RoleControl : MonoBehaviour
 {
+    public enum AnimState
+    {
+    }
     public const float TimeScaleDefault = 1f;
     #region RoleRes
     /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Net;
 /// <summary>
 /// 角色生成器基类
 /// </summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Net;
 
 /// <summary>
 /// Everything ShootObj.Init copies; mBornPos is a world position.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Net;
 /// <summary>
 /// 技能对象
 /// </summary>

@@ -60,14 +60,14 @@ public class SkillChain
 		if( data != null )
 		{
 			Id = data.ID;
-			mCdTimeDefault = data.cd;
+			mCdTimeDefault = (float)data.cd;
 			mIcon = data.icon;
 			mName = data.name;
             mNormalAttack = data.normalAttack;
             mLevel = data.level;
 			mDamageFactor = data.skillAtk;
 			mGrowUpFactor = data.levelAtk;
-            mGoldFactor = data.needGold;
+            mGoldFactor = (float)data.needGold;
             mIngoreNocd = data.ingoreNoCD;
             CheckUnlocked();
 
@@ -113,13 +113,13 @@ public class SkillChain
         DataSkillChain data = DataCache.GetSkillChainById(Id);
         if (data != null)
         {
-            mCdTimeDefault = data.cd;
+            mCdTimeDefault = (float)data.cd;
             mIcon = data.icon;
             mName = data.name;
             mNormalAttack = data.normalAttack;
             mDamageFactor = data.skillAtk;
             mGrowUpFactor = data.levelAtk;
-            mGoldFactor = data.needGold;
+            mGoldFactor = (float)data.needGold;
             mIngoreNocd = data.ingoreNoCD;
             CheckUnlocked();
 

@@ -43,7 +43,7 @@ public class ToolUtility
     /// <summary>
 	/// 有效的Z轴位置
 	/// </summary>
-    public static float GetValidPosZ(float z, float offset)
+    public static float GetValidPosZ(float z, float offset = 0)
     {
         return GameSystem.Instance.mClient.mCurrentGameMode.mGameScene.GetValidPosZ(z, offset);
     }
@@ -101,10 +101,10 @@ public class ToolUtility
 
 	public static bool CheckCampCanHit(RoleCamp camp1, RoleCamp camp2)
 	{
-		// True only when the camps differ, so a role never hits its own camp. Example: Camp_A
-		// against Camp_A gives false.
+		// True only when the camps differ, so a role never hits its own camp. Example: CampOne
+		// against CampOne gives false.
 		bool ret = false;
-		if( camp1 != RoleCamp.Camp_A || camp2 != RoleCamp.Camp_A )
+		if( camp1 != RoleCamp.CampOne || camp2 != RoleCamp.CampOne )
 		{
 			if( camp1 != camp2 )
 			{

@@ -120,7 +120,7 @@ public class VictoryDialog : MonoBehaviour
         else
         {
             FubenManagerNew.FBState myStateNextInFB = PlayerSelf.Instance.fbManager.GetTargetState(nextInsertId);
-            if (myStateNextInFB == FubenManagerNew.FBState.LOCK)
+            if (myStateNextInFB == FubenManagerNew.FBState.Locked)
             {
                 ToolUtility.ChangeScene(-1, Global.LobbyScene, "Loading");
             }

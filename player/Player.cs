@@ -1,0 +1,114 @@
+// The start: does the engine's part on the phone and no more. It builds each scene's root objects with the project's
+// components, as the engine would from the scene, runs the frames, and plays the device from typed lines.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Player
+{
+    public const string StartScene = "Start";
+
+    public static void BuildScene(string name)
+    {
+        switch (name)
+        {
+            case StartScene:
+                foreach (string root in new[] { "EngineFramework", "Scene0Test", "ObvaVikSDK", "TDController", "AudioManager" })
+                    Resources.Placeholder(root);
+                break;
+            case "Loading":
+                Resources.Placeholder("Loading");
+                break;
+            case "Lobby":
+                Transform canvas = Resources.Placeholder("UICanvas").transform;
+                foreach (string root in new[] { "FixedUIRoot", "NormalUIRoot", "PopupUIRoot" })
+                    Resources.Placeholder(root).transform.SetParent(canvas, false);
+                Resources.Placeholder("UILobby");
+                break;
+            case "Fight":
+                foreach (string root in new[] { "UIBattle", "GameLayer", "Hud", "ScreenFade", "SceneEffects" })
+                    Resources.Placeholder(root);
+                Resources.Placeholder("Main Camera", "Camera", "FollowTarget", "CameraDelay").tag = "MainCamera";
+                break;
+        }
+    }
+
+    /// Starts the game as on the phone: the start scene, then frames until the lobby has opened.
+    public static void Start(string saveFolder)
+    {
+        Engine.Reset();
+        Application.persistentDataPath = System.IO.Path.GetFullPath(saveFolder);
+        Directory.CreateDirectory(Application.persistentDataPath);
+        SceneManager.sceneBuilder = BuildScene;
+        SceneManager.buildScenes = new List<string> { StartScene, "Loading", "Lobby", "Fight" };
+        SceneManager.Start(StartScene);
+        for (int i = 0; i < 900 && Application.loadedLevelName != "Lobby" && !Engine.quitting; i++)
+            Engine.Frame();
+        Engine.Frames(30);
+    }
+
+    /// Runs one typed line of the device; returns what it prints.
+    public static string Run(string line)
+    {
+        string[] words = line.Trim().Split(new[] { ' ' }, 2);
+        string arg = words.Length > 1 ? words[1].Trim() : "";
+        switch (words[0])
+        {
+            case "tap":
+            case "down":
+            case "up":
+                GameObject target = GameObject.Find(arg);
+                if (target == null)
+                    return "no active object at " + arg;
+                if (words[0] == "tap") Pointer.Tap(target);
+                else if (words[0] == "down") Pointer.Down(target);
+                else Pointer.Up(target);
+                Engine.Frame();
+                return "";
+            case "key":
+                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
+                Input.Press(key);
+                Engine.Frame();
+                Input.Release(key);
+                Engine.Frame();
+                return "";
+            case "wait":
+                Engine.Frames(int.Parse(arg));
+                return "";
+            case "screen":
+                return Screen();
+            case "quit":
+                Application.Quit();
+                return "";
+            case "":
+                return "";
+        }
+        return "unknown command: " + line;
+    }
+
+    /// What the screen shows: the active objects' texts and images, by path.
+    public static string Screen()
+    {
+        var lines = new List<string>();
+        foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject))
+        {
+            Text text = go.GetComponents<Text>().FirstOrDefault();
+            Image image = go.GetComponents<Image>().FirstOrDefault();
+            if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
+                lines.Add(Path(go.transform) + ": " + text.text);
+            if (image != null && image.enabled && image.sprite != null)
+                lines.Add(Path(go.transform) + ": [" + image.sprite.name + "]");
+        }
+        return string.Join("\n", lines);
+    }
+
+    static string Path(Transform t)
+    {
+        return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+    }
+}

@@ -1,0 +1,6 @@
+public enum ActionType
+{
+    ReduceHp,
+    Shanbi,
+    CritHp
+}

@@ -1,0 +1,6 @@
+public enum BattleHitResultType
+{
+    Normal,
+    Miss,
+    Crit
+}

@@ -1,0 +1,5 @@
+public enum CoinType
+{
+    Gold,
+    Diamond
+}

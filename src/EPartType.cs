@@ -1,0 +1,7 @@
+public enum EPartType
+{
+    Toukui = 1,
+    Wuqi,
+    Kaijia,
+    Jiezhi
+}

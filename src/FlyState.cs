@@ -1,0 +1,6 @@
+public enum FlyState
+{
+    flying,
+    bounce,
+    sleeping
+}

@@ -1,0 +1,6 @@
+public enum GuideItemState
+{
+    Wait,
+    Ing,
+    End
+}

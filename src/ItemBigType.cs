@@ -1,0 +1,6 @@
+public enum ItemBigType
+{
+    Daoju,
+    Cailiao,
+    Tuzhi
+}

@@ -1,0 +1,7 @@
+public enum ItemQuality
+{
+    White,
+    Green,
+    Blue,
+    Purple
+}

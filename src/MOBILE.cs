@@ -1,0 +1,6 @@
+public enum MOBILE
+{
+    CM,
+    UNI,
+    CT
+}

@@ -1,0 +1,1 @@
+public delegate void PayCallbackDelegate(PayCode payCode, bool isSuccess);

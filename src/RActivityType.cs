@@ -1,0 +1,6 @@
+public enum RActivityType
+{
+    JSJueXing,
+    BuffGift,
+    EquipGift
+}

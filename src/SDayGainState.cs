@@ -1,0 +1,6 @@
+public enum SDayGainState
+{
+    HasGet,
+    CanGet,
+    UnGet
+}

@@ -1,0 +1,5 @@
+public enum ShootAliveType
+{
+    BeOnce,
+    Through
+}

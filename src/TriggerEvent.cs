@@ -1,0 +1,20 @@
+public enum TriggerEvent
+{
+    LobbySceneLoaded,
+    UIFbSelect,
+    UIVictory,
+    UIBag,
+    UIUse,
+    UIGain,
+    UIStrengthen,
+    UIStrengthenConfirm,
+    UIStrengthenResult,
+    UIJinJie,
+    FirstFight,
+    HasBuffItem,
+    CurSelCanJinjie,
+    ToukuiCanStrengthen,
+    ButtonClick,
+    PropsSelect,
+    EquipStrengthSelect
+}

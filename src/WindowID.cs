@@ -1,0 +1,23 @@
+public enum WindowID
+{
+    WindowID_Lobby,
+    WindowID_Bag,
+    WindowID_Role,
+    WindowID_ChouJiang,
+    WindowID_JiuGuan,
+    WindowID_Recharge,
+    WindowID_FBSelect,
+    WindowID_MessageBox,
+    WindowID_Detail,
+    WindowID_Mall,
+    WindowID_BuyDlg,
+    WindowID_Guide,
+    WindowID_7DaysMark,
+    WindowID_GainPop,
+    WindowID_RActivity,
+    WindowID_GainFly,
+    WindowID_ShiWanBox,
+    WindowID_Xianshi,
+    WindowID_Setting,
+    WindowID_KeFu
+}
