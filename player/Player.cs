@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Loader;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -25,7 +26,7 @@ public static class Player
                 Resources.Placeholder("Loading");
                 break;
             case "Lobby":
-                Transform canvas = Resources.Placeholder("UICanvas").transform;
+                Transform canvas = Resources.Placeholder("UICanvas", "Canvas", "CanvasScaler").transform;
                 foreach (string root in new[] { "FixedUIRoot", "NormalUIRoot", "PopupUIRoot" })
                     Resources.Placeholder(root).transform.SetParent(canvas, false);
                 Resources.Placeholder("UILobby");
@@ -44,6 +45,7 @@ public static class Player
         Engine.Reset();
         Application.persistentDataPath = System.IO.Path.GetFullPath(saveFolder);
         Directory.CreateDirectory(Application.persistentDataPath);
+        Resources.scripts = AssemblyLoadContext.GetLoadContext(typeof(Player).Assembly).LoadFromAssemblyName(new System.Reflection.AssemblyName("Game"));
         SceneManager.sceneBuilder = BuildScene;
         SceneManager.buildScenes = new List<string> { StartScene, "Loading", "Lobby", "Fight" };
         SceneManager.Start(StartScene);
