@@ -26,17 +26,24 @@ public static class Player
                 Resources.Placeholder("Loading");
                 break;
             case "Lobby":
-                Transform canvas = Resources.Placeholder("UICanvas", "Canvas", "CanvasScaler").transform;
-                foreach (string root in new[] { "FixedUIRoot", "NormalUIRoot", "PopupUIRoot" })
-                    Resources.Placeholder(root).transform.SetParent(canvas, false);
+                UICanvas();
                 Resources.Placeholder("UILobby");
                 break;
             case "Fight":
                 foreach (string root in new[] { "UIBattle", "GameLayer", "Hud", "ScreenFade", "SceneEffects" })
                     Resources.Placeholder(root);
                 Resources.Placeholder("Main Camera", "Camera", "FollowTarget", "CameraDelay").tag = "MainCamera";
+                UICanvas();
                 break;
         }
+    }
+
+    /// The canvas with the window roots that UIWindowManager finds after each scene load (windows, the guide, tips).
+    static void UICanvas()
+    {
+        Transform canvas = Resources.Placeholder("UICanvas", "Canvas", "CanvasScaler").transform;
+        foreach (string root in new[] { "FixedUIRoot", "NormalUIRoot", "PopupUIRoot" })
+            Resources.Placeholder(root).transform.SetParent(canvas, false);
     }
 
     /// Starts the game as on the phone: the start scene, then frames until the lobby has opened.

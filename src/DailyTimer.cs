@@ -120,6 +120,7 @@ public class DailyTimer
             NearestYear = year;
             NearestMonth = month;
             NearestDay = day;
+            TodayHasGain = false;
 
             // 保存
             PlayerSelf.Instance.LianXuDL = LianXuDL;

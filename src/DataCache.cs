@@ -247,7 +247,7 @@ public class DataCache
                 foreach (DataGuide item in GuideList)
                 {
                     // Guide rows build no map here, and each one goes to GuideManager in the
-                    // Waiting state. The int-to-TriggerEvent casts accept any value, including
+                    // Wait state. The int-to-TriggerEvent casts accept any value, including
                     // ones with no named member.
                     GuideItem gItem = new GuideItem();
                     gItem.gId = item.id;
