@@ -71,7 +71,7 @@ public static class Player
             case "tap":
             case "down":
             case "up":
-                GameObject target = GameObject.Find(arg);
+                GameObject target = Find(arg);
                 if (target == null)
                     return "no active object at " + arg;
                 if (words[0] == "tap") Pointer.Tap(target);
@@ -98,6 +98,23 @@ public static class Player
                 return "";
         }
         return "unknown command: " + line;
+    }
+
+    /// The active object at a hierarchy path; "Name#N" is the Nth active object of that name among its siblings.
+    public static GameObject Find(string path)
+    {
+        IEnumerable<Transform> level = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null);
+        Transform found = null;
+        foreach (string part in path.Split('/'))
+        {
+            string[] name = part.Split('#');
+            int n = name.Length > 1 ? int.Parse(name[1]) : 1;
+            found = level.Where(t => t.name == name[0] && t.gameObject.activeInHierarchy).Skip(n - 1).FirstOrDefault();
+            if (found == null)
+                return null;
+            level = found.Cast<Transform>();
+        }
+        return found.gameObject;
     }
 
     /// What the screen shows: the active objects' texts and images, by path.

@@ -26,15 +26,17 @@ public class BattleTests
     static void Fight(System.Func<bool> until, int frames = 3000)
     {
         string held = null;
+        Role enemy = null;
         for (int i = 0; i < frames && !until(); i++)
         {
             Partner hero = Hero;
             if (hero == null) { GameRun.Frames(1); continue; }
-            Role enemy = Roles.GetAllAliveEnemy().OrderBy(e => Mathf.Abs(e.GetPositionZ() - hero.GetPositionZ())).FirstOrDefault();
+            if (enemy == null || enemy.IsDead || enemy.mRoleControl == null)
+                enemy = Roles.GetAllAliveEnemy().OrderBy(e => Mathf.Abs(e.GetPositionZ() - hero.GetPositionZ())).FirstOrDefault();
             float dz = enemy == null ? 1 : enemy.GetPositionZ() - hero.GetPositionZ();
-            bool right = dz > 0;
-            string key = enemy == null || Mathf.Abs(dz) > 1.6f || hero.mRoleControl.CurDir != (right ? Direction.Right : Direction.Left)
-                ? (right ? "UIBattle/mDirectionkey/DirectionKeyRight" : "UIBattle/mDirectionkey/mLeftKey") : null;
+            Direction toward = dz > 0 ? Direction.Right : Direction.Left;
+            string key = enemy == null || Mathf.Abs(dz) > 1.6f || Mathf.Abs(dz) > 0.3f && hero.mRoleControl.CurDir != toward
+                ? (toward == Direction.Right ? "UIBattle/mDirectionkey/DirectionKeyRight" : "UIBattle/mDirectionkey/mLeftKey") : null;
             if (key != held && held != null) { Pointer.Up(GameObject.Find(held)); held = null; }
             if (key != null && held == null) { Pointer.Down(GameObject.Find(key)); held = key; }
             if (key == null && i % 4 == 0) Pointer.Tap(GameObject.Find(Attack));
@@ -51,7 +53,7 @@ public class BattleTests
         sb.Append("t=" + Time.time.ToString("0.0") + " ");
         foreach (var p in rm.mPartners) sb.Append($"P{p.EId} z={p.GetPositionZ():0.00} hp={p.mRoleBattleAttr.Hp} st={(RoleState)p.fsm.CurrentState.Id}; ");
         foreach (var e in rm.GetAllAliveEnemy()) sb.Append($"E{e.EId} z={e.GetPositionZ():0.00} hp={e.mRoleBattleAttr.Hp} st={(RoleState)e.fsm.CurrentState.Id}; ");
-        sb.Append($"gold={PlayerSelf.Instance.Gold}");
+        sb.Append($"gold={PlayerSelf.Instance.Gold} state={ToolUtility.GetBattleMode()?.mState} step={PlayerSelf.Instance.fbManager.mStepId} dia={PlayerSelf.Instance.Diamond} ts={Time.timeScale}");
         return sb.ToString();
     }
     [Fact]
@@ -61,7 +63,8 @@ public class BattleTests
         System.IO.File.WriteAllText("/tmp/scratch/log.txt", "");
         GameRun.Start();
         EnterStage(0);
-        for (int i = 0; i < 40; i++) { Fight(() => false, 30); Log(State()); }
+        for (int i = 0; i < 30; i++) { Fight(() => ToolUtility.GetBattleMode().mState == BattleMode.State.End, 30); Log(State()); }
+        GameRun.Frames(90);
         Log(Player.Screen());
     }
 }
