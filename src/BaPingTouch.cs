@@ -13,10 +13,10 @@ public class BaPingTouch : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 	
     private void DispatchPostion(float x, float y, bool isDown)
     {
-        // World x is stored in posZ, matching play along the z axis.
+        // World z is stored in posZ, matching play along the z axis.
         var pos = Camera .main.ScreenToWorldPoint(new Vector3(x, y, 0f));
         BaPingTouchData data = new BaPingTouchData();
-        data.posZ = pos.x;
+        data.posZ = pos.z;
         data.posY = pos.y;
         data.isDown = isDown;
         NotificationDelegCenter.getInstance().dispatchEvent(Global.BaPingTouch, data);

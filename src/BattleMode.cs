@@ -7,8 +7,8 @@ using UnityEngine;
 public class BattleMode : GameMode
 {
 	/// <summary>
-	/// Waiting moves to Run after more than 1 s. End is set on victory and stops stage logic and
-	/// the countdown.
+	/// Waiting moves to Run after more than 1 s. End is set on victory or when the time runs out,
+	/// and stops stage logic and the countdown.
 	/// </summary>
 	public enum State
 	{
@@ -446,6 +446,13 @@ public class BattleMode : GameMode
 			if (battleScene != null)
 			{
 				battleScene.CheckEnemyTrigger();
+			}
+			this.mTimeOut -= Time.deltaTime;
+			if (this.mTimeOut <= 0f)
+			{
+				this.mTimeOut = 0f;
+				this.mState = BattleMode.State.End;
+				this.FightFailedNotime();
 			}
 		}
 		else

@@ -94,7 +94,8 @@ public class BuffManager
             if(mBuffList[i].mBuffType == buff.mBuffType)
             {
                 // A new buff of an existing type takes that type's slot in place, so the list
-                // order stays stable.
+                // order stays stable. The old one is released first.
+                mBuffList[i].Release();
                 mBuffList[i] = buff;
                 find = true;
                 break;

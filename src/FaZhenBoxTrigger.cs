@@ -37,9 +37,10 @@ public class FaZhenBoxTrigger : MonoBehaviour
 				HitBoxConfig conf = this.gameObject.GetComponent<HitBoxConfig>();
 				if (conf == null)
 				{
-					// Ensures a HitBoxConfig exists on this object; no damage is applied here.
+					// Ensures a HitBoxConfig exists on this object.
 					conf = this.gameObject.AddComponent<HitBoxConfig>();
 				}
+				BattleDamage.Instance.HitHandle(mFZObj.mOwner, target, mFZObj.mSkill, conf);
 			}
 		}
 	}

@@ -47,7 +47,7 @@ public class Role
     public int mHpLines { get; private set; }
     public float mAxisZ { get; private set; }
     public float mAxisY { get; private set; }
-    public Direction curDir { get; private set; }
+    public Direction curDir { get { return mRoleControl.CurDir; } }
     public float mTargetPosZ { get; private set; }
     public float mTargetPosY { get; private set; }
     private bool mIsInHurtLag = false;

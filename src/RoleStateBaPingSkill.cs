@@ -82,7 +82,7 @@ public class RoleStateBaPingSkill : RoleStateBase
     {
         target.mRoleControl.SetTrailEnable(false);
         GameSystem.Instance.mClient.mCurrentGameMode.BaPingSkill(target , false);
-        base.Enter(target);
+        base.Exit(target);
     }
 
     public override FSMState<Role> GetDefaultNext()

@@ -54,7 +54,7 @@ public class RoleStateHurtBack : RoleStateBase
 
     public override void Exit(Role target)
     {
-        base.Enter(target);
+        base.Exit(target);
     }
 
     private bool slideOver = false;

@@ -104,7 +104,7 @@ public class RoleStateHurtFly : RoleStateBase
 
         if (transform.position.y < ToolUtility.GetGroundTrs().position.y)
         {
-            transform.position += new Vector3(0, transform.position.y - ToolUtility.GetGroundTrs().position.y, 0);
+            transform.position += new Vector3(0, ToolUtility.GetGroundTrs().position.y - transform.position.y, 0);
         }
 
         mAniControl.StopAll();

@@ -80,12 +80,13 @@ public class RoleStateSpurt : RoleStateBase
 
     public override void Exit(Role target)
     {
-        base.Enter(target);
+        base.Exit(target);
     }
 
     public override void Execute(Role target,float deltaTime)
     {
         base.Execute(target,deltaTime);
+        target.Spurt(mTargetPos.z, mAxisZ);
     }
 
     public override FSMState<Role> GetDefaultNext()

@@ -45,7 +45,7 @@ public class RoleStateStandUp : RoleStateBase
 
     public override void Exit(Role target)
     {
-        base.Enter(target);
+        base.Exit(target);
     }
 
     /// <summary>

@@ -92,7 +92,7 @@ public class RoleStateWalk : RoleStateBase
 
     public override void Exit(Role target)
     {
-        base.Enter(target);
+        base.Exit(target);
     }
 
     public override void Execute(Role target, float deltaTime)

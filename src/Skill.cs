@@ -127,12 +127,15 @@ public class Skill
     public Skill(DataSkill data, SkillChain sc)
     {
         // Only combat fields are filled here. Name, Level, Flag, NextLevelId, GroupId, OpenLevel,
-        // Brief, cooldowns, HasOpen and Duration keep their defaults until set elsewhere.
+        // Brief, cooldowns and HasOpen keep their defaults until set elsewhere.
         mBelongTo = sc;
         Id = data.id;	
         Icon = data.icon;
         Stage = data.stage;
         LinkTimeOut = data.linkTimeOut;
+        // A full-screen skill ends its chain, where no link follows, so its link time is how long
+        // it lasts.
+        Duration = data.linkTimeOut;
         DPercent  = data.damage;	
         // ToughRate is read from the table column k.
         ToughRate  = data.k;

@@ -140,7 +140,7 @@ public class SkillBattleMgr
             else if (mLastSkill.Type == SkillType.BaPing)
             {
                 FSMStateQueue<Role> stateQueue = new FSMStateQueue<Role>();
-                stateQueue.AddState(new RoleStateAttack(new RoleSkillEnterData(mLastSkill.Id), mOwner.fsm));
+                stateQueue.AddState(new RoleStateAttack(new RoleSkillEnterData(mLastSkill), mOwner.fsm));
                 stateQueue.AddState(new RoleStateBaPingSkill(new RoleBaPingSkillEnterData(mLastSkill), mOwner.fsm));
                 mOwner.fsm.StartQueue(stateQueue);
             }
