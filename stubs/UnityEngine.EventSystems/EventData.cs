@@ -6,10 +6,10 @@ namespace UnityEngine.EventSystems
 {
     public class BaseEventData { }
 
-    /// One finger on the screen: where it is (screen pixels), where it went down, its last move, and which finger.
+    /// One finger on the screen: where it is (screen pixels) and which finger.
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position, pressPosition, delta;
+        public Vector2 position;
         public int pointerId;
     }
 

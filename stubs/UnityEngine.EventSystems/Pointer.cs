@@ -1,11 +1,10 @@
 // Stand-in for the phone's touch screen as Unity's EventSystem and touch input module deliver it (not Unity API; the
-// player's `down`, `up` and `tap` and the tests use it). A finger goes down on an object, may drag, and comes up; the
-// events go out as Unity sends them for a touch:
+// player's `down`, `up` and `tap` and the tests use it). A finger goes down on an object and comes up; the events go out
+// as Unity sends them for a touch:
 //   down: enter to the object and each of its parents; down to the first object, from the object up, with a down handler
 //         (or, if none, the one with a click handler): that object holds the press;
-//   drag: the first object with a drag handler drags (if it does not hold the press, the press is let go without a click);
 //   up:   up to the object holding the press; a click to it if it is also the first click handler above the object the
-//         finger comes up on; end-drag if dragging; exit to the objects entered.
+//         finger comes up on; exit to the objects entered.
 // An event reaches only the enabled handlers of an active object. An object is hit only when it is active in the hierarchy
 // and no CanvasGroup on it or above blocks raycasts. Whether a Graphic is there is not checked: the player names the object.
 // A finger's position is its object's position, which on a screen-space canvas is in screen pixels.
@@ -20,8 +19,7 @@ namespace UnityEngine.EventSystems
         class Finger
         {
             public readonly PointerEventData data = new PointerEventData();
-            public GameObject target, press, drag;
-            public bool dragging, eligibleForClick = true;
+            public GameObject target, press;
             public readonly List<GameObject> entered = new List<GameObject>();
         }
 
@@ -38,7 +36,7 @@ namespace UnityEngine.EventSystems
             while (fingers.Exists(x => x.data.pointerId == id)) id++;
             Vector3 p = go.transform.position;
             f.data.pointerId = id;
-            f.data.position = f.data.pressPosition = new Vector2(p.x, p.y);
+            f.data.position = new Vector2(p.x, p.y);
             fingers.Add(f);
             for (Transform t = go.transform; t != null; t = t.parent)
             {
@@ -48,7 +46,6 @@ namespace UnityEngine.EventSystems
             GameObject pressed = HandlerAbove<IPointerDownHandler>(go);
             if (pressed != null) Execute<IPointerDownHandler>(pressed, h => h.OnPointerDown(f.data));
             f.press = pressed ?? HandlerAbove<IPointerClickHandler>(go);
-            f.drag = HandlerAbove<IDragHandler>(go);
             return true;
         }
 
@@ -58,11 +55,9 @@ namespace UnityEngine.EventSystems
             Finger f = Find(go);
             if (f == null) return false;
             fingers.Remove(f);
-            f.data.delta = Vector2.zero;
             if (f.press != null) Execute<IPointerUpHandler>(f.press, h => h.OnPointerUp(f.data));
-            if (f.press != null && f.eligibleForClick && Hittable(go) && HandlerAbove<IPointerClickHandler>(go) == f.press)
+            if (f.press != null && Hittable(go) && HandlerAbove<IPointerClickHandler>(go) == f.press)
                 Execute<IPointerClickHandler>(f.press, h => h.OnPointerClick(f.data));
-            if (f.drag != null && f.dragging) Execute<IEndDragHandler>(f.drag, h => h.OnEndDrag(f.data));
             foreach (GameObject e in f.entered) Execute<IPointerExitHandler>(e, h => h.OnPointerExit(f.data));
             return true;
         }
@@ -72,25 +67,6 @@ namespace UnityEngine.EventSystems
         {
             if (!Down(go)) return false;
             Up(go);
-            return true;
-        }
-
-        /// Moves the finger that went down on the object by delta (screen pixels); false if none is down on it.
-        public static bool Drag(GameObject go, Vector2 delta)
-        {
-            Finger f = Find(go);
-            if (f == null) return false;
-            f.data.delta = delta;
-            f.data.position = f.data.position + delta;
-            if (f.drag == null) return true;
-            f.dragging = true;
-            if (f.press != f.drag)
-            {
-                if (f.press != null) Execute<IPointerUpHandler>(f.press, h => h.OnPointerUp(f.data));
-                f.press = null;
-                f.eligibleForClick = false;
-            }
-            Execute<IDragHandler>(f.drag, h => h.OnDrag(f.data));
             return true;
         }
 

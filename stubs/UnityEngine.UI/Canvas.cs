@@ -17,8 +17,6 @@ namespace UnityEngine
 
     public class CanvasRenderer : Component
     {
-        float alpha = 1;
-        public void SetAlpha(float alpha) { this.alpha = alpha; }
-        public float GetAlpha() { return alpha; }
+        public void SetAlpha(float alpha) { }
     }
 }

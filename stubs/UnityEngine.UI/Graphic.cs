@@ -23,7 +23,6 @@ namespace UnityEngine.UI
         {
             if (m_Sprite == null || rectTransform == null) return;
             Rect r = m_Sprite.rect;
-            rectTransform.anchorMax = rectTransform.anchorMin;
             rectTransform.sizeDelta = new Vector2(r.width, r.height);
         }
     }

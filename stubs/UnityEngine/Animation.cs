@@ -7,8 +7,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-    public enum PlayMode { StopSameLayer, StopAll }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2, ClampForever = 8 }
+    public enum PlayMode { StopSameLayer }
 
     public class AnimationEvent
     {
@@ -16,7 +16,7 @@ namespace UnityEngine
         public string functionName, stringParameter;
         public int intParameter;
         public float floatParameter;
-        public bool hasString, hasInt, hasFloat;
+        public bool hasInt, hasFloat;
     }
 
     public class AnimationClip : Object
@@ -45,7 +45,6 @@ namespace UnityEngine
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public AnimationClip clip;
         public WrapMode wrapMode;
-        public bool playAutomatically = true;
         static readonly List<Animation> playing = new List<Animation>();
 
         void Awake()
@@ -59,8 +58,6 @@ namespace UnityEngine
         {
             states[name] = new AnimationState { name = name, clipData = c, wrapMode = c.wrapMode };
         }
-        public AnimationClip GetClip(string name) { return states.TryGetValue(name, out AnimationState s) ? s.clip : null; }
-        public int GetClipCount() { return states.Count; }
         public AnimationState this[string name] { get { return states.TryGetValue(name, out AnimationState s) ? s : null; } }
         public IEnumerator GetEnumerator() { return new List<AnimationState>(states.Values).GetEnumerator(); }
 
@@ -68,7 +65,6 @@ namespace UnityEngine
         public bool IsPlaying(string name) { return states.TryGetValue(name, out AnimationState s) && s.enabled; }
 
         public bool Play() { return clip != null && Play(clip.name); }
-        public bool Play(PlayMode mode) { return Play(); }
         public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
         public bool Play(string name, PlayMode mode)
         {
@@ -86,11 +82,8 @@ namespace UnityEngine
         }
         string queued;
         public void CrossFade(string name) { Play(name); }
-        public void CrossFade(string name, float fadeLength) { Play(name); }
         public void Stop() { foreach (var s in states.Values) { s.enabled = false; s.time = 0; } }
-        public void Stop(string name) { if (states.TryGetValue(name, out AnimationState s)) { s.enabled = false; s.time = 0; } }
         public void Rewind() { foreach (var s in states.Values) s.time = 0; }
-        public void Rewind(string name) { if (states.TryGetValue(name, out AnimationState s)) s.time = 0; }
         public void Sample() { foreach (var s in states.Values) if (s.enabled) Fire(s, s.time, s.time); }
 
         internal static void Tick()

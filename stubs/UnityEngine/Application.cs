@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsEditor, OSXEditor, WindowsPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { Android }
 
     public static class Application
     {
@@ -37,20 +37,16 @@ namespace UnityEngine
         internal string scene;
         internal bool loaded;
         public bool allowSceneActivation = true;
-        public float progress { get { return loaded ? 1f : 0.9f; } }
         public bool isDone { get { return loaded; } }
     }
 
     public class WWW
     {
-        public readonly string url;
         public readonly byte[] bytes;
-        public readonly string error;
         public WWW(string url)
         {
-            this.url = url;
             string path = url.StartsWith("file://") ? url.Substring(7) : url;
-            try { bytes = File.ReadAllBytes(path); } catch (Exception e) { error = e.Message; bytes = new byte[0]; }
+            try { bytes = File.ReadAllBytes(path); } catch (Exception) { bytes = new byte[0]; }
         }
         public bool isDone { get { return true; } }
         public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
@@ -76,7 +72,6 @@ namespace UnityEngine
             }
         }
         internal static void Reset() { values = null; }
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out string v) ? int.Parse(v) : defaultValue; }
         public static void SetInt(string key, int value)
         {

@@ -6,14 +6,13 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public class Sprite : Object { public Rect rect = new Rect(0, 0, 100, 100); }
-    public class AudioClip : Object { public float length; }
-    public class TextAsset : Object { public string text = ""; public byte[] bytes = new byte[0]; }
-    public class Texture : Object { public int width, height; }
-    public enum TextureFormat { RGB24, ARGB32 }
+    public class AudioClip : Object { }
+    public class TextAsset : Object { }
+    public class Texture : Object { }
+    public enum TextureFormat { RGB24 }
     public class Texture2D : Texture
     {
-        public Texture2D() { }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap) { }
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void Apply() { }
         public byte[] EncodeToPNG() { return new byte[0]; }
@@ -21,7 +20,7 @@ namespace UnityEngine
     public class RenderTexture : Texture
     {
         public static RenderTexture active;
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+        public RenderTexture(int width, int height, int depth) { }
     }
     public class Material : Object
     {
@@ -35,10 +34,8 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material material = new Material();
         public Material[] materials { get { return new[] { material }; } }
-        public int sortingOrder;
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
     }
     public class SkinnedMeshRenderer : Renderer { }
@@ -46,35 +43,27 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
     }
-    public class TrailRenderer : Renderer { public float time; }
+    public class TrailRenderer : Renderer { }
 
-    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+    public enum AnimatorUpdateMode { UnscaledTime }
     public class Animator : Behaviour
     {
         public AnimatorUpdateMode updateMode;
-        public string state;
-        public void Play(string stateName) { state = stateName; }
+        public void Play(string stateName) { }
     }
 
-    public class ParticleSystem : Component
-    {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-    }
+    public class ParticleSystem : Component { }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, mute;
+        public bool loop;
         public float volume = 1;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
         public void Pause() { isPlaying = false; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { }
     }
 
     public class Camera : Behaviour

@@ -23,7 +23,7 @@ namespace UnityEngine
         public static event Action OnFrame;
         public static bool quitting { get; internal set; }
 
-        class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
+        class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
         /// Clears the whole engine state: a fresh process, for the tests.
         public static void Reset()
@@ -168,7 +168,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine { owner = owner, root = routine };
+            var co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             if (!owner.gameObject.activeInHierarchy) { co.done = true; return co; }
             coroutines.Add(co);
@@ -176,15 +176,7 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, object routine)
-        {
-            foreach (Coroutine co in coroutines.Where(c => c.owner == owner && (c == routine || c.root == routine)).ToArray())
-            {
-                co.done = true;
-                coroutines.Remove(co);
-            }
-        }
-        internal static void StopCoroutines(MonoBehaviour owner) { StopCoroutine(owner, null); coroutines.RemoveAll(c => c.owner == owner); }
+        internal static void StopCoroutines(MonoBehaviour owner) { coroutines.RemoveAll(c => c.owner == owner); }
 
         static bool Ready(Coroutine co, bool endOfFrame)
         {
@@ -219,17 +211,13 @@ namespace UnityEngine
                 if (!co.done && coroutines.Contains(co) && Ready(co, endOfFrame)) Step(co);
         }
 
-        internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void Invoke(MonoBehaviour owner, string method, float time)
         {
-            invocations.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
+            invocations.Add(new Invocation { owner = owner, method = method, at = Time.time + time });
         }
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             invocations.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invocations.Any(i => i.owner == owner && i.method == method);
         }
 
         // ---- the frame ----
@@ -251,7 +239,7 @@ namespace UnityEngine
             foreach (Invocation i in invocations.ToArray())
             {
                 if (Time.time < i.at || !invocations.Contains(i)) continue;
-                if (i.repeat >= 0) i.at += Mathf.Max(i.repeat, 0.0001f); else invocations.Remove(i);
+                invocations.Remove(i);
                 if (!i.owner.destroyed) Messages.Call(i.owner, i.method);
             }
             RunCoroutines(false);

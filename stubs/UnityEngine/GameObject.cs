@@ -13,7 +13,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { Engine.roots.Add(transform); }
         internal GameObject(string name, bool detached)
         {
@@ -33,8 +32,6 @@ namespace UnityEngine
                 return p == null ? Engine.roots.Contains(transform) : p.gameObject.activeInHierarchy;
             }
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {

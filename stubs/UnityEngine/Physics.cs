@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger = true;
         internal virtual Vector3 Min { get { return transform.position; } }
         internal virtual Vector3 Max { get { return transform.position; } }
         public Bounds bounds { get { return new Bounds((Min + Max) * 0.5f, Max - Min); } }
@@ -27,14 +26,11 @@ namespace UnityEngine
         internal override Vector3 Max { get { return Corner(1); } }
     }
 
-    public class Rigidbody : Component { public bool isKinematic; public bool useGravity; }
-
     public struct Ray
     {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+        public Ray(Vector3 origin, Vector3 direction) { }
     }
-    public struct RaycastHit { public Collider collider; public Vector3 point; }
+    public struct RaycastHit { public Vector3 point; }
 
     public static class Physics
     {

@@ -26,11 +26,10 @@ namespace UnityEngine
     }
 
     public enum KeyCode { None, A, B, D, E, F, I, J, K, L, M, O, Q, R, S, T, U, W, Y, Escape, LeftArrow, RightArrow }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
     public struct Touch
     {
         public TouchPhase phase;
-        public Vector2 position;
     }
 
     public static class Input
@@ -42,7 +41,6 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException(nameof(index)); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return false; }
 
         /// The device: a key goes down at the next frame, or up.
@@ -76,9 +74,7 @@ namespace UnityEngine
         /// Set to see the game's log on the standard error.
         public static bool verbose = Environment.GetEnvironmentVariable("GAME_LOG") == "1";
         public static void Log(object message) { if (verbose) Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) { if (verbose) Console.Error.WriteLine(message); }
         public static void LogError(object message) { if (verbose) Console.Error.WriteLine("error: " + message); }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
     }
 
     public static class GUI
