@@ -44,6 +44,24 @@ public class UIGainPopDlg : UIWindow
 
 	public void Display(List<Item> itemList, int gold, int diamond, bool isGain = true)
 	{
+		SetGains(itemList, gold, diamond);
+
+		if(itemList == null)
+		{
+			return;
+		}
+
+		mTitle1.gameObject.SetActive(!isGain);
+		mTitle2.gameObject.SetActive(isGain);
+
+		GuideManager.Instance.GainUIOpen();
+	}
+
+	/// <summary>
+	/// Shows the gold, the diamonds and a grid for each item.
+	/// </summary>
+	protected void SetGains(List<Item> itemList, int gold, int diamond)
+	{
 		ClearAllGrids();
 
 		mGold.text = "X " + gold;
@@ -66,11 +84,6 @@ public class UIGainPopDlg : UIWindow
                 mGrids.Add(grid);
             }
         }
-
-		mTitle1.gameObject.SetActive(!isGain);
-		mTitle2.gameObject.SetActive(isGain);
-
-		GuideManager.Instance.GainUIOpen();
 	}
 
 	//////////////////////////////////////////////////////////////////////////
