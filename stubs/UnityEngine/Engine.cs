@@ -58,8 +58,8 @@ namespace UnityEngine
             return !f.IsStatic && !f.IsInitOnly && !f.Attributes.HasFlag(FieldAttributes.NotSerialized) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
         }
 
-        public static void BeginDeferAwake() { deferDepth++; }
-        public static void EndDeferAwake(GameObject extra)
+        internal static void BeginDeferAwake() { deferDepth++; }
+        internal static void EndDeferAwake(GameObject extra)
         {
             if (extra != null) deferred.Add(extra);
             if (--deferDepth > 0) return;

@@ -42,9 +42,9 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original); }
 
-        static Object Clone(Object original, Transform parent)
+        static Object Clone(Object original)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -59,9 +59,8 @@ namespace UnityEngine
             copy.name = source.name + "(Clone)";
             foreach (var pair in map)
                 if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
-            Engine.BeginDeferAwake();
-            copy.transform.SetParent(parent, false);
-            Engine.EndDeferAwake(copy.transform.parent == null || copy.transform.parent.gameObject.activeInHierarchy ? copy : null);
+            Engine.roots.Add(copy.transform);
+            Engine.Activate(copy);
             return original is GameObject ? copy : map[original];
         }
 
