@@ -30,7 +30,12 @@ public class LocalData
         if (File.Exists(FilePath))
             JsonConvert.PopulateObject(File.ReadAllText(FilePath), PlayerSelf.Instance);
         else
+        {
+            // A new game is read back as a save would be, so that Init rebuilds its heroes from their saved part only.
             PlayerSelf.Instance.CreateData();
+            JsonConvert.PopulateObject(JsonConvert.SerializeObject(PlayerSelf.Instance), PlayerSelf.Instance,
+                new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace });
+        }
     }
 
     public void saveArchive()

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -11,6 +12,20 @@ public class StartTests
         Assert.Equal("Lobby", Application.loadedLevelName);
         Assert.Contains("UILobby/mResShow/mGoldValue: 10000", Player.Screen());
         Assert.Equal(Global.DefPartId, PlayerSelf.Instance.GetFirstPartner().EditId);
+    }
+
+    [Fact]
+    public void ANewGamesHeroHoldsEachSkillOfItsChainsOnce()
+    {
+        if (GameRun.Elsewhere()) return;
+        GameRun.Start();
+        foreach (SkillChain chain in PlayerSelf.Instance.GetFirstPartner().SkillChains)
+        {
+            DataSkillChain data = DataCache.GetSkillChainById(chain.Id);
+            int[] ids = { data.skill01, data.skill02, data.skill03, data.skill04, data.skill05, data.skill06 };
+            Assert.Equal(ids.Where(id => DataCache.GetSkillById(id) != null).Count(), chain.mSkills.Count);
+            Assert.Equal(6, chain.mSkillsAuto.Count);
+        }
     }
 
     [Fact]
