@@ -2,6 +2,7 @@
 // components, as the engine would from the scene, runs the frames, and plays the device from typed lines.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.Loader;
@@ -71,12 +72,21 @@ public static class Player
             case "tap":
             case "down":
             case "up":
+                // down and up may end in a screen point X Y, in pixels, where the finger is.
+                string[] parts = arg.Split(' ');
+                Vector2? at = null;
+                if (words[0] != "tap" && parts.Length > 2 && float.TryParse(parts[^2], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+                    && float.TryParse(parts[^1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
+                {
+                    at = new Vector2(x, y);
+                    arg = string.Join(" ", parts[..^2]);
+                }
                 GameObject target = Find(arg);
                 if (target == null)
                     return "no active object at " + arg;
                 if (words[0] == "tap") Pointer.Tap(target);
-                else if (words[0] == "down") Pointer.Down(target);
-                else Pointer.Up(target);
+                else if (words[0] == "down") Pointer.Down(target, at);
+                else Pointer.Up(target, at);
                 Engine.Frame();
                 return "";
             case "key":

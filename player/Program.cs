@@ -1,4 +1,4 @@
-// The start: `dotnet run --project player [--save FOLDER]`, then typed lines: tap PATH, down PATH, up PATH, key NAME,
+// The start: `dotnet run --project player [--save FOLDER]`, then typed lines: tap PATH, down PATH [X Y], up PATH [X Y], key NAME,
 // wait N, screen, quit.
 using System;
 using UnityEngine;

@@ -447,7 +447,9 @@ public class BattleMode : GameMode
 			{
 				battleScene.CheckEnemyTrigger();
 			}
-			this.mTimeOut -= Time.deltaTime;
+			// The clock stands while every hero is dead (the defeat dialog is up) and goes on after a revive.
+			if (GameSystem.Instance.mClient.mRoleManager.GetPartnerAliveCount() > 0)
+				this.mTimeOut -= Time.deltaTime;
 			if (this.mTimeOut <= 0f)
 			{
 				this.mTimeOut = 0f;

@@ -129,7 +129,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void ADeadHeroRevivesForDiamondsThenLosesAndExits()
+    public void ADeadHeroStopsTheClockRevivesForDiamondsThenLosesAndExits()
     {
         if (GameRun.Elsewhere()) return;
         GameRun.Start();
@@ -143,12 +143,17 @@ public class BattleTests
         DieInTheWave();
         Assert.Contains("UIBattle/mFightFailed/mCurHave: 20", Player.Screen());
         Assert.Null(GameObject.Find("UIBattle/mFightFailed/mRechargeBtn"));
+        float left = ToolUtility.GetBattleMode().mTimeOut;
+        GameRun.Frames(60);
+        Assert.Equal(left, ToolUtility.GetBattleMode().mTimeOut);
         GameRun.Tap("UIBattle/mFightFailed/mReviveBtn");
         Assert.Equal(0, PlayerSelf.Instance.Diamond);
         Assert.False(GameObject.Find("UIBattle/mFightFailed"));
         Assert.Equal(RoleState.RoleStateRevive, (RoleState)Hero.fsm.CurrentState.Id);
         Assert.True(Hero.IsWudi);
         Assert.Equal(Hero.mRoleBattleAttr.HpMax, Hero.mRoleBattleAttr.Hp);
+        GameRun.Frames(30);
+        Assert.True(ToolUtility.GetBattleMode().mTimeOut < left);
 
         DieInTheWave();
         Assert.Null(GameObject.Find("UIBattle/mFightFailed/mReviveBtn"));
@@ -373,9 +378,11 @@ public class BattleTests
         Assert.True(wave.All(m => m.mRoleBattleAttr.Hp < m.mRoleBattleAttr.HpMax));
         Assert.True(GameObject.Find("UIBattle/mBaPingTouch"));
         Assert.True(Hero.checkInState(RoleState.RoleStateBaPingSkill));
-        Player.Run("down UIBattle/mBaPingTouch");
+        Vector3 left = Camera.main.WorldToScreenPoint(Hero.mRoleControl.transform.position + new Vector3(0, 0, -2));
+        Player.Run($"down UIBattle/mBaPingTouch {left.x} {left.y}");
         GameRun.Frames(5);
-        Assert.NotEqual(z, Hero.GetPositionZ());
+        Assert.Equal(z - 2, Hero.GetPositionZ(), 2);
+        Assert.Equal(Direction.Left, Hero.mRoleControl.CurDir);
         Player.Run("up UIBattle/mBaPingTouch");
         Assert.Equal(z, Hero.GetPositionZ());
         GameRun.Frames(90);

@@ -7,7 +7,8 @@
 //         finger comes up on; exit to the objects entered.
 // An event reaches only the enabled handlers of an active object. An object is hit only when it is active in the hierarchy
 // and no CanvasGroup on it or above blocks raycasts. Whether a Graphic is there is not checked: the player names the object.
-// A finger's position is its object's position, which on a screen-space canvas is in screen pixels.
+// A finger's position is the screen point given, or else its object's position, which on a screen-space canvas is in
+// screen pixels.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,8 +28,8 @@ namespace UnityEngine.EventSystems
 
         internal static void Reset() { fingers.Clear(); }
 
-        /// Puts a finger down on the object; false if the object cannot be hit.
-        public static bool Down(GameObject go)
+        /// Puts a finger down on the object, at the screen point if one is given; false if the object cannot be hit.
+        public static bool Down(GameObject go, Vector2? at = null)
         {
             if (!Hittable(go)) return false;
             var f = new Finger { target = go };
@@ -36,7 +37,7 @@ namespace UnityEngine.EventSystems
             while (fingers.Exists(x => x.data.pointerId == id)) id++;
             Vector3 p = go.transform.position;
             f.data.pointerId = id;
-            f.data.position = new Vector2(p.x, p.y);
+            f.data.position = at ?? new Vector2(p.x, p.y);
             fingers.Add(f);
             for (Transform t = go.transform; t != null; t = t.parent)
             {
@@ -49,11 +50,12 @@ namespace UnityEngine.EventSystems
             return true;
         }
 
-        /// Lifts the finger that went down on the object; false if none is down on it.
-        public static bool Up(GameObject go)
+        /// Lifts the finger that went down on the object, at the screen point if one is given; false if none is down on it.
+        public static bool Up(GameObject go, Vector2? at = null)
         {
             Finger f = Find(go);
             if (f == null) return false;
+            if (at != null) f.data.position = at.Value;
             fingers.Remove(f);
             if (f.press != null) Execute<IPointerUpHandler>(f.press, h => h.OnPointerUp(f.data));
             if (f.press != null && Hittable(go) && HandlerAbove<IPointerClickHandler>(go) == f.press)

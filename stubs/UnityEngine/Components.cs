@@ -77,15 +77,15 @@ namespace UnityEngine
             get { GameObject go = GameObject.FindWithTag("MainCamera"); return go ? go.GetComponent<Camera>() : null; }
         }
         float Scale { get { return 2 * orthographicSize / Screen.height; } }
+        // Orthographic, along the camera's rotation: screen right and up are the camera's right and up.
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
-            Vector3 c = transform.position;
-            return new Vector3(c.x + (p.x - Screen.width / 2f) * Scale, c.y + (p.y - Screen.height / 2f) * Scale, c.z + p.z);
+            return transform.position + transform.rotation * new Vector3((p.x - Screen.width / 2f) * Scale, (p.y - Screen.height / 2f) * Scale, p.z);
         }
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
-            Vector3 c = transform.position;
-            return new Vector3((p.x - c.x) / Scale + Screen.width / 2f, (p.y - c.y) / Scale + Screen.height / 2f, p.z - c.z);
+            Vector3 v = Quaternion.Inverse(transform.rotation) * (p - transform.position);
+            return new Vector3(v.x / Scale + Screen.width / 2f, v.y / Scale + Screen.height / 2f, v.z);
         }
         public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(p), transform.forward); }
         public void Render() { }
