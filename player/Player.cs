@@ -127,7 +127,7 @@ public static class Player
         return found.gameObject;
     }
 
-    /// What the screen shows: the active objects' texts and images, by path.
+    /// What the screen shows: the active objects' texts, images and buttons, by path.
     public static string Screen()
     {
         var lines = new List<string>();
@@ -139,6 +139,8 @@ public static class Player
                 lines.Add(Path(go.transform) + ": " + text.text);
             if (image != null && image.enabled && image.sprite != null)
                 lines.Add(Path(go.transform) + ": [" + image.sprite.name + "]");
+            if (go.GetComponents<Button>().Any(b => b.enabled))
+                lines.Add(Path(go.transform) + ": (button)");
         }
         return string.Join("\n", lines);
     }
