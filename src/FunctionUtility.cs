@@ -72,6 +72,9 @@ public class FunctionUtility
 
     public static void OpenUIActivity(UIWindowManager.Callback callback = null, object data = null)
     {
+        // Set even when the window failed to open or data was null; set first, since hiding the
+        // shown Normal window retries the automatic pop-up.
+        PlayerSelf.Instance.TodayHasPopActivity = true;
         // data must be a boxed RActivityType, since the cast throws for anything else. The window
         // is then told to show that activity type.
         var win = UIWindowManager.Instance.InvokeUIWindow(WindowID.WindowID_RActivity, true, callback,data);
@@ -84,9 +87,6 @@ public class FunctionUtility
                 recharge.ShowTarget(type);
             }
         }
-
-        // Set even when the window failed to open or data was null.
-        PlayerSelf.Instance.TodayHasPopActivity = true;
     }
 
     public static void OpenUISetting()

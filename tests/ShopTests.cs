@@ -52,7 +52,7 @@ public class ShopTests
     {
         if (GameRun.Elsewhere()) return;
         GameRun.Start();
-        PickHero(1);
+        PickHero(3);
         string before = Wealth();
         GameRun.Tap(Tavern + "mBuyBtn");
         Assert.Contains(Box + "mContent2: 450钻石，仅需30元", Player.Screen());
@@ -61,8 +61,8 @@ public class ShopTests
         AndroidBilling.answerPaid = true;
         GameRun.Tap(Tavern + "mBuyBtn");
         GameRun.Tap(Box + "mBtnOk");
-        Assert.True(Me.HasTargetPartner(10002));
-        Assert.Equal(450 - 300, Me.Diamond);
+        Assert.True(Me.HasTargetPartner(10004));
+        Assert.Equal(0, Me.Diamond);
     }
 
     [Fact]
@@ -145,7 +145,7 @@ public class ShopTests
     {
         if (GameRun.Elsewhere()) return;
         GameRun.Start();
-        GameRun.Tap("UILobby/mFunctionTop/mActivityBtn");
+        GameRun.Tap("UILobby/mFunctionTop/mActivityEnter/mButton");
         string before = Wealth();
         GameRun.Tap(Gifts + "mActivityList/0/mRecharge");
         Assert.Equal(before, Wealth());
@@ -158,7 +158,20 @@ public class ShopTests
         GameRun.Tap(Gifts + "mActivityList/1/mRecharge");
         Assert.Equal(1, Me.mBackPack.GetTotalNumById(10012));
         Assert.False(Open(WindowID.WindowID_RActivity));
-        Assert.Null(GameObject.Find("UILobby/mFunctionTop/mActivityEnter"));
+        Assert.Null(GameObject.Find("UILobby/mFunctionTop/mActivityEnter/mButton"));
+    }
+
+    [Fact]
+    public void TheGiftWindowOpenedOverAnotherWindowIsOneAndCloses()
+    {
+        if (GameRun.Elsewhere()) return;
+        GameRun.Start();
+        GameRun.Tap("UICanvas/PopupUIRoot/UIGuide(Clone)/mJumpBtn");
+        GameRun.Tap("UILobby/mFunctionBottom/mRoleBtn");
+        GameRun.Tap("UILobby/mFunctionTop/mActivityEnter/mButton");
+        Assert.Single(Object.FindObjectsOfType<UIRechargeActivity>());
+        GameRun.Tap(Gifts + "mCloseBtn");
+        Assert.Empty(Object.FindObjectsOfType<UIRechargeActivity>());
     }
 
     [Fact]
@@ -166,7 +179,7 @@ public class ShopTests
     {
         if (GameRun.Elsewhere()) return;
         GameRun.Start();
-        GameRun.Tap("UILobby/mFunctionTop/mXianshiBtn");
+        GameRun.Tap("UILobby/mFunctionTop/mXianshiEnter/mButton");
         string before = Wealth();
         GameRun.Tap("UICanvas/NormalUIRoot/UIXianshiActivity(Clone)/mRechargeBtn");
         Assert.Equal(before, Wealth());
@@ -174,7 +187,7 @@ public class ShopTests
         GameRun.Tap("UICanvas/NormalUIRoot/UIXianshiActivity(Clone)/mRechargeBtn");
         Assert.Equal(1, Me.mBackPack.GetTotalNumById(10009));
         Assert.False(Open(WindowID.WindowID_Xianshi));
-        Assert.Null(GameObject.Find("UILobby/mFunctionTop/mXianshiEnter"));
+        Assert.Null(GameObject.Find("UILobby/mFunctionTop/mXianshiEnter/mButton"));
     }
 
     [Fact]

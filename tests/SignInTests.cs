@@ -10,7 +10,7 @@ public class SignInTests
 
     static void Claim(int dayIndex)
     {
-        GameRun.Tap("UILobby/mFunctionTop/m7MarkBtn");
+        GameRun.Tap("UILobby/mFunctionTop/m7MarkEnter/mButton");
         GameRun.Tap(Mark + dayIndex + "/mBtn");
     }
 
