@@ -90,14 +90,17 @@ public static class Player
                 Engine.Frame();
                 return "";
             case "key":
-                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
+                if (!Enum.TryParse(arg, true, out KeyCode key))
+                    return "no key named " + arg;
                 Input.Press(key);
                 Engine.Frame();
                 Input.Release(key);
                 Engine.Frame();
                 return "";
             case "wait":
-                Engine.Frames(int.Parse(arg));
+                if (!int.TryParse(arg, out int frames))
+                    return "not a number of frames: " + arg;
+                Engine.Frames(frames);
                 return "";
             case "screen":
                 return Screen();
@@ -118,7 +121,9 @@ public static class Player
         foreach (string part in path.Split('/'))
         {
             string[] name = part.Split('#');
-            int n = name.Length > 1 ? int.Parse(name[1]) : 1;
+            int n = 1;
+            if (name.Length > 1 && !int.TryParse(name[1], out n))
+                return null;
             found = level.Where(t => t.name == name[0] && t.gameObject.activeInHierarchy).Skip(n - 1).FirstOrDefault();
             if (found == null)
                 return null;
@@ -127,7 +132,7 @@ public static class Player
         return found.gameObject;
     }
 
-    /// What the screen shows: the active objects' texts, images and buttons, by path.
+    /// What the screen shows: the active objects' texts, images and what takes a click (buttons, click listeners), by path.
     public static string Screen()
     {
         var lines = new List<string>();
@@ -139,7 +144,7 @@ public static class Player
                 lines.Add(Path(go.transform) + ": " + text.text);
             if (image != null && image.enabled && image.sprite != null)
                 lines.Add(Path(go.transform) + ": [" + image.sprite.name + "]");
-            if (go.GetComponents<Button>().Any(b => b.enabled))
+            if (go.GetComponents<Component>().Any(c => c is IPointerClickHandler && (!(c is Behaviour b) || b.enabled)))
                 lines.Add(Path(go.transform) + ": (button)");
         }
         return string.Join("\n", lines);
