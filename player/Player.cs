@@ -144,7 +144,7 @@ public static class Player
                 lines.Add(Path(go.transform) + ": " + text.text);
             if (image != null && image.enabled && image.sprite != null)
                 lines.Add(Path(go.transform) + ": [" + image.sprite.name + "]");
-            if (go.GetComponents<Component>().Any(c => c is IPointerClickHandler && (!(c is Behaviour b) || b.enabled)))
+            if (Pointer.TakesClick(go))
                 lines.Add(Path(go.transform) + ": (button)");
         }
         return string.Join("\n", lines);

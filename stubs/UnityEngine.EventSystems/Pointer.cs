@@ -72,6 +72,9 @@ namespace UnityEngine.EventSystems
             return true;
         }
 
+        /// Whether the object itself has a click handler that a click reaches (the player's `screen` lists it).
+        public static bool TakesClick(GameObject go) { return Handlers<IPointerClickHandler>(go).Count > 0; }
+
         static Finger Find(GameObject go) { return fingers.Find(x => ReferenceEquals(x.target, go)); }
 
         static bool Hittable(GameObject go)
