@@ -358,8 +358,8 @@ public class GuideManager
 
                         if (item.addiProps == 0)
                         {
-                            RunGuideAction(item);
                             item.state = GuideItemState.Ing;
+                            RunGuideAction(item);
                             passStep = true;
                         }
                         else
@@ -367,8 +367,8 @@ public class GuideManager
                             bool exist = PlayerSelf.Instance.mBackPack.CheckItemExist(item.addiProps);
                             if (exist)
                             {
-                                RunGuideAction(item);
                                 item.state = GuideItemState.Ing;
+                                RunGuideAction(item);
                                 passStep = true;
                             }
                             else
@@ -478,8 +478,8 @@ public class GuideManager
                                 {
                                     if (itemTem.triggerEvent == TriggerEvent.LobbySceneLoaded)
                                     {
-                                        RunGuideAction(itemTem);
                                         itemTem.state = GuideItemState.Ing;
+                                        RunGuideAction(itemTem);
                                     }
                                 }
 
@@ -507,8 +507,8 @@ public class GuideManager
                             {
                                 if (itemTem.triggerEvent == TriggerEvent.LobbySceneLoaded)
                                 {
-                                    RunGuideAction(itemTem);
                                     itemTem.state = GuideItemState.Ing;
+                                    RunGuideAction(itemTem);
                                 }
                             }
                             if (itemTem != null)
@@ -580,6 +580,7 @@ public class GuideManager
         if (gc != null)
         {
             gc.isOver = true;
+            gc.GetCurItem().state = GuideItemState.End;
             UIWindowManager.Instance.HideUIWindow(WindowID.WindowID_Guide);
             curInIng = false;
             // Same hand-off as in CheckTrigger: the next chain's current item starts at once only
@@ -592,8 +593,8 @@ public class GuideManager
                 {
                     if (itemTem.triggerEvent == TriggerEvent.LobbySceneLoaded)
                     {
-                        RunGuideAction(itemTem);
                         itemTem.state = GuideItemState.Ing;
+                        RunGuideAction(itemTem);
                     }
                 }
                 if (itemTem != null)

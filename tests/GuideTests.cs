@@ -65,6 +65,21 @@ public class GuideTests
     }
 
     [Fact]
+    public void AStepWhoseTargetIsMissingSkipsItsChainAndTheNextChainRuns()
+    {
+        if (GameRun.Elsewhere()) return;
+        GameRun.Start();
+        PlayerSelf.Instance.mBackPack.DeleteProp(10001, 1); // the gift that the bag step points at
+        PlayerSelf.Instance.mBackPack.ItemAddById(10002, 10);
+        GameRun.Tap("UILobby/mFunctionBottom/mBagBtn");
+        GameRun.Frames(20);
+        Assert.False(Pointing());
+        Assert.True(PlayerSelf.Instance.mGuide[0].isOver);
+        GameRun.Tap(Bag + "/mCloseBtn");
+        Assert.True(Pointing());
+    }
+
+    [Fact]
     public void TheFirstFightChainEndsOnTheRightKeyAndClearsTheFirstFightFlag()
     {
         if (GameRun.Elsewhere()) return;
