@@ -462,9 +462,10 @@ public class GuideManager
                     }
 
                     // After a step moves, the next step to show is chosen. It is the next chain's
-                    // current item when this chain finished, and otherwise this chain's new
-                    // current item. That step starts at once only if its trigger is
-                    // LobbySceneLoaded, and curInIng then follows whether it is showing.
+                    // current item when this chain finished, unless that chain is already over,
+                    // and otherwise this chain's new current item. That step starts at once only
+                    // if its trigger is LobbySceneLoaded, and curInIng then follows whether it is
+                    // showing.
                     if (passStep == true)
                     {
                         curInIng = false;
@@ -473,7 +474,7 @@ public class GuideManager
                             if (index < gcList.Count - 1)
                             {
                                 GuideChain gcTem = gcList[index + 1];
-                                GuideItem itemTem = gcTem.GetCurItem();
+                                GuideItem itemTem = gcTem.isOver ? null : gcTem.GetCurItem();
                                 if (itemTem != null)
                                 {
                                     if (itemTem.triggerEvent == TriggerEvent.LobbySceneLoaded)
@@ -588,7 +589,7 @@ public class GuideManager
             if (index < gcList.Count - 1)
             {
                 GuideChain gcTem = gcList[index + 1];
-                GuideItem itemTem = gcTem.GetCurItem();
+                GuideItem itemTem = gcTem.isOver ? null : gcTem.GetCurItem();
                 if (itemTem != null)
                 {
                     if (itemTem.triggerEvent == TriggerEvent.LobbySceneLoaded)
