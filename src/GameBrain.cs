@@ -433,7 +433,7 @@ public class GameBrain
             return;
         }
         Partner p = RoleUtility.GetCurControlPartner();
-        PartnerInfo pInfo = PlayerSelf.Instance.GetPartnerInfo(p.EId);
+        PartnerInfo pInfo = p == null ? null : PlayerSelf.Instance.GetPartnerInfo(p.EId);
         if (pInfo != null)
         {
             AddExp(pInfo, num);
