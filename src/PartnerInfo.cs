@@ -104,9 +104,9 @@ public class PartnerInfo
     /// </summary>
     public PartnerInfo(DataHero data)
     {
-        mEditId = data.id;
         if (data != null)
         {
+            mEditId = data.id;
             mName = data.HeroName;
             mMaxLevel = data.maxLevel;
             mModelName = data.model;
