@@ -36,8 +36,8 @@ public class TestAni : MonoBehaviour {
 			if (animationState.wrapMode == WrapMode.Loop)
 			{
 				// A looping clip wraps around: with a length of 1 and 2.3 elapsed, the time
-				// becomes 0.3. Other clips hold on their last frame.
-				while (ellapsed > mDuration)
+				// becomes 0.3. Other clips hold on their last frame; a zero-length clip never wraps.
+				while (mDuration > 0 && ellapsed > mDuration)
 				{
 					ellapsed -= mDuration;
 				}
