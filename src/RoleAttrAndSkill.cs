@@ -81,6 +81,11 @@ public class RoleAttrAndSkill : MonoBehaviour
                 ++i;
             }
         }
+        // Grids past the partner's skills are emptied, so none keeps the previous partner's skill.
+        for (; i < 4; ++i)
+        {
+            mSkillGrids[i].SetSkill(null, true);
+        }
         // The upgrade button shows if any skill shown passes CheckCanUpdate.
         mUpdate.gameObject.SetActive(showUpDate);
     }

@@ -85,7 +85,12 @@ public class RoleEquipBase : MonoBehaviour
             return;
         }
 
-        // Grids whose part is missing from the new list keep what they showed before.
+        // Grids are emptied first, so a part missing from the new list shows nothing.
+        foreach (EquipGrid eg in mEquipGrids)
+        {
+            eg.SetEquipment(null);
+            eg.SetSelect(false);
+        }
         foreach (Equipment e in mEquips)
         {
             switch (e.SType)

@@ -22,6 +22,9 @@ public class HeroTests
     {
         if (GameRun.Elsewhere()) return;
         GameRun.Start();
+        // the second hero's row lacks its last two skills and its ring
+        DataHero row = DataCache.GetHeroById(10002);
+        row.skill_5 = row.skill_6 = row.equip_4 = 0;
         PlayerSelf.Instance.AddPartner(10002, 1, false);
         GameRun.Tap("UILobby/mFunctionBottom/mRoleBtn");
         Assert.True(UIWindowManager.Instance.CheckUIIsOpen(WindowID.WindowID_Role));
@@ -32,7 +35,12 @@ public class HeroTests
         Assert.Equal(2, GameObject.Find(Role + "/mTabPanel").GetComponentsInChildren<TabItem>().Length);
         // the unselected tab goes first among its siblings: tapping it shows the second hero
         GameRun.Tap(Role + "/mTabPanel/RoleTabItem(Clone)/touchImg");
-        Assert.Contains(Role + "/mTabPanel/mEquipScript/mName: 影刺", Player.Screen());
+        screen = Player.Screen();
+        Assert.Contains(Role + "/mTabPanel/mEquipScript/mName: 影刺", screen);
+        // the grids it has no skill or ring for show nothing of the first hero's
+        Assert.Contains(Role + "/mTabPanel/mAttrAndSkillScript/mSkillGrids/2/mName: ", screen);
+        Assert.DoesNotContain(Role + "/mTabPanel/mAttrAndSkillScript/mSkillGrids/3/mName", screen);
+        Assert.DoesNotContain(Role + "/mTabPanel/mEquipScript/mEquipGrids/3/mIcon", screen);
     }
 
     [Fact]
