@@ -126,8 +126,8 @@ public class RoleEquipStrengthNew : MonoBehaviour
             {
                 break;
             }
-            curLevel = de.level;
-            maxLevel = de.levelMax;
+            curLevel = de2.level;
+            maxLevel = de2.levelMax;
         }
 
         // Experience beyond the total is clamped so the result is never negative.

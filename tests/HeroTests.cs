@@ -48,6 +48,7 @@ public class HeroTests
     {
         if (GameRun.Elsewhere()) return;
         string save = GameRun.Start();
+        DataCache.GetEquipById(1010020).expneed = 300; // the cap's own row is no step toward the cap
         Bag.ItemAddById(10002, 2);
         Bag.ItemAddById(10003, 1);
         GameRun.Tap("UILobby/mFunctionBottom/mStrengthBtn");
