@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class PartnerInfoManager : MonoBehaviour
+public class PartnerInfoManager
 {
 
     private static PartnerInfoManager instance;
