@@ -139,6 +139,8 @@ public class CaptureScreen : MonoBehaviour
 		string filename = Application.dataPath + "/../Image/"  + animationClipName + num.ToString() +".png";  
 
 		System.IO.File.WriteAllBytes(filename, bytes); 
+		// 截图只为写文件，帧末释放
+		GameObject.Destroy(screenShot);
 		return screenShot;
 	}
 }
