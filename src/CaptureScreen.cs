@@ -52,8 +52,6 @@ public class CaptureScreen : MonoBehaviour
 		Debug.LogError ("aniL:"+aniLength);
 		float curTime = startFrame / frameRate;
 		num = 0;
-		//从0开始截屏
-		curTime = 0.0f;
 		
 		while ( curTime <= aniLength )
 		{
@@ -71,7 +69,7 @@ public class CaptureScreen : MonoBehaviour
 			CaptureCamera(camera, new Rect ( 0 , 0 , Screen.width , Screen.height ));
 			
 			num ++;
-			curTime = num / frameRate;
+			curTime = (startFrame + num) / frameRate;
 		}
 		Debug.LogError("Over总共"+num+"帧");
 	}
