@@ -21,9 +21,11 @@ public class FubenManager
 		public void AddItem (FubenItem item)
 		{
 				if (item != null) {
-						// A repeated id replaces the stored item.
+						// A repeated id replaces the stored item and keeps its one place in the id list.
 						fubenMap [item.id] = item;
-						fbIdList.Add (item.id);
+						if (!fbIdList.Contains (item.id)) {
+								fbIdList.Add (item.id);
+						}
 				}
 		}
 
