@@ -29,6 +29,7 @@ public class RoleEquipJinJie : MonoBehaviour
     private void Awake()
     {
     	EventTriggerListener.Get(mJinJieBtn.gameObject).onClick = OnJinJieClick;
+    	EventTriggerListener.Get(mCailiaoTouch.gameObject).onClick = OnCailiaoTouchClick;
     }
 	
     public void SetJinJieEquip(Equipment equip)
