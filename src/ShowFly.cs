@@ -46,7 +46,7 @@ public class ShowFly : MonoBehaviour {
 		// With _H -0.6 and _V 1.4, from (0, 0) the peak is (-0.6, 1.4) and the landing is (-1.2,
 		// Vsrc), followed by a 0.3 rise and a return.
 		path[0]=new Vector3(_H,_V,0) + transform.position;
-		path[1]=new Vector3(_H*2 + transform.position.x,_Vsrc,0);
+		path[1]=new Vector3(_H*2 + transform.position.x,_Vsrc,transform.position.z);
 		
 		path[2]=path[1] + new Vector3(0,_Vup,0);
 		path[3]=path[1];
@@ -82,7 +82,7 @@ public class ShowFly : MonoBehaviour {
 		transform.DOKill();
 
 		path[0]=new Vector3(_H,_V,0) + transform.position;
-		path[1]=new Vector3(_H*2 + transform.position.x,_Vsrc,0);
+		path[1]=new Vector3(_H*2 + transform.position.x,_Vsrc,transform.position.z);
 
 		path[2]=path[1] + new Vector3(0,_Vup,0);
 		path[3]=path[1];
