@@ -325,7 +325,7 @@ public class GameBrain
                 // the cap stopped the loop stay in the backpack.
                 for (int i = 0; i < usedItems.Count; i++)
                 {
-                    TDController.Instance.useItem(usedItems[i].Name, usedItems[i].Number);
+                    TDController.Instance.useItem(usedItems[i].Name, 1);
                     PlayerSelf.Instance.mBackPack.DeleteProp(usedItems[i].EditId, 1);
                 }
                 PlayerSelf.Instance.Save();
