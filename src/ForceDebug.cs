@@ -12,7 +12,8 @@ public class ForceDebug : MonoBehaviour
 	void Start ()
     {
         DOTween.Init();
-        // Slot 0 holds the start position, and each raycast hit from a click is appended after it.
+        // Slot 0 holds the start position, and each raycast hit from a click is appended after it
+        // while a slot is left.
         arr[0] = this.transform.position;
         length++;
     }
@@ -23,7 +24,7 @@ public class ForceDebug : MonoBehaviour
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hitInfo;
-            if (Physics.Raycast(ray, out hitInfo))
+            if (length < arr.Length && Physics.Raycast(ray, out hitInfo))
             {
                 arr[length] = hitInfo.point;
                 length++;
