@@ -55,6 +55,7 @@ public class Client  {
             else
             {
                 Debug.LogError(id + " scene is not exist");
+                return;
             }            
         }       
 
