@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 public class TDController : MonoBehaviour
@@ -84,8 +85,13 @@ public class TDController : MonoBehaviour
 		if (startOver) {
 			TDGAVirtualCurrency.OnReward (amount , reason);
 		} else {
-			Invoke ("onRewardVirtualCurrency" , 5.0f );
+			StartCoroutine (rewardLater (amount , reason));
 		}
+	}
+
+	IEnumerator rewardLater ( double amount , string reason ) {
+		yield return new WaitForSeconds (5.0f);
+		onRewardVirtualCurrency (amount , reason);
 	}
 	
 	public void updateLevel (int level) {
