@@ -104,7 +104,7 @@ public class SkillChain
 
     /// <summary>
     /// Restores a deserialized chain from its Id, and mLevel keeps its deserialized value. Skills
-    /// and flags are appended, so call this once per instance.
+    /// and flags are rebuilt, so a repeat call, as after awakening, holds each once.
     /// </summary>
     public void InitById(int index, PartnerInfo pInfo=null)
     {
@@ -113,6 +113,8 @@ public class SkillChain
         DataSkillChain data = DataCache.GetSkillChainById(Id);
         if (data != null)
         {
+            mSkills.Clear();
+            mSkillsAuto.Clear();
             mCdTimeDefault = (float)data.cd;
             mIcon = data.icon;
             mName = data.name;

@@ -152,6 +152,7 @@ public class ShopTests
         AndroidBilling.answerPaid = true;
         GameRun.Tap(Gifts + "mActivityList/0/mRecharge");
         Assert.True(Me.GetPartnerInfo(10001).JueXing && Me.mRActivityJueXing);
+        Assert.Equal(6, Me.GetPartnerInfo(10001).SkillChains[1].mSkillsAuto.Count); // the reload holds each skill once
         GameRun.Tap(Gifts + "mArrowRight");
         GameRun.Tap(Gifts + "mActivityList/2/mRecharge");
         Assert.Equal(1020078, Me.GetPartnerInfo(10001).GetEquipByType(EPartType.Wuqi).EditId);
