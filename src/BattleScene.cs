@@ -321,6 +321,9 @@ public class BattleScene : GameScene
         DataMonster monster = DataCache.GetMonsterById(m.mMonsterId);
         if (monster == null)
         {
+            // A monster without data is not spawned, so it leaves the wave size that EnemyDie
+            // counts toward.
+            mEnemyTotalCurWave--;
             return;
         }
 
@@ -409,9 +412,14 @@ public class BattleScene : GameScene
             else
             {
                 // One more interval passes after the last monster spawns before spawning stops.
-                // The index is rewound for the next wave.
+                // The index is rewound for the next wave. A wave with no monster data spawned
+                // nothing that could die, so it ends here.
                 mMonsterCreateStart = false;
                 mMonsterIndex = 0;
+                if (mEnemyTotalCurWave <= 0)
+                {
+                    EnemyDieOver();
+                }
             }
         }
     }

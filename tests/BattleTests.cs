@@ -327,6 +327,20 @@ public class BattleTests
     }
 
     [Fact]
+    public void AWaveOfMonstersWithoutDataIsPassedAndTheStageWon()
+    {
+        if (GameRun.Elsewhere()) return;
+        GameRun.Start();
+        foreach (MonsterInfo m in DataCache.GetMonsterGroupById(1012).mMonstersList) m.mMonsterId = 1;
+        EnterStage(0);
+        MeetTheWave();
+        Fight(() => Roles.GetAllAliveEnemyCount() == 0);
+        Player.Run("down UIBattle/mDirectionkey/DirectionKeyRight");
+        for (int i = 0; i < 600 && !Ended(); i++) GameRun.Frames(1);
+        Assert.True(Ended());
+    }
+
+    [Fact]
     public void TheBossKillTakesItsWaveAndWinsTheStage()
     {
         if (GameRun.Elsewhere()) return;
