@@ -286,6 +286,7 @@ public class BattleScene : GameScene
             data.mRes = p.ModelName;
             data.mDangerousRange = p.DangerousRange;
             data.mIsShortRange = p.IsShortRange;
+            data.mType = EntityType.Player;
             data.mCamp = RoleCamp.CampOne;
             data.mPos = new Vector3(0, 0, GetRandomBornPositionZ(3.0f));
             data.mScale = 1.0f;

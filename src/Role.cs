@@ -174,11 +174,11 @@ public class Role
         // tag. Any other type is left with the prefab's own tag and layer.
         if( mData.mType == default( EntityType ) ) {
             mRoleGO.tag = Global.EnemyTag;
-            mRoleGO.layer = LayerMask.NameToLayer( Global.PlayerLayer );
+            mRoleGO.layer = LayerMask.NameToLayer( Global.EnemyLayer );
         }
         else if( mData.mType == EntityType.Player ) {
             mRoleGO.tag = Global.PlayerTag;
-            mRoleGO.layer = LayerMask.NameToLayer( Global.EnemyLayer );
+            mRoleGO.layer = LayerMask.NameToLayer( Global.PlayerLayer );
         }
         
         // The position is local to the shared role layer transform, so mData.mPos is relative to

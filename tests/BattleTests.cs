@@ -89,6 +89,8 @@ public class BattleTests
         Assert.True(Hero.GetPositionZ() > 6);
         GameRun.Frames(30);
         Assert.Equal(2, Roles.GetAllAliveEnemyCount());
+        Assert.Equal(LayerMask.NameToLayer("Enemy"), Roles.GetAllAliveEnemy()[0].mRoleGO.layer);
+        Assert.Equal(LayerMask.NameToLayer("Player"), Hero.mRoleGO.layer);
         for (int i = 0; i < 300 && Hero.mRoleBattleAttr.Hp == Hero.mRoleBattleAttr.HpMax; i++) GameRun.Frames(1);
         Assert.Contains("UIBattle/mPartnerHead/mHpValueLeft: " + Hero.mRoleBattleAttr.Hp, Player.Screen());
         Assert.True(Hero.mRoleBattleAttr.Hp < Hero.mRoleBattleAttr.HpMax);
