@@ -48,9 +48,6 @@ public class VictoryDialog : MonoBehaviour
             {
                 mDropGrids[i].gameObject.SetActive(false);
             }
-            // With no drops this returns early, so the next-button check and the guide
-            // notification below are skipped.
-            return;
         }
         else
         {

@@ -121,6 +121,21 @@ public class BattleTests
         Assert.NotNull(Hero);
     }
 
+    [Fact]
+    public void AVictoryWithoutDropsOnAStageWithNoNextOneShowsNoNextButton()
+    {
+        if (GameRun.Elsewhere()) return;
+        GameRun.Start();
+        DataCache.GetFubenById(10001).nextId = 0;
+        foreach (int group in new[] { 1011, 1012 })
+            foreach (MonsterInfo m in DataCache.GetMonsterGroupById(group).mMonstersList) m.mDrops = "";
+        EnterStage(0);
+        Fight(Ended);
+        GameRun.Frames(120);
+        Assert.True(GameObject.Find("UIBattle/mVictoryDlg/mAgainBtn"));
+        Assert.False(GameObject.Find("UIBattle/mVictoryDlg/mNextBtn"));
+    }
+
     /// Walks into the next wave and stands there with 1 HP until the monsters kill the hero.
     static void DieInTheWave()
     {
