@@ -242,6 +242,7 @@ public class RoleAnimationControl
         mBoxAniName = boxAni;
 
         anim.wrapMode = isLoop ? WrapMode.Loop : WrapMode.Once;
+        mPlayOver = false;
 
         // time is the wanted duration, and speed is length / time capped at 1, so a clip can be
         // slowed but never sped up. For example, length 2 and time 4 give speed 0.5 and return 1.
@@ -253,7 +254,6 @@ public class RoleAnimationControl
             return ani.speed * ani.length;
         }
 
-        mPlayOver = false;
         return 1;
     }
 
