@@ -138,6 +138,8 @@ public class RoleAnimationControl
         {
             mainAni.Stop();
         }
+        // A stopped clip is no longer the current one, so starting it again replays it.
+        mAniName = string.Empty;
 
         if (effAni1 != null)
         {
