@@ -44,6 +44,8 @@ public class BattleUIAttackBtn : BattleUISkillBtn{
     void OnDisable()
     {
         RemoveAllListeners();
+        // A disabled button gets no release, so a press held into the disable ends here.
+        mIsPress = false;
     }
 
     void OnPressed(GameObject go)
