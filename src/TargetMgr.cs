@@ -51,7 +51,7 @@ public class TargetMgr
 		foreach( Collider c in results )
 		{
 			// Only colliders named exactly BeHitBox that carry a HitBoxTrigger count. Living roles
-			// of a hittable camp are kept in OverlapSphere order.
+			// of a hittable camp are kept, nearest first (sorted below).
 			if( c.name == "BeHitBox" )
 			{
 				HitBoxTrigger box = c.gameObject.GetComponent<HitBoxTrigger>();
@@ -65,6 +65,8 @@ public class TargetMgr
 				}
 			}
 		}
+		Vector3 pos = mOwner.mRoleGO.transform.position;
+		mTargetList.Sort((a, b) => (a.mRoleGO.transform.position - pos).magnitude.CompareTo((b.mRoleGO.transform.position - pos).magnitude));
 	}
 	
 	//-----------------------------------------
