@@ -53,7 +53,7 @@ public class FollowTarget : MonoBehaviour {
 
      public void SetMoveImmidately()
      {
-         Vector3 target = new Vector3(baseX, baseY, this.target.position.z + offset.x); //目标
+         Vector3 target = new Vector3(baseX, baseY, this.target.position.z + offset.z); //目标
          target = CheckRegionLegal(target);
 
          transform.position = target;
@@ -83,7 +83,7 @@ public class FollowTarget : MonoBehaviour {
 		if(follow == false || this.target == null)
 			return;
 		
-         Vector3 target = new Vector3(baseX, baseY, this.target.position.z + offset.x); //目标
+         Vector3 target = new Vector3(baseX, baseY, this.target.position.z + offset.z); //目标
 
          // With isNormal false the z bound is skipped.
          if (isNormal)
