@@ -18,11 +18,12 @@ public class SkillPanel : MonoBehaviour
 	void Awake ()
     {
         canvasGroup = GetComponent<CanvasGroup>();
+        // Set here, not in Start, so a fade asked for before Start keeps its target.
+        alphaCur = canvasGroup.alpha;
+        alphaTarget = alphaCur;
 	}
 	
 	void Start () {
-        alphaCur = canvasGroup.alpha;
-        alphaTarget = alphaCur;
     }
 	
 	// Update is called once per frame
