@@ -72,6 +72,10 @@ public class HeadPanel : MonoBehaviour
             }
         }
         if (slideImmediately)
+        {
             curHp = targetHp;
+            if (HpProgress)
+                HpProgress.value = curHp;
+        }
     }
 }
