@@ -148,11 +148,10 @@ public class JoyTouch : MonoBehaviour, IPointerClickHandler, IPointerDownHandler
         if (count > 1)
         {
             // Double tap: second release within 0.4 s of the first press and second start no more
-            // than 20 pixels right of or above the first; moves in the negative direction always
-            // pass.
+            // than 20 pixels from the first along each axis.
             float dt = touchDatas[1].endTime - touchDatas[0].startTime;
-            float dx = touchDatas[1].startX - touchDatas[0].startX;
-            float dy = touchDatas[1].startY - touchDatas[0].startY;
+            float dx = Mathf.Abs(touchDatas[1].startX - touchDatas[0].startX);
+            float dy = Mathf.Abs(touchDatas[1].startY - touchDatas[0].startY);
             if (dt > doubleClickTime)
             {
                 DebugUtility.Log("DoubleClickFailed time");
