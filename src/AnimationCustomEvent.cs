@@ -94,10 +94,10 @@ public class AnimationCustomEvent : MonoBehaviour {
 
     public void stopEvent(float shake)
     {
-        // Freezes 10 frames, then shakes the camera by a fixed 0.3.
+        // Freezes 10 frames, then shakes the camera by the event's strength.
         TimeFrozen.Instance.FrozenFrames(10);
         BgMove bgmove = ToolUtility.getBgmove();
-        bgmove.shakeCamera(0.3f);
+        bgmove.shakeCamera(shake);
     }
 
     public void ChangeDirectionForce()
