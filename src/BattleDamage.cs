@@ -267,7 +267,6 @@ public class BattleDamage
             GameBrain.Instance.KilledTarget(attacker, beAttacker, true);
             return true;
         }
-        result.mHitType = BattleHitResultType.Normal;
         if (result.mHitType == BattleHitResultType.Miss)
         {
             PostDamageResult(attacker, beAttacker, skill, result);
