@@ -103,7 +103,6 @@ public class ProgressForBoss : MonoBehaviour
         {
             index = sprCount - 1;
             Debug.LogError("Must set more line Sprites");
-            return;
         }
 
         fillObj.sprite = mLineSprites[index];
