@@ -19,8 +19,8 @@ public class WarningColor : MonoBehaviour {
 		
 		public void SetEffectStart(bool isStart)   
 		{
-				// Every call restarts the timing from zero.
-				mWarningEllapsed = 0;
+				// Starting restarts the timing from zero; stopping returns to idle.
+				mWarningEllapsed = isStart ? 0 : -1;
 		}
 	
 		private void WaringColorChange(float deltaTime)
