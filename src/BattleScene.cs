@@ -413,11 +413,11 @@ public class BattleScene : GameScene
             else
             {
                 // One more interval passes after the last monster spawns before spawning stops.
-                // The index is rewound for the next wave. A wave with no monster data spawned
-                // nothing that could die, so it ends here.
+                // The index is rewound for the next wave. Monsters without data have left the wave
+                // size, so a wave whose spawned monsters are all dead by now ends here.
                 mMonsterCreateStart = false;
                 mMonsterIndex = 0;
-                if (mEnemyTotalCurWave <= 0)
+                if (mEnemyDieCurWave >= mEnemyTotalCurWave)
                 {
                     EnemyDieOver();
                 }
