@@ -751,7 +751,9 @@ public class Role
         // The result is clamped to [0, HpMax]. With Hp 80 and max 100, +50 gives 100 and -200
         // gives 0. Reaching 0 makes IsDead true.
         mRoleBattleAttr.Hp = Mathf.Clamp(newHp, 0, mRoleBattleAttr.HpMax);
-        mRoleControl.SetHpValue(mRoleBattleAttr.Hp);
+        if( mRoleControl != null ) {
+            mRoleControl.SetHpValue(mRoleBattleAttr.Hp);
+        }
     }
 
     /// <summary>
