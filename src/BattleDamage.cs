@@ -77,7 +77,7 @@ public class BattleDamage
         float hurtHp = GameCalculate.Instance.GetSkillChainDamageInBattle(attacker, beAttacker, skill);
         if (result.mHitType == BattleHitResultType.Crit)
         {
-            hurtHp *= 2f;
+            hurtHp *= Global.CritDamageRatio;
         }
         result.mDamage = hurtHp;
         result.mHitBreak = GameCalculate.Instance.GetSkillCanHitBreakState(attacker, beAttacker, skill, result.mHitType);
@@ -90,16 +90,16 @@ public class BattleDamage
     /// </summary>
     private BattleHitResultType CalcRoleHitResultType(Role attacker, Role beAttacker)
     {
-        float num = 1f;
-        float num2 = Mathf.Max(0f, attacker.mRoleBattleAttr.Crit);
+        float hitRate = 1f;
+        float critRate = Mathf.Max(0f, attacker.mRoleBattleAttr.Crit);
         float value;
         value = UnityEngine.Random.value;
-        if (value > num)
+        if (value > hitRate)
         {
             return BattleHitResultType.Miss;
         }
         value = UnityEngine.Random.value;
-        if (value <= num2)
+        if (value <= critRate)
         {
             return BattleHitResultType.Crit;
         }
@@ -114,8 +114,8 @@ public class BattleDamage
     {
         if (!(role is Partner))
         {
-            AIControl component = role.mRoleGO.GetComponent<AIControl>();
-            component.mAIActionQueue.ClearAction();
+            AIControl aiControl = role.mRoleGO.GetComponent<AIControl>();
+            aiControl.mAIActionQueue.ClearAction();
         }
     }
 
@@ -187,24 +187,24 @@ public class BattleDamage
                 PostDamageResult(shootObj.mOwner, beAttacker, skill, result);
                 return true;
             }
-            Direction mDir = Direction.Null;
-            Direction dir = Direction.Null;
-            // mDir is the push direction. The target turns to face the opposite way, back toward
+            Direction pushDir = Direction.Null;
+            Direction faceDir = Direction.Null;
+            // pushDir is the push direction. The target turns to face the opposite way, back toward
             // where the shot came from.
             if (shootObj.mDir == Direction.Right)
             {
-                mDir = Direction.Right;
-                dir = Direction.Left;
+                pushDir = Direction.Right;
+                faceDir = Direction.Left;
             }
             else
             {
-                mDir = Direction.Left;
-                dir = Direction.Right;
+                pushDir = Direction.Left;
+                faceDir = Direction.Right;
             }
             // A skill with HitEType 0 breaks the state but plays no reaction, hit lag or AI reset.
             if (skill.HitEType != 0)
             {
-                beAttacker.MakeADirection(dir);
+                beAttacker.MakeADirection(faceDir);
                 beAttacker.mBattleHitLag.SetHitLag(config.mHitLagTime);
                 // Without vertical speed, a grounded target is pushed back, and a target already
                 // in the air stays in hurt-fly so the juggle continues.
@@ -212,20 +212,20 @@ public class BattleDamage
                 {
                     if (!beAttacker.IsInBeHitFly())
                     {
-                        RoleHurtBackEnterData enterData = new RoleHurtBackEnterData(mDir, config.mZSpeed, true);
+                        RoleHurtBackEnterData enterData = new RoleHurtBackEnterData(pushDir, config.mZSpeed, true);
                         beAttacker.fsm.ChangeSingleState(new RoleStateHurtBack(enterData, beAttacker.fsm));
                         MonsterAiControl(beAttacker);
                     }
                     else
                     {
-                        RoleHurtFlyEnterData enterData2 = new RoleHurtFlyEnterData(config.mZSpeed, config.mYSpeed, mDir, 0.5f);
+                        RoleHurtFlyEnterData enterData2 = new RoleHurtFlyEnterData(config.mZSpeed, config.mYSpeed, pushDir, 0.5f);
                         beAttacker.fsm.ChangeSingleState(new RoleStateHurtFly(enterData2, beAttacker.fsm));
                         MonsterAiControl(beAttacker);
                     }
                 }
                 else
                 {
-                    RoleHurtFlyEnterData enterData2 = new RoleHurtFlyEnterData(config.mZSpeed, config.mYSpeed, mDir, 0.5f);
+                    RoleHurtFlyEnterData enterData2 = new RoleHurtFlyEnterData(config.mZSpeed, config.mYSpeed, pushDir, 0.5f);
                     beAttacker.fsm.ChangeSingleState(new RoleStateHurtFly(enterData2, beAttacker.fsm));
                     MonsterAiControl(beAttacker);
                 }
@@ -278,49 +278,49 @@ public class BattleDamage
                 PostDamageResult(attacker, beAttacker, skill, result);
                 return true;
             }
-            Direction mDir = Direction.Null;
-            Direction dir = Direction.Null;
-            float z = beAttacker.mRoleGO.transform.position.z;
-            float z2 = attacker.mRoleGO.transform.position.z;
+            Direction pushDir = Direction.Null;
+            Direction faceDir = Direction.Null;
+            float targetZ = beAttacker.mRoleGO.transform.position.z;
+            float attackerZ = attacker.mRoleGO.transform.position.z;
             // A target at or beyond the hitting role on Z is pushed Right and turned Left to face
             // it. Equal Z counts as Right.
-            if (z >= z2)
+            if (targetZ >= attackerZ)
             {
-                mDir = Direction.Right;
-                dir = Direction.Left;
+                pushDir = Direction.Right;
+                faceDir = Direction.Left;
             }
             else
             {
-                mDir = Direction.Left;
-                dir = Direction.Right;
+                pushDir = Direction.Left;
+                faceDir = Direction.Right;
             }
             // When HitDir is 0, the push follows the hitting role's facing instead of the relative
             // position. The target's facing then depends on the sign of mZSpeed: a forward push
             // (mZSpeed of 0 or more) turns it to face back the other way.
             if (skill.HitDir == 0)
             {
-                mDir = attacker.mRoleGO.GetComponent<RoleControl>().CurDir;
+                pushDir = attacker.mRoleGO.GetComponent<RoleControl>().CurDir;
                 if (attacker.mRoleGO.GetComponent<RoleControl>().CurDir == Direction.Right)
                 {
                     if (config.mZSpeed >= 0f)
                     {
-                        dir = Direction.Left;
+                        faceDir = Direction.Left;
                     }
                     else
                     {
-                        dir = Direction.Right;
+                        faceDir = Direction.Right;
                     }
                 }
                 else if (config.mZSpeed >= 0f)
                 {
-                    dir = Direction.Right;
+                    faceDir = Direction.Right;
                 }
                 else
                 {
-                    dir = Direction.Left;
+                    faceDir = Direction.Left;
                 }
             }
-            beAttacker.MakeADirection(dir);
+            beAttacker.MakeADirection(faceDir);
             if (Mathf.Approximately(config.mYSpeed, 0f))
             {
                 if (!beAttacker.IsInBeHitFly())
@@ -328,14 +328,14 @@ public class BattleDamage
                     // Reactions go through a state queue here, so a die state can be appended to
                     // follow the fly state.
                     FSMStateQueue<Role> fSMStateQueue = new FSMStateQueue<Role>();
-                    fSMStateQueue.AddState(new RoleStateHurtBack(new RoleHurtBackEnterData(mDir, config.mZSpeed, true), beAttacker.fsm));
+                    fSMStateQueue.AddState(new RoleStateHurtBack(new RoleHurtBackEnterData(pushDir, config.mZSpeed, true), beAttacker.fsm));
                     beAttacker.fsm.StartQueue(fSMStateQueue);
                     MonsterAiControl(beAttacker);
                 }
                 else
                 {
                     FSMStateQueue<Role> fSMStateQueue = new FSMStateQueue<Role>();
-                    fSMStateQueue.AddState(new RoleStateHurtFly(new RoleHurtFlyEnterData(config.mZSpeed, config.mYSpeed, mDir, 0.5f), beAttacker.fsm));
+                    fSMStateQueue.AddState(new RoleStateHurtFly(new RoleHurtFlyEnterData(config.mZSpeed, config.mYSpeed, pushDir, 0.5f), beAttacker.fsm));
                     if (beAttacker.IsDead)
                     {
                         fSMStateQueue.AddState(new RoleStateDie(beAttacker.fsm));
@@ -347,7 +347,7 @@ public class BattleDamage
             else
             {
                 FSMStateQueue<Role> fSMStateQueue = new FSMStateQueue<Role>();
-                fSMStateQueue.AddState(new RoleStateHurtFly(new RoleHurtFlyEnterData(config.mZSpeed, config.mYSpeed, mDir, 0.5f), beAttacker.fsm));
+                fSMStateQueue.AddState(new RoleStateHurtFly(new RoleHurtFlyEnterData(config.mZSpeed, config.mYSpeed, pushDir, 0.5f), beAttacker.fsm));
                 if (beAttacker.IsDead)
                 {
                     fSMStateQueue.AddState(new RoleStateDie(beAttacker.fsm));
