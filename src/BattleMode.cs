@@ -96,10 +96,10 @@ public class BattleMode : GameMode
 		{
 			if (role.EId == PlayerSelf.Instance.CtrlEId)
 			{
-				DataFuben fubenById = DataCache.GetFubenById(this.mSceneId);
-				if (fubenById != null)
+				DataFuben fuben = DataCache.GetFubenById(this.mSceneId);
+				if (fuben != null)
 				{
-					string bgm = fubenById.bgm;
+					string bgm = fuben.bgm;
 					AudioClip audio = AudioResMgr.Instance.GetAudio(bgm);
 					if (audio != null)
 					{
@@ -114,13 +114,13 @@ public class BattleMode : GameMode
 		}
 		else if (role is Boss)
 		{
-			AIBossControl aIBossControl = role.mRoleGO.GetComponent<AIBossControl>();
-			if (aIBossControl == null)
+			AIBossControl aiBossControl = role.mRoleGO.GetComponent<AIBossControl>();
+			if (aiBossControl == null)
 			{
-				aIBossControl = role.mRoleGO.AddComponent<AIBossControl>();
+				aiBossControl = role.mRoleGO.AddComponent<AIBossControl>();
 			}
-			aIBossControl.AIInit();
-			aIBossControl.SetAIStart(true);
+			aiBossControl.AIInit();
+			aiBossControl.SetAIStart(true);
 			if (this.mUIBattle != null)
 			{
 				this.mUIBattle.OnBossBuildComplete(role);
@@ -128,13 +128,13 @@ public class BattleMode : GameMode
 		}
 		else
 		{
-			AIControl aIControl = role.mRoleGO.GetComponent<AIControl>();
-			if (aIControl == null)
+			AIControl aiControl = role.mRoleGO.GetComponent<AIControl>();
+			if (aiControl == null)
 			{
-				aIControl = role.mRoleGO.AddComponent<AIControl>();
+				aiControl = role.mRoleGO.AddComponent<AIControl>();
 			}
-			aIControl.AIInit();
-			aIControl.SetAIStart(true);
+			aiControl.AIInit();
+			aiControl.SetAIStart(true);
 		}
 		base.OnRoleCreateComplete(role);
 	}
@@ -144,12 +144,12 @@ public class BattleMode : GameMode
 		{
 			GuideManager.Instance.FirstFight();
 		}
-		int totalNumById = PlayerSelf.Instance.mBackPack.GetTotalNumById(10006);
+		int buffItemCount = PlayerSelf.Instance.mBackPack.GetTotalNumById(Global.AttrBuffPropId);
 		// The guide is shown only while FirstUseBuff is set and the backpack holds at least one of
 		// that item.
-		if (PlayerSelf.Instance.FirstUseBuff && totalNumById > 0)
+		if (PlayerSelf.Instance.FirstUseBuff && buffItemCount > 0)
 		{
-			GuideManager.Instance.HasBuffItem(10006);
+			GuideManager.Instance.HasBuffItem(Global.AttrBuffPropId);
 		}
 	}
 	/// <summary>
@@ -158,14 +158,14 @@ public class BattleMode : GameMode
 	/// </summary>
 	public void ChangeControlPartnerNotify(Partner newControlTarget)
 	{
-		FollowTarget component = Camera.main.GetComponent<FollowTarget>();
-		if (component)
+		FollowTarget followTarget = Camera.main.GetComponent<FollowTarget>();
+		if (followTarget)
 		{
-			component.SetFollowTarget(newControlTarget.mRoleGO.transform, true, false);
-			component.SetFollowState(true);
+			followTarget.SetFollowTarget(newControlTarget.mRoleGO.transform, true, false);
+			followTarget.SetFollowState(true);
 		}
-		List<Partner> mPartners = GameSystem.Instance.mClient.mRoleManager.mPartners;
-		using (List<Partner>.Enumerator enumerator = mPartners.GetEnumerator())
+		List<Partner> partners = GameSystem.Instance.mClient.mRoleManager.mPartners;
+		using (List<Partner>.Enumerator enumerator = partners.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
@@ -242,8 +242,8 @@ public class BattleMode : GameMode
 				this.mUIBattle.OnCtrPartnerHpChange(target);
 				// The danger tip shows at 20% HP or below, so 200 of 1000 HP shows it and 201 does
 				// not.
-				float num = (float)target.mRoleBattleAttr.Hp * 1f / (float)target.mRoleBattleAttr.HpMax;
-				if (num > 0.2f)
+				float hpRate = (float)target.mRoleBattleAttr.Hp * 1f / (float)target.mRoleBattleAttr.HpMax;
+				if (hpRate > 0.2f)
 				{
 					this.mUIBattle.StartDangerousTip(false);
 				}
@@ -295,11 +295,11 @@ public class BattleMode : GameMode
 				}
 				// If another partner is alive, control passes to it and the method returns without
 				// a defeat check. Only when none is left does the alive count decide defeat.
-				Partner aPartnerAlive = GameSystem.Instance.mClient.mRoleManager.GetAPartnerAlive();
-				if (aPartnerAlive != null)
+				Partner alivePartner = GameSystem.Instance.mClient.mRoleManager.GetAPartnerAlive();
+				if (alivePartner != null)
 				{
-					PlayerSelf.Instance.CtrlEId = aPartnerAlive.EId;
-					this.ChangeControlPartnerNotify(aPartnerAlive);
+					PlayerSelf.Instance.CtrlEId = alivePartner.EId;
+					this.ChangeControlPartnerNotify(alivePartner);
 					return;
 				}
 			}
@@ -311,10 +311,10 @@ public class BattleMode : GameMode
 		}
 		else
 		{
-			BattleScene battleScene2 = this.mGameScene as BattleScene;
-			if (battleScene2 != null)
+			BattleScene battleScene = this.mGameScene as BattleScene;
+			if (battleScene != null)
 			{
-				battleScene2.EnemyDie();
+				battleScene.EnemyDie();
 			}
 			// A boss death empties its HP from every enemy still alive and kills each one,
 			// crediting the same killer.
@@ -349,10 +349,10 @@ public class BattleMode : GameMode
 	{
 		if (pInfo != null)
 		{
-			Partner partnerById = GameSystem.Instance.mClient.mRoleManager.GetPartnerById(pInfo.EditId);
-			if (partnerById != null && partnerById.mRoleControl != null)
+			Partner partner = GameSystem.Instance.mClient.mRoleManager.GetPartnerById(pInfo.EditId);
+			if (partner != null && partner.mRoleControl != null)
 			{
-				partnerById.mRoleControl.PlayLevelUpEffect();
+				partner.mRoleControl.PlayLevelUpEffect();
 			}
 			if (this.mUIBattle != null)
 			{
@@ -364,14 +364,14 @@ public class BattleMode : GameMode
 	{
 		if (pInfo != null)
 		{
-			Partner partnerById = GameSystem.Instance.mClient.mRoleManager.GetPartnerById(pInfo.EditId);
-			if (partnerById != null)
+			Partner partner = GameSystem.Instance.mClient.mRoleManager.GetPartnerById(pInfo.EditId);
+			if (partner != null)
 			{
-				partnerById.UpdateAttrInBattle(pInfo);
+				partner.UpdateAttrInBattle(pInfo);
 			}
-			if (partnerById != null && partnerById.EId == PlayerSelf.Instance.CtrlEId && this.mUIBattle != null)
+			if (partner != null && partner.EId == PlayerSelf.Instance.CtrlEId && this.mUIBattle != null)
 			{
-				this.mUIBattle.OnCtrlPartnerLevelChange(partnerById);
+				this.mUIBattle.OnCtrlPartnerLevelChange(partner);
 			}
 		}
 	}
@@ -402,12 +402,12 @@ public class BattleMode : GameMode
 		TDController.Instance.missionSuccess(this.mSceneId.ToString());
 		GameBrain.Instance.PassedFuben(this.mSceneId);
 		// The camera delay and the UI victory use this same 1.5 s duration.
-		float p_duration = 1.5f;
+		float duration = 1.5f;
 		float validPosZ = ToolUtility.GetValidPosZ(this.CurKiller.mRoleControl.transform.position.z, 0f);
-		CameraDelay.Instance.OpenCameraDelay(0.2f, p_duration, new Vector3(this.CurKiller.mRoleControl.transform.position.x, this.CurKiller.mRoleControl.transform.position.y, validPosZ));
+		CameraDelay.Instance.OpenCameraDelay(0.2f, duration, new Vector3(this.CurKiller.mRoleControl.transform.position.x, this.CurKiller.mRoleControl.transform.position.y, validPosZ));
 		if (this.mUIBattle != null)
 		{
-			this.mUIBattle.FightVictory(this.mStatistic, p_duration);
+			this.mUIBattle.FightVictory(this.mStatistic, duration);
 		}
 	}
 	/// <summary>
@@ -497,9 +497,9 @@ public class BattleMode : GameMode
 			curControlPartner.fsm.ChangeSingleState(new RoleStateHurtFly(enterData, curControlPartner.fsm));
 		}
 	}
-	public void BaPingTouchCallback(Notification no)
+	public void BaPingTouchCallback(Notification notification)
 	{
-		BaPingTouchData touchData = no as BaPingTouchData;
+		BaPingTouchData touchData = notification as BaPingTouchData;
         float posZ = touchData.posZ;
         float posY = touchData.posY;
         bool isDown = touchData.isDown;
@@ -509,9 +509,9 @@ public class BattleMode : GameMode
             curControlPartner.BaPingTouchCommand(posZ, posY, isDown);
 		}
 	}
-    public void TouchMoveCallback(Notification no)
+    public void TouchMoveCallback(Notification notification)
     {
-        TouchPositionData touchData = no as TouchPositionData;
+        TouchPositionData touchData = notification as TouchPositionData;
         float posZ = touchData.posZ;
         Partner curControlPartner = RoleUtility.GetCurControlPartner();
         if (curControlPartner != null)
@@ -519,31 +519,31 @@ public class BattleMode : GameMode
             curControlPartner.CommandMoveTo(posZ);
         }
     }
-	public void DoubleClickCallback(Notification no)
+	public void DoubleClickCallback(Notification notification)
 	{
-		DoubleClickData doubleClickData = no as DoubleClickData;
+		DoubleClickData doubleClickData = notification as DoubleClickData;
 		float axisZ = doubleClickData.axisZ;
 		Partner curControlPartner = RoleUtility.GetCurControlPartner();
 		if (curControlPartner != null)
 		{
 			float positionZ = curControlPartner.GetPositionZ();
-			float p_targetPosZ = 0f;
+			float targetPosZ = 0f;
 			// A double click dashes 10 units along the axis sign, and an axis of 0 dashes right.
 			// From Z 3, a negative axis targets -7.
 			if (axisZ >= 0f)
 			{
-				p_targetPosZ = positionZ + 10f;
+				targetPosZ = positionZ + 10f;
 			}
 			else
 			{
-				p_targetPosZ = positionZ - 10f;
+				targetPosZ = positionZ - 10f;
 			}
-			curControlPartner.TouchCommandSpurtTo(p_targetPosZ);
+			curControlPartner.TouchCommandSpurtTo(targetPosZ);
 		}
 	}
-	public void JoyStickMoveCallback(Notification no)
+	public void JoyStickMoveCallback(Notification notification)
 	{
-		JoystickEventData joystickEventData = no as JoystickEventData;
+		JoystickEventData joystickEventData = notification as JoystickEventData;
 		float axisZ = joystickEventData.axisZ;
 		Partner curControlPartner = RoleUtility.GetCurControlPartner();
 		if (curControlPartner != null)
@@ -554,16 +554,16 @@ public class BattleMode : GameMode
 			if (axisZ > 0f)
 			{
 				curControlPartner.SetPreDir(Direction.Right);
-				float p_targetPosZ = positionZ + 10f;
-				curControlPartner.CommandMoveTo(p_targetPosZ);
+				float targetPosZ = positionZ + 10f;
+				curControlPartner.CommandMoveTo(targetPosZ);
 			}
 			else
 			{
 				if (axisZ < 0f)
 				{
 					curControlPartner.SetPreDir(Direction.Left);
-					float p_targetPosZ2 = positionZ - 10f;
-					curControlPartner.CommandMoveTo(p_targetPosZ2);
+					float targetPosZ = positionZ - 10f;
+					curControlPartner.CommandMoveTo(targetPosZ);
 				}
 				else
 				{
