@@ -14,12 +14,12 @@ public class BattleSWMode : BattleMode
 	{
 		Debug.Log("FightVictory in ShiWanMode");
 		this.mState = BattleMode.State.End;
-		float num = 1.5f;
+		float duration = 1.5f;
 		float validPosZ = ToolUtility.GetValidPosZ(this.CurKiller.mRoleControl.transform.position.z, 0f);
-		CameraDelay.Instance.OpenCameraDelay(0.2f, num, new Vector3(this.CurKiller.mRoleControl.transform.position.x, this.CurKiller.mRoleControl.transform.position.y, validPosZ));
+		CameraDelay.Instance.OpenCameraDelay(0.2f, duration, new Vector3(this.CurKiller.mRoleControl.transform.position.x, this.CurKiller.mRoleControl.transform.position.y, validPosZ));
 		if (this.mUIBattle != null)
 		{
-			this.mUIBattle.PauseDelay(num);
+			this.mUIBattle.PauseDelay(duration);
 		}
 	}
 	/// <summary>
@@ -29,12 +29,12 @@ public class BattleSWMode : BattleMode
 	{
 		Debug.Log("FightFailedDie in ShiWanMode");
 		this.mState = BattleMode.State.End;
-		float num = 1.5f;
+		float duration = 1.5f;
 		float validPosZ = ToolUtility.GetValidPosZ(this.CurKiller.mRoleControl.transform.position.z, 0f);
-		CameraDelay.Instance.OpenCameraDelay(0.2f, num, new Vector3(this.CurKiller.mRoleControl.transform.position.x, this.CurKiller.mRoleControl.transform.position.y, validPosZ));
+		CameraDelay.Instance.OpenCameraDelay(0.2f, duration, new Vector3(this.CurKiller.mRoleControl.transform.position.x, this.CurKiller.mRoleControl.transform.position.y, validPosZ));
 		if (this.mUIBattle != null)
 		{
-			this.mUIBattle.PauseDelay(num);
+			this.mUIBattle.PauseDelay(duration);
 		}
 	}
 	/// <summary>
