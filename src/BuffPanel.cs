@@ -6,7 +6,7 @@ using UnityEngine;
 public class BuffPanel : MonoBehaviour , BackPackUpdateNotify.Listener
 {
     public BuffItem[] mBuffItems;
-    private int[] mIds = new int[] { 10006, 10007, 10008 };
+    private int[] mIds = new int[] { Global.AttrBuffPropId, Global.WudiBuffPropId, Global.NoCdBuffPropId };
 
     public static BuffPanel Instance
     {
