@@ -202,10 +202,10 @@ public class BattleScene : GameScene
                 GameObject gobj = GameObject.Instantiate(dropGoods);
                 gobj.transform.SetParent(mEffectLayer);
                 gobj.transform.position = new Vector3(mEffectLayer.position.x, pos.y, pos.z);     
-                SpriteRenderer smine = gobj.GetComponent<SpriteRenderer>();
-                if (smine != null)
+                SpriteRenderer spriteRenderer = gobj.GetComponent<SpriteRenderer>();
+                if (spriteRenderer != null)
                 {
-                    smine.sprite = AssetUtility.GetItemIcon(list[i].Icon);
+                    spriteRenderer.sprite = AssetUtility.GetItemIcon(list[i].Icon);
                 }
             }
         }
