@@ -36,7 +36,7 @@ public class AnimationCustomEvent : MonoBehaviour {
         var prefab = BattleResMgr.Instance.GetObj(curSkill.ShootObj);
         if (prefab != null)
         {
-            var go = Object.Instantiate(prefab) as GameObject;
+            var go = Object.Instantiate(prefab);
             if (go != null)
             {
                 go.transform.parent = ToolUtility.GetRoleLayerTrs();
@@ -44,14 +44,14 @@ public class AnimationCustomEvent : MonoBehaviour {
                 ShootObj shootObj = go.GetComponent<ShootObj>();
                 if (shootObj != null)
                 {
-                    ShootCreateParam p = new ShootCreateParam();
-                    p.mSorRole = mRoleControl.mOwner;
-                    p.mBornPos = mRoleControl.mShootPoint.position;
-                    p.mDir = mRoleControl.CurDir;
-                    p.mSkill = mRoleControl.mOwner.mSkillBattleMgr.mLastSkill;
-                    p.mTarget = null;
+                    ShootCreateParam param = new ShootCreateParam();
+                    param.mSorRole = mRoleControl.mOwner;
+                    param.mBornPos = mRoleControl.mShootPoint.position;
+                    param.mDir = mRoleControl.CurDir;
+                    param.mSkill = mRoleControl.mOwner.mSkillBattleMgr.mLastSkill;
+                    param.mTarget = null;
 
-                    shootObj.Init(p);
+                    shootObj.Init(param);
                 }
                 // Mirrors the object along z by facing: scale z is 1 facing right and -1
                 // otherwise.
@@ -70,7 +70,7 @@ public class AnimationCustomEvent : MonoBehaviour {
         var prefab = BattleResMgr.Instance.GetObj(curSkill.ShootObj);
         if (prefab != null)
         {
-            var go = Object.Instantiate(prefab) as GameObject;
+            var go = Object.Instantiate(prefab);
             if (go != null)
             {
                 go.transform.parent = ToolUtility.GetRoleLayerTrs();
