@@ -42,7 +42,7 @@ public class BgMove : MonoBehaviour
     //震动
     private bool shakeSwitch = false;
     private float shake;
-    private Vector3[] arr;
+    private Vector3[] restPositions;
     private int count = 0;
 
     public void shakeCamera(float value)
@@ -51,10 +51,10 @@ public class BgMove : MonoBehaviour
         // amplitude and the layers still return to their rest positions.
         if (!shakeSwitch)
         {
-            arr = new Vector3[bglayersTrans.Length];
-            for (int i = 0; i < arr.Length; i++)
+            restPositions = new Vector3[bglayersTrans.Length];
+            for (int i = 0; i < restPositions.Length; i++)
             {
-                arr[i] = bglayersTrans[i].position;
+                restPositions[i] = bglayersTrans[i].position;
             }
             shakeSwitch = true;
             shake = value;
@@ -69,21 +69,21 @@ public class BgMove : MonoBehaviour
     {
         if (shakeSwitch)
         {
-            // range lies in [shake, 2*shake] and range1 in [-shake, 0]. The first layer moves 40%
+            // offsetY lies in [shake, 2*shake] and offsetZ in [-shake, 0]. The first layer moves 40%
             // of that.
-            float range = Random.Range(0f, shake * 1f) + shake;
-            float range1 = Random.Range(0f, shake) - shake;
+            float offsetY = Random.Range(0f, shake * 1f) + shake;
+            float offsetZ = Random.Range(0f, shake) - shake;
 
             count++;
             for (int i = 0; i < bglayersTrans.Length; i++)
             {
                 if (i == 0)
                 {
-                    bglayersTrans[i].transform.position = new Vector3(arr[i].x, arr[i].y - range * 0.4f, arr[i].z + range1 * 0.4f);
+                    bglayersTrans[i].transform.position = new Vector3(restPositions[i].x, restPositions[i].y - offsetY * 0.4f, restPositions[i].z + offsetZ * 0.4f);
                 }
                 else
                 {
-                    bglayersTrans[i].transform.position = new Vector3(arr[i].x, arr[i].y - range, arr[i].z + range1);
+                    bglayersTrans[i].transform.position = new Vector3(restPositions[i].x, restPositions[i].y - offsetY, restPositions[i].z + offsetZ);
                 }
             }
 
@@ -94,9 +94,9 @@ public class BgMove : MonoBehaviour
             {
                 shake = 0;
                 shakeSwitch = false;
-                for (int i = 0; i < arr.Length; i++)
+                for (int i = 0; i < restPositions.Length; i++)
                 {
-                    bglayersTrans[i].transform.position = arr[i];
+                    bglayersTrans[i].transform.position = restPositions[i];
                 }
             }
 
@@ -105,16 +105,16 @@ public class BgMove : MonoBehaviour
         {
             // Parallax scrolling pauses while a shake runs. Before the start point the offset is
             // clamped to 0.
-            float deltaX = Camera.main.transform.position.z - CameraStartZ;
+            float deltaZ = Camera.main.transform.position.z - CameraStartZ;
             
-            if (deltaX < 0)
+            if (deltaZ < 0)
             {
-                deltaX = 0;
+                deltaZ = 0;
             }
             foreach (BgLayerParam bgLayer in BgLayers)
             {
-                float layerDeltaX = (float)(deltaX * bgLayer.scale);
-                bgLayer.layerTr.position = new Vector3(bgLayer.layerTr.position.x, bgLayer.layerTr.position.y, bgLayer.startPoint.z + layerDeltaX);
+                float layerDeltaZ = deltaZ * bgLayer.scale;
+                bgLayer.layerTr.position = new Vector3(bgLayer.layerTr.position.x, bgLayer.layerTr.position.y, bgLayer.startPoint.z + layerDeltaZ);
 
             }
         }
