@@ -31,8 +31,8 @@ public class CameraDelay : MonoBehaviour
 		float mCameraSize;
 		public float mTargetSize = 3.0f;
 
-		Vector3 mCamPos1;
-		Vector3 mCamPos2;
+		Vector3 mFocusPos;
+		Vector3 mStartPos;
 	
 		void Awake ()
 		{
@@ -62,11 +62,11 @@ public class CameraDelay : MonoBehaviour
 				mLastFrameTime = Time.realtimeSinceStartup;
 				mCameraSize = mTargetSize;
 
-				mCamPos2 = transform.position;
+				mStartPos = transform.position;
 				// Keeps the camera's own x and moves to the point's y and z, raised by 0.5.
 				point = new Vector3 (transform.position.x, point.y, point.z);
 				point += new Vector3 (0, 0.5f, 0);
-				mCamPos1 = point;
+				mFocusPos = point;
 
 				Time.timeScale = scale;
 
@@ -102,7 +102,7 @@ public class CameraDelay : MonoBehaviour
 
 				float posFactor = PosCurve.Evaluate (mEllapsed);
 				// Factor 0 is the focus point; factor 1 is where the camera stood when opened.
-				transform.position = posFactor * (mCamPos2 - mCamPos1) + mCamPos1;
+				transform.position = posFactor * (mStartPos - mFocusPos) + mFocusPos;
 
 				// Once the duration passes, normal time and camera follow come back, and mDuration
 				// 0 stops the work above.
