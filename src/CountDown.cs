@@ -14,7 +14,7 @@ public class CountDown : MonoBehaviour {
         int minute = (int)(time) / 60;
         int second = (int)(time) - ((int)(time) / 60) * 60;
 
-        string strTime;
+        string strMinute;
         string strSecond;
 
         if (second < 10)
@@ -28,12 +28,12 @@ public class CountDown : MonoBehaviour {
 
         if (minute < 10)
         {
-            strTime = string.Format("0{0}", minute);
+            strMinute = string.Format("0{0}", minute);
         }
         else
         {
-            strTime = string.Format("{0}", minute);
+            strMinute = string.Format("{0}", minute);
         }
-        mTime.text = strTime + ":" + strSecond;
+        mTime.text = strMinute + ":" + strSecond;
     }
 }
