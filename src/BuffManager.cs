@@ -117,12 +117,12 @@ public class BuffManager
         {
             // Expired buffs are collected first and removed afterward, because removing from
             // mBuffList inside its own foreach would throw.
-            List<Buff> buffList = new List<Buff>();
+            List<Buff> expiredBuffs = new List<Buff>();
             foreach (Buff buff in mBuffList)
             {
                 if (buff.mRemoveSelfInLogic)
                 {
-                    buffList.Add(buff);
+                    expiredBuffs.Add(buff);
                 }
                 else
                 {
@@ -130,14 +130,14 @@ public class BuffManager
                     buff.Update(timeDelta);
                 }
             }
-            if (buffList.Count > 0)
+            if (expiredBuffs.Count > 0)
             {
-                foreach (Buff buff in buffList)
+                foreach (Buff buff in expiredBuffs)
                 {
                     buff.Release();
                     mBuffList.Remove(buff);
                 }
-                buffList.Clear();
+                expiredBuffs.Clear();
                 // Stats are recomputed only when something was removed.
                 BuffChanged();
             }
