@@ -34,19 +34,19 @@ public class Buff
     {
         mRemoveSelfInLogic = false;
         mBuffId = id;
-        DataBuff buff = DataCache.GetBuffById(mBuffId);
-        if (buff != null)
+        DataBuff data = DataCache.GetBuffById(mBuffId);
+        if (data != null)
         {
-            mTimeOutMax = buff.cd;
-            mTimeLeft = buff.cd;
-            mIcon = buff.icon;
-            mWudi = buff.wudi;
-            mNoCD = buff.noCd;
-            mAddAttrPer = buff.addAttr;
-            mAddAttackPer = buff.addAttack;
-            mAddDefensePer = buff.addDefense;
-            mEffectName = buff.effect;
-            mBuffType = (BuffType)buff.buffType;
+            mTimeOutMax = data.cd;
+            mTimeLeft = data.cd;
+            mIcon = data.icon;
+            mWudi = data.wudi;
+            mNoCD = data.noCd;
+            mAddAttrPer = data.addAttr;
+            mAddAttackPer = data.addAttack;
+            mAddDefensePer = data.addDefense;
+            mEffectName = data.effect;
+            mBuffType = (BuffType)data.buffType;
         }
     }
     
