@@ -50,8 +50,8 @@ public class ApplyRootMotion : MonoBehaviour {
         RoleStateBase cur = rc.mOwner.fsm.CurrentState as RoleStateBase;
         if (cur == null)
             return;
-        AnimationState s = cur.mAniControl.GetCurrentAniState();
-        if (s == null || s.normalizedTime == 0)
+        AnimationState aniState = cur.mAniControl.GetCurrentAniState();
+        if (aniState == null || aniState.normalizedTime == 0)
             return;
 
         // X of the root motion is always zero here. Z is multiplied by the base's localScale.z, so
@@ -78,10 +78,10 @@ public class ApplyRootMotion : MonoBehaviour {
         RoleStateBase cur = rc.mOwner.fsm.CurrentState as RoleStateBase;
         if (cur == null)
             return;
-        AnimationState s = cur.mAniControl.GetCurrentAniState();
+        AnimationState aniState = cur.mAniControl.GetCurrentAniState();
         // With no clip, or at normalized time 0, the baseline resets, so the first frame of the
         // next clip gives no jump.
-        if (s == null || s.normalizedTime == 0)
+        if (aniState == null || aniState.normalizedTime == 0)
         {
             mLastRootPos = mRootBone.localPosition;
             mRootMotion = Vector3.zero;
@@ -89,10 +89,10 @@ public class ApplyRootMotion : MonoBehaviour {
             return;
         }
 
-        Vector3 cp = mRootBone.localPosition;
+        Vector3 rootPos = mRootBone.localPosition;
         // The bone was zeroed after the last sample, so this is the sampled position minus the
         // previous sampled position.
-        mRootMotion = cp - mLastRootPos;
+        mRootMotion = rootPos - mLastRootPos;
         mRootMotion.x = 0;
         mLastRootPos = mRootBone.localPosition;
         mRootBone.localPosition = Vector3.zero;
