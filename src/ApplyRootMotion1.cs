@@ -40,8 +40,8 @@ public class ApplyRootMotion1 : MonoBehaviour
     {
         // Applies motion only while TestAnim plays. Unlike ApplyRootMotion, z is not passed
         // through GetValidPosZ.
-        TestAnim ta = this.GetComponent<TestAnim>();
-        if (!ta.isPlaying()) return;
+        TestAnim testAnim = this.GetComponent<TestAnim>();
+        if (!testAnim.isPlaying()) return;
 
         Vector3 theTarget = this.transform.position + new Vector3(
             mRootMotion.x,
@@ -66,16 +66,16 @@ public class ApplyRootMotion1 : MonoBehaviour
         }
         // Same measure-then-zero step as ApplyRootMotion, with TestAnim deciding whether a clip is
         // playing.
-        TestAnim ta = this.GetComponent<TestAnim>();
-        if (!ta.isPlaying())
+        TestAnim testAnim = this.GetComponent<TestAnim>();
+        if (!testAnim.isPlaying())
         {
             mLastRootPos = mRootBone.localPosition;
             mRootMotion = Vector3.zero;
             mRootBone.localPosition = Vector3.zero;
             return;
         }
-        Vector3 cp = mRootBone.localPosition;
-        mRootMotion = cp - mLastRootPos;
+        Vector3 rootPos = mRootBone.localPosition;
+        mRootMotion = rootPos - mLastRootPos;
         mRootMotion.x = 0;
         mLastRootPos = mRootBone.localPosition;
         mRootBone.localPosition = Vector3.zero;
