@@ -35,8 +35,8 @@ public class BattleUIEffect : MonoBehaviour {
 			rt.anchoredPosition3D = Vector3.zero;
 			rt.localScale = Vector3.one;
 			rt.localEulerAngles = Vector3.zero;
-			ObjKiller obk = go.AddComponent<ObjKiller> ();
-			obk.mAliveTime = 5.0f;
+			ObjKiller killer = go.AddComponent<ObjKiller> ();
+			killer.mAliveTime = 5.0f;
 		}
 	}
 
