@@ -12,19 +12,19 @@ public class AnimationDebug : MonoBehaviour
 
     public float force;
 
-    BoxCollider bc;
+    BoxCollider boxCollider;
 
 	void Start ()
     {
-        bc = go.GetComponent("BoxCollider") as BoxCollider;
+        boxCollider = go.GetComponent("BoxCollider") as BoxCollider;
 	}
 	
 	void Update ()
     {
         // Mirrors the box collider onto go2 each frame. Bounds give the world centre, and doubled
         // extents give the full size.
-        go2.transform.position = bc.bounds.center;
+        go2.transform.position = boxCollider.bounds.center;
 
-        go2.transform.localScale = bc.bounds.extents * 2;
+        go2.transform.localScale = boxCollider.bounds.extents * 2;
     }
 }
