@@ -26,13 +26,13 @@ public class DirectionKey : MonoBehaviour {
 
     void Awake()
     {
-        EventTriggerListener.Get(mLeftKey.gameObject).onEnter = new EventTriggerListener.VoidDelegate(this.OnPointEnter1);
-        EventTriggerListener.Get(mLeftKey.gameObject).onExit = new EventTriggerListener.VoidDelegate(this.OnPointExit1);
-        EventTriggerListener.Get(mRightKey.gameObject).onEnter = new EventTriggerListener.VoidDelegate(this.OnPointEnter2);
-        EventTriggerListener.Get(mRightKey.gameObject).onExit = new EventTriggerListener.VoidDelegate(this.OnPointExit2);
+        EventTriggerListener.Get(mLeftKey.gameObject).onEnter = new EventTriggerListener.VoidDelegate(this.OnPointEnterLeft);
+        EventTriggerListener.Get(mLeftKey.gameObject).onExit = new EventTriggerListener.VoidDelegate(this.OnPointExitLeft);
+        EventTriggerListener.Get(mRightKey.gameObject).onEnter = new EventTriggerListener.VoidDelegate(this.OnPointEnterRight);
+        EventTriggerListener.Get(mRightKey.gameObject).onExit = new EventTriggerListener.VoidDelegate(this.OnPointExitRight);
 
-        EventTriggerListener.Get(mLeftKey.gameObject).onDown = new EventTriggerListener.VoidDelegate(this.OnPointDown1);
-        EventTriggerListener.Get(mRightKey.gameObject).onDown = new EventTriggerListener.VoidDelegate(this.OnPointDown2);
+        EventTriggerListener.Get(mLeftKey.gameObject).onDown = new EventTriggerListener.VoidDelegate(this.OnPointDownLeft);
+        EventTriggerListener.Get(mRightKey.gameObject).onDown = new EventTriggerListener.VoidDelegate(this.OnPointDownRight);
     }
 
     private void DispatchPosition(float x, float y)
@@ -70,7 +70,7 @@ public class DirectionKey : MonoBehaviour {
         #region MyRegion 电脑输入
         if (UnityEngine.Input.GetKeyDown(KeyCode.A))//left
         {
-            OnPointEnter1(null);
+            OnPointEnterLeft(null);
             // A completed double-click ends this frame early, so no move is dispatched in the same
             // frame.
             if (DoubleClickSet(false))
@@ -80,11 +80,11 @@ public class DirectionKey : MonoBehaviour {
         }
         else if (UnityEngine.Input.GetKeyUp(KeyCode.A))
         {
-            OnPointExit1(null);
+            OnPointExitLeft(null);
         }
         else if (UnityEngine.Input.GetKeyDown(KeyCode.D))
         {
-            OnPointEnter2(null);
+            OnPointEnterRight(null);
             if (DoubleClickSet(true))
             {
                 return;
@@ -92,7 +92,7 @@ public class DirectionKey : MonoBehaviour {
         }
         else if (UnityEngine.Input.GetKeyUp(KeyCode.D))
         {
-            OnPointExit2(null);
+            OnPointExitRight(null);
         }
         #endregion
 
@@ -118,10 +118,10 @@ public class DirectionKey : MonoBehaviour {
         }
     }
 
-    private void PressedEffect(Image obj, bool isPress)
+    private void PressedEffect(Image key, bool isPress)
     {
         Color pressColor = isPress ? Color.gray : Color.white;
-        obj.color = pressColor;
+        key.color = pressColor;
     }
 
     /// <summary>
@@ -162,17 +162,17 @@ public class DirectionKey : MonoBehaviour {
         return false;
     }
 
-    private void OnPointDown1(GameObject go)
+    private void OnPointDownLeft(GameObject go)
     {
         this.DoubleClickSet(false);
     }
 
-    private void OnPointDown2(GameObject go)
+    private void OnPointDownRight(GameObject go)
     {
         this.DoubleClickSet(true);
     }
 
-    private void OnPointEnter1(GameObject go)
+    private void OnPointEnterLeft(GameObject go)
     {
         this.mKeys[0] = 1;
         PressedEffect(this.mLeftKey, true);
@@ -182,7 +182,7 @@ public class DirectionKey : MonoBehaviour {
     /// Stop is sent only when neither key is held, so releasing one key while the other is down
     /// keeps moving.
     /// </summary>
-    private void OnPointExit1(GameObject go)
+    private void OnPointExitLeft(GameObject go)
     {
         this.mKeys[0] = 0;
         if (this.mKeys[1] == 0)
@@ -192,13 +192,13 @@ public class DirectionKey : MonoBehaviour {
         PressedEffect(this.mLeftKey, false);
     }
 
-    private void OnPointEnter2(GameObject go)
+    private void OnPointEnterRight(GameObject go)
     {
         this.mKeys[1] = 1;
         PressedEffect(this.mRightKey, true);
     }
 
-    private void OnPointExit2(GameObject go)
+    private void OnPointExitRight(GameObject go)
     {
         this.mKeys[1] = 0;
         if (this.mKeys[0] == 0)
