@@ -23,14 +23,14 @@ public class FSMMsgDispatcher {
     }
 	
 	// 分发消息
-    public void DispatchMessage(int sender, int receiver, int msg, AdditionData addi)
+    public void DispatchMessage(int sender, int receiver, int msg, AdditionData additionData)
     {
 		// Delivery is immediate and synchronous: the receiver handles the telegram before this
 		// call returns.
-		Role recviver = GameSystem.Instance.mClient.mRoleManager.GetRoleById(receiver);
+		Role receiverRole = GameSystem.Instance.mClient.mRoleManager.GetRoleById(receiver);
 		
-		Telegram telegram = new Telegram(sender, receiver, msg, addi);
+		Telegram telegram = new Telegram(sender, receiver, msg, additionData);
 		
-		recviver.HandleMessage(telegram);
+		receiverRole.HandleMessage(telegram);
     }
 }
