@@ -32,7 +32,7 @@ public class FSMState<entity_type>{
 	/// <summary>
 	/// Return true to consume the message. Returning false lets the global state try it.
 	/// </summary>
-	public virtual bool OnMessage(entity_type entityType ,Telegram telegram)
+	public virtual bool OnMessage(entity_type target ,Telegram telegram)
 	{
 		return false;
 	}
