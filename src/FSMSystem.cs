@@ -35,7 +35,7 @@ public class FSMSystem<entity_type>
     /// The old state exits before the new one enters. A null state leaves the current one running,
     /// and any queue is kept.
     /// </summary>
-    public void _ChangeState(FSMState<entity_type> newState)
+    public void ChangeState(FSMState<entity_type> newState)
     {
         if (newState == null)
             return;
@@ -128,7 +128,7 @@ public class FSMSystem<entity_type>
                 // Queued states take priority over the finished state's default next.
                 if(StepNext() == false)
                 {
-                    _ChangeState(currentState.GetDefaultNext());
+                    ChangeState(currentState.GetDefaultNext());
                 }
             }
 
