@@ -70,10 +70,10 @@ public class FaZhenBoxTrigger : MonoBehaviour
 	}
 	void OnTriggerEnter(Collider other)
 	{
-		HitBoxTrigger targets = other.gameObject.GetComponent<HitBoxTrigger>();
-		if (targets == null)
+		HitBoxTrigger targetBox = other.gameObject.GetComponent<HitBoxTrigger>();
+		if (targetBox == null)
 			return;
-		string targetTag = targets.mRootNode.gameObject.tag;
+		string targetTag = targetBox.mRootNode.gameObject.tag;
 		if (targetTag != Global.PlayerTag && targetTag != Global.EnemyTag)
 		{
 			return;
@@ -83,12 +83,11 @@ public class FaZhenBoxTrigger : MonoBehaviour
 		{
 			return;
 		}
-		RoleControl rControl = targets.mRootNode;
-		Role targetR = rControl.mOwner;
+		Role targetRole = targetBox.mRootNode.mOwner;
 		// Hits only roles of a different camp from the owner.
-		if (mFZObj.mOwner.Camp != targetR.Camp)
+		if (mFZObj.mOwner.Camp != targetRole.Camp)
 		{
-			AddToHitList(targetR);
+			AddToHitList(targetRole);
 			HitHandle();
 		}
 	}
