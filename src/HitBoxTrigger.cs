@@ -86,10 +86,10 @@ public class HitBoxTrigger : MonoBehaviour
         {
             return;
         }
-        HitBoxTrigger targets = other.gameObject.GetComponent<HitBoxTrigger>();
-        if (targets == null)
+        HitBoxTrigger targetBox = other.gameObject.GetComponent<HitBoxTrigger>();
+        if (targetBox == null)
             return;
-        string targetTag = targets.mRootNode.gameObject.tag;
+        string targetTag = targetBox.mRootNode.gameObject.tag;
         // Only boxes whose root carries the player or enemy tag are considered.
         if (targetTag != Global.PlayerTag && targetTag != Global.EnemyTag)
         {
@@ -97,13 +97,13 @@ public class HitBoxTrigger : MonoBehaviour
         }
         if (other.gameObject.name == "BeHitBox")
         {
-            RoleControl rControl = targets.mRootNode;
-            Role targetR = rControl.mOwner;
+            RoleControl rControl = targetBox.mRootNode;
+            Role targetRole = rControl.mOwner;
             // Unlike area effects, this skips only the owner itself, not same-camp roles.
-            if (targetR != mRootNode.mOwner)
+            if (targetRole != mRootNode.mOwner)
             {
                 DebugUtility.Log(mRootNode.name + "Hit Target " + rControl.gameObject.name, "BoxTrigger");
-                AddToHitList(targetR);
+                AddToHitList(targetRole);
                 HitHandle();
             }
         }
