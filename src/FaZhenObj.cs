@@ -34,7 +34,7 @@ public class FaZhenObj : MonoBehaviour
     /// <summary>
     /// The flag keeps Destroy from being requested twice before the object is actually gone.
     /// </summary>
-    void DistroySelf()
+    void DestroySelf()
     {
         if (!mDestroy)
         {
@@ -51,7 +51,7 @@ public class FaZhenObj : MonoBehaviour
         // A zero or unset live time removes the object on the first frame.
         if (mEllapsed >= mLiveTime)
         {
-            DistroySelf();
+            DestroySelf();
         }
     }
 }
