@@ -23,21 +23,21 @@ public class FollowTarget : MonoBehaviour {
           // The orthographic size is reused as the camera's y position.
           baseY = camera.orthographicSize;
           baseX = transform.position.x;
-          Vector3 target = new Vector3(baseX , 0 , 0);
-          target = CheckRegionLegal(target);
-          transform.position = target;
+          Vector3 targetPos = new Vector3(baseX , 0 , 0);
+          targetPos = CheckRegionLegal(targetPos);
+          transform.position = targetPos;
      }
 
-     public void SetFollowTarget(Transform t , bool immiditly , bool firstInBattle = false)
+     public void SetFollowTarget(Transform t , bool immediately , bool firstInBattle = false)
      {
          target = t;
          // Immediate placement skips smoothing. Otherwise LateUpdate eases toward the target.
-         if (immiditly)
+         if (immediately)
          {
-             Vector3 target = new Vector3(baseX, baseY, this.target.position.z + offset.z); //目标
-             target = CheckRegionLegal(target);
+             Vector3 targetPos = new Vector3(baseX, baseY, this.target.position.z + offset.z); //目标
+             targetPos = CheckRegionLegal(targetPos);
 
-             transform.position = target;
+             transform.position = targetPos;
          }
      }
 
@@ -53,10 +53,10 @@ public class FollowTarget : MonoBehaviour {
 
      public void SetMoveImmidately()
      {
-         Vector3 target = new Vector3(baseX, baseY, this.target.position.z + offset.z); //目标
-         target = CheckRegionLegal(target);
+         Vector3 targetPos = new Vector3(baseX, baseY, this.target.position.z + offset.z); //目标
+         targetPos = CheckRegionLegal(targetPos);
 
-         transform.position = target;
+         transform.position = targetPos;
      }
 
      void Update()
@@ -67,14 +67,14 @@ public class FollowTarget : MonoBehaviour {
      {
          // Half the visible width, orthographic size times aspect, e.g. 5 × 1.6 = 8 units. Z is
          // clamped only while a game mode exists.
-         var xx = camera.orthographicSize * camera.aspect;
-         float zz = targetPoint.z;
+         var halfWidth = camera.orthographicSize * camera.aspect;
+         float posZ = targetPoint.z;
          if (GameSystem.Instance.mClient.mCurrentGameMode != null)
          {
-             zz = ToolUtility.GetValidPosZ(targetPoint.z, xx);
+             posZ = ToolUtility.GetValidPosZ(targetPoint.z, halfWidth);
          }
-         Vector3 target = new Vector3(targetPoint.x, targetPoint.y, zz); //目标
-         return target;
+         Vector3 targetPos = new Vector3(targetPoint.x, targetPoint.y, posZ); //目标
+         return targetPos;
      }
 	 
 	void LateUpdate()
@@ -83,16 +83,16 @@ public class FollowTarget : MonoBehaviour {
 		if(follow == false || this.target == null)
 			return;
 		
-         Vector3 target = new Vector3(baseX, baseY, this.target.position.z + offset.z); //目标
+         Vector3 targetPos = new Vector3(baseX, baseY, this.target.position.z + offset.z); //目标
 
          // With isNormal false the z bound is skipped.
          if (isNormal)
          {
-             target = CheckRegionLegal(target);
+             targetPos = CheckRegionLegal(targetPos);
          }
 
          // Moves smoothing × deltaTime of the remaining gap each frame: at 5 and 60 fps that is
          // about 8%.
-         transform.position = Vector3.Lerp(transform.position, target, smoothing * Time.deltaTime);
+         transform.position = Vector3.Lerp(transform.position, targetPos, smoothing * Time.deltaTime);
      }
 }
