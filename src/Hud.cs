@@ -18,23 +18,23 @@ public class Hud : MonoBehaviour
     /// </summary>
     public void Display(string text, ActionType type, Vector3 pos, bool isPartner)
     {
-        GameObject obj = BattleResMgr.Instance.GetUIGameobject("HudText");
-        if (obj == null)
+        GameObject prefab = BattleResMgr.Instance.GetUIGameobject("HudText");
+        if (prefab == null)
         {
             return;
         }
 
-        GameObject sub = Instantiate(obj) as GameObject;
+        GameObject sub = Instantiate(prefab);
         RectTransform r = sub.GetComponent<RectTransform>();
         r.SetParent(GetComponent<RectTransform>());
         r.localPosition = Vector3.zero;
         // Divides the scale by Global.PiexlsPerUnit to convert pixel size into world units.
         r.localScale *= (1.0f / (Global.PiexlsPerUnit));
         r.localEulerAngles = Vector3.zero;
-        var text0 = sub.GetComponent<HudText>();
-        if (text0 != null)
+        var hudText = sub.GetComponent<HudText>();
+        if (hudText != null)
         {
-            text0.Init(text, color[(int)type], pos, isPartner);
+            hudText.Init(text, color[(int)type], pos, isPartner);
         }
     }
 
