@@ -33,26 +33,26 @@ public class HudText : MonoBehaviour
         this.mText.text = text;
 
         // The color argument from Init is unused; partner text is red and everything else white.
-        Color c = Color.white;
+        Color textColor = Color.white;
         if (isPartner)
-            c = Color.red;
+            textColor = Color.red;
 
-        this.mText.color = c;
+        this.mText.color = textColor;
         this.mBasePos = pos;
 
         this.mIsStart = true;
         this.mEllapsed = 0f;
 
         this.mBaseScale = this.mText.transform.localScale;
-        Keyframe[] keyframe = this.mOffsetCurve.keys;
-        Keyframe[] keyframe2 = this.mAlphaCurve.keys;
-        Keyframe[] keyframe3 = this.mScaleCurve.keys;
-        float b = keyframe[keyframe.Length - 1].time;
-        float b2 = keyframe2[keyframe2.Length - 1].time;
-        float b3 = keyframe3[keyframe3.Length - 1].time;
+        Keyframe[] offsetKeys = this.mOffsetCurve.keys;
+        Keyframe[] alphaKeys = this.mAlphaCurve.keys;
+        Keyframe[] scaleKeys = this.mScaleCurve.keys;
+        float offsetEnd = offsetKeys[offsetKeys.Length - 1].time;
+        float alphaEnd = alphaKeys[alphaKeys.Length - 1].time;
+        float scaleEnd = scaleKeys[scaleKeys.Length - 1].time;
         // Lifetime is the latest final key of the three curves; with the defaults that is max(3,
         // 3, 0.25) = 3 s.
-        this.mTotalTime = Mathf.Max(b3, Mathf.Max(b, b2));
+        this.mTotalTime = Mathf.Max(scaleEnd, Mathf.Max(offsetEnd, alphaEnd));
     }
 
     void Update()
@@ -68,8 +68,8 @@ public class HudText : MonoBehaviour
         {
             this.mEllapsed = this.mTotalTime;
         }
-        float a = this.mAlphaCurve.Evaluate(this.mEllapsed);
-        this.mText.color = new Color(this.mText.color.r, this.mText.color.g, this.mText.color.b, a);
+        float alpha = this.mAlphaCurve.Evaluate(this.mEllapsed);
+        this.mText.color = new Color(this.mText.color.r, this.mText.color.g, this.mText.color.b, alpha);
 
         float scale = this.mScaleCurve.Evaluate(this.mEllapsed);
         // The minimum scale keeps the transform from collapsing to zero at the first frame.
