@@ -68,7 +68,7 @@ public class JoyTouch : MonoBehaviour, IPointerClickHandler, IPointerDownHandler
         touchDatas.Clear();
     }
 
-    private void DispatchPostion(float x, float y)
+    private void DispatchPosition(float x, float y)
     {
         Vector3 pos = Camera.main.ScreenToWorldPoint(new Vector3(x, y, 0));
         TouchPositionData data = new TouchPositionData();
@@ -103,7 +103,7 @@ public class JoyTouch : MonoBehaviour, IPointerClickHandler, IPointerDownHandler
 
                 if (touchDatas[i].state == TouchState.Active)
                 {
-                    DispatchPostion(touchDatas[i].curX, touchDatas[i].curY);
+                    DispatchPosition(touchDatas[i].curX, touchDatas[i].curY);
                 }
             }
         }
@@ -131,7 +131,7 @@ public class JoyTouch : MonoBehaviour, IPointerClickHandler, IPointerDownHandler
         {
             touchDatas.RemoveAt(0);
         }
-        DispatchPostion(data.startX, data.startY);
+        DispatchPosition(data.startX, data.startY);
     }
 
     /// <summary>
