@@ -14,7 +14,7 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
     public float thumbSize = 30;//摇杆拖动块直径
     private RectTransform cachedRectTransform;
     private float uiScale = 1;
-    private float scaleX, scaleY, centerX, centerY, radio;
+    private float scaleX, scaleY, centerX, centerY, radius;
     private void Start()
     {
         //设置大小
@@ -39,7 +39,7 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
         // uiScale can be compared with anchoredPosition values. Assumes the CanvasScaler sits two
         // levels up and scales by height.
         uiScale = Screen.height / cs.referenceResolution.y;
-        radio = cachedRectTransform.rect.width / 2;
+        radius = cachedRectTransform.rect.width / 2;
         // Centre assumes a bottom-left pivot and anchor. With a 100 wide rect at anchoredPosition
         // (20, 30), the centre is (70, 80).
         centerX = cachedRectTransform.anchoredPosition.x + cachedRectTransform.rect.width / 2;
@@ -81,13 +81,13 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
         float axisY = point.y - centerY;
         float dis = Mathf.Sqrt(axisX * axisX + axisY * axisY);
 
-        // Clamps the thumb to the rim. An offset of (60, 80) with radio 50 has dis 100 and becomes
+        // Clamps the thumb to the rim. An offset of (60, 80) with radius 50 has dis 100 and becomes
         // (30, 40).
-        if (dis > radio)
+        if (dis > radius)
         {
-            axisX = axisX * radio / dis;
-            axisY = axisY * radio / dis;
-            dis = radio;
+            axisX = axisX * radius / dis;
+            axisY = axisY * radius / dis;
+            dis = radius;
         }
         UpdateCenter(new Vector2(axisX, axisY));
         // Normalises to a unit vector for listeners. A zero distance reports (0, 0) instead of
