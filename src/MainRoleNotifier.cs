@@ -34,13 +34,13 @@ public class MainRoleNotifier
     {
         listeners.Remove(listener);
     }
-    public void NotifyLevelChange(int oldL, int newL)
+    public void NotifyLevelChange(int oldLevel, int newLevel)
     {
         // Listeners must not add or remove themselves inside a callback, because the list cannot
         // change while it is being enumerated.
         foreach(Listener listener in listeners)
         {
-            if (null != listener) listener.OnLevelChange(oldL, newL);
+            if (null != listener) listener.OnLevelChange(oldLevel, newLevel);
         }
     }
     public void NotifyVipChange(Role role)
