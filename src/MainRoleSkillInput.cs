@@ -10,8 +10,8 @@ public class MainRoleSkillInput : RoleSkillInput
     /// Keys run from 0 to INPUT_MAX - 1, and both arrays have this many slots.
     /// </summary>
     public const int INPUT_MAX = 6;
-    public int[] mAttackLeft = new int[6];
-    public int[] mAttackRight = new int[6];
+    public int[] mAttackLeft = new int[INPUT_MAX];
+    public int[] mAttackRight = new int[INPUT_MAX];
 
     public bool mActive = true;
 
