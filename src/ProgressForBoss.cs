@@ -32,8 +32,8 @@ public class ProgressForBoss : MonoBehaviour
 	// Use this for initialization
 	void Awake ()
     {
-        RectTransform obj_rect = mMaskImage.gameObject.GetComponent<RectTransform>();
-        mMaskWidthMax = obj_rect.rect.width;
+        RectTransform maskRect = mMaskImage.gameObject.GetComponent<RectTransform>();
+        mMaskWidthMax = maskRect.rect.width;
 	}
     void Enable()
     {
@@ -138,9 +138,9 @@ public class ProgressForBoss : MonoBehaviour
         curValue = Mathf.Clamp(curValue, perLineMin, perLineMax);
 
         // Mask width shrinks in proportion to what is missing, e.g. 1500 in 1000..2000 keeps half.
-        float hide_width = mMaskWidthMax * ((perLineMax - curValue) / (perLineMax - perLineMin));
-        RectTransform obj_rect = mMaskImage.gameObject.GetComponent<RectTransform>();
-        obj_rect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, mMaskWidthMax - hide_width); 
+        float hideWidth = mMaskWidthMax * ((perLineMax - curValue) / (perLineMax - perLineMin));
+        RectTransform maskRect = mMaskImage.gameObject.GetComponent<RectTransform>();
+        maskRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, mMaskWidthMax - hideWidth); 
     }
 
     void Update()
