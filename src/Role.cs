@@ -291,8 +291,8 @@ public class Role
 		ghostGO.tag = Global.GhostTag;
 		ghostGO.transform.parent = ToolUtility.GetRoleLayerTrs();
 		ghostGO.transform.localPosition = mRoleControl.transform.localPosition;
-		var goHelper = ghostGO.GetComponent<RoleControl>();
-		goHelper.ForbidBoxTrigger();
+		var ghostRoleControl = ghostGO.GetComponent<RoleControl>();
+		ghostRoleControl.ForbidBoxTrigger();
 		Direction dir = mRoleControl.CurDir;
 		float scale = mRoleControl.mScale;
 
@@ -304,10 +304,10 @@ public class Role
 		}
 		var curState = roleStateBase.mAniControl.GetCurrentAniState();
 			
-		GhostControl scr = ghostGO.AddComponent<GhostControl>();
-		scr.SetBase( scale, dir );
-		scr.SetCurrentState( curState );
-		scr.StartGhost(alpha);
+		GhostControl ghost = ghostGO.AddComponent<GhostControl>();
+		ghost.SetBase( scale, dir );
+		ghost.SetCurrentState( curState );
+		ghost.StartGhost(alpha);
 	}
 
     /// <summary>
