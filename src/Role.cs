@@ -626,11 +626,11 @@ public class Role
 		}
 	}
 
-    public void BaPingTouchCommand( float Z, float y, bool isDown ) {
+    public void BaPingTouchCommand( float z, float y, bool isDown ) {
         // Touches do nothing unless the current state is RoleStateBaPingSkill.
-        RoleStateBaPingSkill roleStateBase = fsm.CurrentState as RoleStateBaPingSkill;
-        if( roleStateBase != null ) {
-            roleStateBase.UpdatePosition( Z, isDown );
+        RoleStateBaPingSkill baPingState = fsm.CurrentState as RoleStateBaPingSkill;
+        if( baPingState != null ) {
+            baPingState.UpdatePosition( z, isDown );
         }
     }
 
