@@ -781,8 +781,8 @@ public class Role
     {
         bool isInState = false;
 
-        RoleState hrs = (RoleState)Enum.ToObject(typeof(RoleState), fsm.CurrentState.Id);
-        if (hrs == rs)
+        RoleState current = (RoleState)Enum.ToObject(typeof(RoleState), fsm.CurrentState.Id);
+        if (current == rs)
         {
             isInState = true;
         }
