@@ -605,10 +605,10 @@ public class Role
 			axisZ = -1;
 		}
 		float dist = Global.PlayerSpurtDistance;
-		float curPosZ = posZ + axisZ * dist;
+		float spurtPosZ = posZ + axisZ * dist;
 
-		curPosZ = ToolUtility.GetValidPosZ( curPosZ, mRoleControl.GetModelWidth() / 2 );
-		return curPosZ;
+		spurtPosZ = ToolUtility.GetValidPosZ( spurtPosZ, mRoleControl.GetModelWidth() / 2 );
+		return spurtPosZ;
 	}
 
 	/// <summary>
