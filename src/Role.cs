@@ -1364,7 +1364,7 @@ public class RoleBattleAttr
             return;
         }
         // The old max is kept so its change can be applied to current Hp.
-        int hpMax = mHpMax;
+        int oldHpMax = mHpMax;
         // Buff percentages are fractions added to 1. With a base of 1000 and HpMaxPer 0.2, the max
         // becomes 1200. The int cast drops any fraction.
         mHpMax = ( int )( mOwner.mRoleBase.HpMax * ( 1 + mOwner.mRoleBuffAttr.HpMaxPer ) );
@@ -1374,7 +1374,7 @@ public class RoleBattleAttr
         mTough = mOwner.mRoleBase.Tough * ( 1 + mOwner.mRoleBuffAttr.ToughPer );
 
         //若buff或者debuff增加了最大血量 则当前血量增加
-        int addHpValue = mHpMax - hpMax;
+        int addHpValue = mHpMax - oldHpMax;
         // A raised max adds the same amount to current Hp. Going from 1000 to 1200 with Hp at 500
         // gives Hp 700.
         if( addHpValue >= 0 ) {
@@ -1393,7 +1393,7 @@ public class RoleBattleAttr
         }
         // This uses the same buff formulas as UpdateBattleAttr, but here Hp is refilled to the new
         // max instead of keeping its old value.
-        int hpMax = mHpMax;
+        int oldHpMax = mHpMax;
         mHpMax = ( int )( mOwner.mRoleBase.HpMax * ( 1 + mOwner.mRoleBuffAttr.HpMaxPer ) );
         mAttack = mOwner.mRoleBase.Attack * ( 1 + mOwner.mRoleBuffAttr.AttackPer );
         mDefense = mOwner.mRoleBase.Defense * ( 1 + mOwner.mRoleBuffAttr.DefensePer );
