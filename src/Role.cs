@@ -138,7 +138,7 @@ public class Role
         mRoleBase.Defense = mData.mDefense;
         mRoleBase.Crit = mData.mCrit;
         mRoleBase.Tough = mData.mTough;
-        mRoleBase.EquipAttack = mData.mEuqipAttack; ;
+        mRoleBase.EquipAttack = mData.mEuqipAttack;
         mRoleBase.FightPoint = mData.mFightPoint;
         mRoleBase.KillExp = mData.mKillExp;
         mRoleBase.KillGold = mData.mKillGold;
@@ -272,8 +272,7 @@ public class Role
 		if( roleStateBase == null ) {
 			return null;
 		}
-		var curState = roleStateBase.mAniControl.GetCurrentAniState();
-		return curState;
+		return roleStateBase.mAniControl.GetCurrentAniState();
 	}
 
 	/// <summary>
