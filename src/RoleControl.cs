@@ -143,19 +143,19 @@ public class RoleControl : MonoBehaviour
         // Every role starts facing right, which also applies mScale to the transform.
         MakeADirection(Direction.Right);
 
-        AnimationCustomEvent event1 = mAnimationNode.GetComponent<AnimationCustomEvent>();
-        if (event1 == null)
+        AnimationCustomEvent customEvent = mAnimationNode.GetComponent<AnimationCustomEvent>();
+        if (customEvent == null)
         {
-            event1 = mAnimationNode.AddComponent<AnimationCustomEvent>();
+            customEvent = mAnimationNode.AddComponent<AnimationCustomEvent>();
         }
         // The animation event component is reused if it already exists, so calling Init again only
         // rebinds it to this control.
-        event1.mRoleControl = this;
+        customEvent.mRoleControl = this;
 
-        ApplyRootMotion mRootMotion = this.GetComponent<ApplyRootMotion>();
-        if (null != mRootMotion)
+        ApplyRootMotion rootMotion = this.GetComponent<ApplyRootMotion>();
+        if (null != rootMotion)
         {
-            mRootMotion.Init(role);
+            rootMotion.Init(role);
         }
 
         mWarningColor = gameObject.GetComponent<WarningColor>();
@@ -301,7 +301,7 @@ public class RoleControl : MonoBehaviour
             GameObject effect = BattleResMgr.Instance.GetCharacterEffect(effectName);
             if (effect != null)
             {
-                GameObject effectObj = GameObject.Instantiate(effect) as GameObject;
+                GameObject effectObj = GameObject.Instantiate(effect);
                 effectObj.transform.SetParent(mBeHitEffectRoot);
                 effectObj.transform.localPosition = new Vector3(0, 0, 0);
                 effectObj.transform.localScale = Vector3.one;
@@ -377,7 +377,7 @@ public class RoleControl : MonoBehaviour
                 GameObject effect = BattleResMgr.Instance.GetCharacterEffect(effectName);
                 if (effect != null)
                 {
-                    GameObject effectObj = GameObject.Instantiate(effect) as GameObject;
+                    GameObject effectObj = GameObject.Instantiate(effect);
                     effectObj.transform.SetParent(mBuffEffectRoot);
                     effectObj.transform.localPosition = Vector2.zero;
                     effectObj.transform.localScale = Vector3.one;
@@ -408,7 +408,7 @@ public class RoleControl : MonoBehaviour
         GameObject effect = BattleResMgr.Instance.GetCharacterEffect(Global.LevelUpEffect2);
         if (effect != null)
         {
-            GameObject effectObj = GameObject.Instantiate(effect) as GameObject;
+            GameObject effectObj = GameObject.Instantiate(effect);
             // Unlike BuffDisplay, this does not check mBuffEffectRoot for null.
             effectObj.transform.SetParent(mBuffEffectRoot);
             effectObj.transform.localPosition = Vector2.zero;
