@@ -31,15 +31,15 @@ public class RoleSpawner
     public int GetAllAliveEnemyCount()
     {
         // Only living roles in CampTwo count as enemies here.
-        int oCount = 0;
-        foreach (var obj in roleMap)
+        int count = 0;
+        foreach (var kvp in roleMap)
         {
-            if (!obj.Value.IsDead && obj.Value.Camp == RoleCamp.CampTwo)
+            if (!kvp.Value.IsDead && kvp.Value.Camp == RoleCamp.CampTwo)
             {
-                oCount++;
+                count++;
             }
         }
-        return oCount;
+        return count;
     }
     /// <summary>
     /// 获得所有的存活的敌人
@@ -47,15 +47,15 @@ public class RoleSpawner
     /// <returns></returns>
     public List<Role> GetAllAliveEnemy()
     {
-        List<Role> oCount = new List<Role>();
-        foreach (var obj in roleMap)
+        List<Role> enemies = new List<Role>();
+        foreach (var kvp in roleMap)
         {
-            if (!obj.Value.IsDead && obj.Value.Camp == RoleCamp.CampTwo)
+            if (!kvp.Value.IsDead && kvp.Value.Camp == RoleCamp.CampTwo)
             {
-                oCount.Add(obj.Value);
+                enemies.Add(kvp.Value);
             }
         }
-        return oCount;
+        return enemies;
     }
     /// <summary>
     /// 根据指定ID获得角色
