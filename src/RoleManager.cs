@@ -78,30 +78,30 @@ public class RoleManager : RoleSpawner
     /// </summary>
     public Partner GetCurControlPartner()
     {
-        Partner p = null;
+        Partner found = null;
         foreach (Partner partner in mPartners)
         {
             if (partner.EId == PlayerSelf.Instance.CtrlEId)
             {
-                p = partner;
+                found = partner;
                 break;
             }
         }
-        return p;
+        return found;
     }
 
     public Partner GetPartnerById(int eid)
     {
-        Partner p = null;
+        Partner found = null;
         foreach (Partner partner in mPartners)
         {
             if (partner.EId == eid)
             {
-                p = partner;
+                found = partner;
                 break;
             }
         }
-        return p;
+        return found;
     }
 
 
@@ -111,16 +111,16 @@ public class RoleManager : RoleSpawner
     /// </summary>
     public Partner GetAPartnerAlive()
     {
-        Partner p = null;
+        Partner found = null;
         foreach (Partner partner in mPartners)
         {
             if (!partner.IsDead)
             {
-                p = partner;
+                found = partner;
                 break;
             }
         }
-        return p;
+        return found;
     }
 
     /// <summary>
@@ -129,15 +129,15 @@ public class RoleManager : RoleSpawner
     public int GetEnemyAliveCount()
     {
         int count = 0;
-        foreach (KeyValuePair<int, Role> role in roleMap)
+        foreach (KeyValuePair<int, Role> kvp in roleMap)
         {
-            if (role.Value is Partner)
+            if (kvp.Value is Partner)
             {
 
             }
             else
             {
-                if (!role.Value.IsDead)
+                if (!kvp.Value.IsDead)
                 {
                     count++;
                     continue;
@@ -178,11 +178,11 @@ public class RoleManager : RoleSpawner
     {
         List<Role> list = new List<Role>();
 
-        foreach (KeyValuePair<int, Role> role in roleMap)
+        foreach (KeyValuePair<int, Role> kvp in roleMap)
         {
-            if (role.Value != target)
+            if (kvp.Value != target)
             {
-                list.Add(role.Value);
+                list.Add(kvp.Value);
             }
         }
         return list;
@@ -192,11 +192,11 @@ public class RoleManager : RoleSpawner
     {
         List<Role> list = new List<Role>();
 
-        foreach (KeyValuePair<int, Role> role in roleMap)
+        foreach (KeyValuePair<int, Role> kvp in roleMap)
         {
-            if (role.Value != mMainRole)
+            if (kvp.Value != mMainRole)
             {
-                list.Add(role.Value);
+                list.Add(kvp.Value);
             }
         }
         return list;
@@ -208,11 +208,11 @@ public class RoleManager : RoleSpawner
     /// </summary>
     public void RemoveAllPlayerExceptMainRole()
     {
-        foreach (KeyValuePair<int, Role> role in roleMap)
+        foreach (KeyValuePair<int, Role> kvp in roleMap)
         {
-            if (role.Value != mMainRole)
+            if (kvp.Value != mMainRole)
             {
-                role.Value.Release();
+                kvp.Value.Release();
             }
         }
         roleMap.Clear();
