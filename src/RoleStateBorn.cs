@@ -8,7 +8,7 @@ public class RoleStateBorn: RoleStateBase
 {
     public RoleStateBorn(FSMSystem<Role> owner) : base(owner)
     {
-        Id = 1;
+        Id = (int)RoleState.RoleStateBorn;
     }
 
     /// <summary>
