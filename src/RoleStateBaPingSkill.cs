@@ -18,7 +18,7 @@ public class RoleStateBaPingSkill : RoleStateBase
     
     public RoleStateBaPingSkill(RoleBaPingSkillEnterData data, FSMSystem<Role> owner) : base(owner)
     {
-        Id              = 7;
+        Id              = (int)RoleState.RoleStateBaPingSkill;
         mSkill          = data.mSkill;
         mDuration       = mSkill.Duration;
     }
