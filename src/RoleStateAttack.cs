@@ -30,7 +30,7 @@ public class RoleStateAttack : RoleStateBase
 
     private bool mIsAttackOver;
 
-    DataSkill ds;
+    DataSkill mSkillData;
     public RoleStateAttack(RoleSkillEnterData data, FSMSystem<Role> owner)
         : base(owner)
     {
@@ -45,9 +45,9 @@ public class RoleStateAttack : RoleStateBase
     /// </summary>
     public override void Enter(Role target)
     {
-        ds = DataCache.GetSkillById(mSkillId);
+        mSkillData = DataCache.GetSkillById(mSkillId);
         mAniControl.Start(mSkill.AnimationName, false, true, mSkill.EffectName1, mSkill.EffectName2, mSkill.HitBoxAniName
-            , false, 1, ds.playSpeed);
+            , false, 1, mSkillData.playSpeed);
 
         target.mRoleControl.PlayAudio(mSkill.Audio);
         mIsAttackOver = false;
@@ -68,7 +68,7 @@ public class RoleStateAttack : RoleStateBase
         base.Execute(target, deltaTime);
         // When the skill allows movement, the role turns to its pre-direction and slides along z
         // at 4 units per second. This uses Time.deltaTime rather than the deltaTime argument.
-        if (ds.bMove)
+        if (mSkillData.bMove)
         {
             if (target.mRoleControl.CurDir != target.mRoleControl.GetPreDirection())
             {
