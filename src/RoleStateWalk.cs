@@ -64,9 +64,9 @@ public class RoleStateWalk : RoleStateBase
     /// </summary>
     public override void UpdateEnterData(FSMEnterData data)
     {
-        RoleWalkEnterData wed = data as RoleWalkEnterData;
-        mWalkToTarget = wed.mTarget;
-        mTargetPos = wed.mTargetPos;
+        RoleWalkEnterData walkData = data as RoleWalkEnterData;
+        mWalkToTarget = walkData.mTarget;
+        mTargetPos = walkData.mTargetPos;
     }
 
     private void CheckAxisAndDirection(float sz, float tz, Role owner)
