@@ -49,15 +49,15 @@ public class RoleUtility
     public static int GetPartnersMaxLevel()
     {
         // Returns 0 when the player has no partners.
-        int mainMaxLevel = 0;
+        int maxLevel = 0;
         foreach (PartnerInfo partner in PlayerSelf.Instance.mPartners)
         {
-            if (mainMaxLevel < partner.Level)
+            if (maxLevel < partner.Level)
             {
-                mainMaxLevel = partner.Level;
+                maxLevel = partner.Level;
             }
         }
 
-        return mainMaxLevel;
+        return maxLevel;
     }
 }
