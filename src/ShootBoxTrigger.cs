@@ -50,12 +50,12 @@ public class ShootBoxTrigger : MonoBehaviour {
             {
                 // A default HitBoxConfig is added when the projectile has none, so damage is
                 // always given a config.
-                HitBoxConfig newConfig = gameObject.GetComponent<HitBoxConfig>();
-                if (newConfig == null)
+                HitBoxConfig config = gameObject.GetComponent<HitBoxConfig>();
+                if (config == null)
                 {
-                    newConfig = gameObject.AddComponent<HitBoxConfig>();
+                    config = gameObject.AddComponent<HitBoxConfig>();
                 }
-                BattleDamage.Instance.HitHandleByShoot(mShootObj, target, mShootObj.mSkill, newConfig);
+                BattleDamage.Instance.HitHandleByShoot(mShootObj, target, mShootObj.mSkill, config);
             }
 
         }
@@ -86,18 +86,18 @@ public class ShootBoxTrigger : MonoBehaviour {
     /// <param name="other"></param>
     void OnTriggerEnter(Collider other)
     {
-        HitBoxTrigger collider = other.gameObject.GetComponent<HitBoxTrigger>();
-        if (collider == null)
+        HitBoxTrigger hitBox = other.gameObject.GetComponent<HitBoxTrigger>();
+        if (hitBox == null)
             return;
         // Only player or enemy roots count, and only through their box named "BeHitBox", so other
         // colliders on a role are ignored.
-        string tag = collider.mRootNode.gameObject.tag;
+        string tag = hitBox.mRootNode.gameObject.tag;
         if (tag != Global.PlayerTag && tag != Global.EnemyTag)
             return;
         //判断对方的被打的盒子
         if (other.gameObject.name != "BeHitBox")
             return;
-        Role role = collider.mRootNode.mOwner;
+        Role role = hitBox.mRootNode.mOwner;
         
         // Same-camp contact is ignored; a single-use shot is destroyed on its first enemy contact.
         if (mShootObj.mOwner.Camp != role.Camp)
