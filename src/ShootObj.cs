@@ -135,21 +135,21 @@ public class ShootObj : MonoBehaviour {
         }
         // The last step is clipped to land exactly on the limit: with speed 2, max 5, distance 4.9
         // and a step of 0.2, the move is cut to 0.1.
-        float deltaSpeed = mSpeed * Time.deltaTime;
-        mDistance += deltaSpeed;
-        bool distance = false;
+        float step = mSpeed * Time.deltaTime;
+        mDistance += step;
+        bool reachedMax = false;
         if(mDistance >= mDistanceMax)
         {
-            deltaSpeed -= (mDistance - mDistanceMax);
-            distance = true;
+            step -= (mDistance - mDistanceMax);
+            reachedMax = true;
         }
          
-        if (distance)
+        if (reachedMax)
         {
             DistroySelf();
         }
         // Translate moves in local space, so the z direction also follows the projectile's own
         // rotation.
-        gameObject.transform.Translate(dir * deltaSpeed);
+        gameObject.transform.Translate(dir * step);
     }
 }
