@@ -104,7 +104,7 @@ public class Skill
 	/// <summary>
 	/// Backing field of IsNormalAttack, not an attack-type enum.
 	/// </summary>
-	private bool mAttackType=false;
+	private bool mIsNormalAttack=false;
 	/// <summary>
 	/// 击中特效
 	/// </summary>
@@ -335,11 +335,11 @@ public class Skill
     {
         get
         {
-            return mAttackType;
+            return mIsNormalAttack;
         }
         set
         { 
-            mAttackType=value;
+            mIsNormalAttack=value;
         }
     }
     /// <summary>
