@@ -171,13 +171,13 @@ public class SkillBattleMgr
         }
     }
 
-    public void OnSkillForceEnd(SkillChain sc, Skill curS)
+    public void OnSkillForceEnd(SkillChain sc, Skill curSkill)
     {
         if (mOwner is Partner && mOwner.EId == PlayerSelf.Instance.CtrlEId)
         {
-            if (sc != null && curS != null)
+            if (sc != null && curSkill != null)
             {
-                SkillBattleNotify.Instance.NotifySkillForceEnd(sc, curS);
+                SkillBattleNotify.Instance.NotifySkillForceEnd(sc, curSkill);
             }
         }
     }
@@ -196,8 +196,7 @@ public class SkillBattleMgr
         }
 
         //输入检测
-        bool inputCheck = mOwner.CanCastSkill;
-        if (inputCheck)
+        if (mOwner.CanCastSkill)
         {
             for (int i = 0; i < mSkillChains.Count; i++)
             {
