@@ -7,8 +7,8 @@ public class SkillBattleNotify
 
     public interface Listener
     {
-        void OnSkillForceEnd(SkillChain sch, Skill psk);
-        void OnSkillStart(SkillChain sch, Skill psk);
+        void OnSkillForceEnd(SkillChain sc, Skill curSkill);
+        void OnSkillStart(SkillChain sc, Skill curSkill);
     }
 
     private List<Listener> listeners = new List<Listener>();
@@ -48,19 +48,19 @@ public class SkillBattleNotify
     /// Callbacks must not add or remove listeners, because changing the list during foreach throws
     /// InvalidOperationException.
     /// </summary>
-    public void NotifySkillStart(SkillChain sc, Skill curS)
+    public void NotifySkillStart(SkillChain sc, Skill curSkill)
     {
         foreach (Listener ls in listeners)
         {
-            ls.OnSkillStart(sc, curS);
+            ls.OnSkillStart(sc, curSkill);
         }
     }
 
-    public void NotifySkillForceEnd(SkillChain sc, Skill curS)
+    public void NotifySkillForceEnd(SkillChain sc, Skill curSkill)
     {
         foreach (Listener ls in listeners)
         {
-            ls.OnSkillForceEnd(sc, curS);
+            ls.OnSkillForceEnd(sc, curSkill);
         }
     }
 }
