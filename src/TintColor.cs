@@ -23,10 +23,10 @@ public class TintColor : MonoBehaviour {
         {
         // Renderer.material gives this renderer its own material instance, so other objects
         // sharing the material are unaffected.
-        var v = GetComponent<Renderer>().material.GetColor("_TintColor");
+        var tint = GetComponent<Renderer>().material.GetColor("_TintColor");
 
         // Only alpha is replaced; the colour channels keep what the material holds.
-        var newColor = new Color(v.r, v.g, v.b, a);
+        var newColor = new Color(tint.r, tint.g, tint.b, a);
         GetComponent<Renderer>().material.SetColor("_TintColor", newColor);
         }
 
