@@ -126,8 +126,8 @@ public class UIBattle : MonoBehaviour
         {
             // The danger tip is looked up on the "ScreenFade" object; that object must carry a
             // DangerousTip component.
-            GameObject texts = GameObject.Find("ScreenFade");
-            mDangerTip = texts.GetComponent<DangerousTip>();
+            GameObject screenFade = GameObject.Find("ScreenFade");
+            mDangerTip = screenFade.GetComponent<DangerousTip>();
         }
 
         if (mBaPingTouch != null)
@@ -223,15 +223,15 @@ public class UIBattle : MonoBehaviour
                 anim.Play();
             }
 
-            ObjActiver aver = mBuySuccess.GetComponent<ObjActiver>();
-            if (aver == null)
+            ObjActiver activer = mBuySuccess.GetComponent<ObjActiver>();
+            if (activer == null)
             {
                 // The auto-hide component is added on demand, so the banner still disappears after
                 // 2 seconds without prefab setup.
-                aver = mBuySuccess.AddComponent<ObjActiver>();
+                activer = mBuySuccess.AddComponent<ObjActiver>();
             }
-            aver.mAliveTime = 2f;
-            aver.Reset();
+            activer.mAliveTime = 2f;
+            activer.Reset();
         }
     }
 
@@ -245,15 +245,15 @@ public class UIBattle : MonoBehaviour
         if (partner != null)
         {
             //技能
-            BattleScene curr_battle_scene = ToolUtility.GetBattleScene();
-            BattleUISkill right_skill_panel = mSkillPanelRight.GetComponent<BattleUISkill>();
-            right_skill_panel.Init(partner);
+            BattleScene battleScene = ToolUtility.GetBattleScene();
+            BattleUISkill rightSkillPanel = mSkillPanelRight.GetComponent<BattleUISkill>();
+            rightSkillPanel.Init(partner);
 
             //增益
             if (mBuffPanel != null)
             {
                 // 屏蔽试玩的情况
-                if (curr_battle_scene != null && curr_battle_scene.ShiWan)
+                if (battleScene != null && battleScene.ShiWan)
                     mBuffPanel.gameObject.SetActive(false);
                 else
                     mBuffPanel.gameObject.SetActive(true);
@@ -271,7 +271,7 @@ public class UIBattle : MonoBehaviour
             }
 
             //经验条
-            if (curr_battle_scene != null && curr_battle_scene.ShiWan)
+            if (battleScene != null && battleScene.ShiWan)
                 mPartnerExp.gameObject.SetActive(false);
             else
                 mPartnerExp.gameObject.SetActive(true);
@@ -397,10 +397,10 @@ public class UIBattle : MonoBehaviour
 
     public void SetNocdEffect(bool enable)
     {
-        BattleUISkill right_skill_panel = mSkillPanelRight.GetComponent<BattleUISkill>();
-        if (right_skill_panel != null)
+        BattleUISkill rightSkillPanel = mSkillPanelRight.GetComponent<BattleUISkill>();
+        if (rightSkillPanel != null)
         {
-            right_skill_panel.SetNocdEffect(enable);
+            rightSkillPanel.SetNocdEffect(enable);
         }
     }
 
@@ -502,9 +502,9 @@ public class UIBattle : MonoBehaviour
         if (mVictoryEffect != null)
         {
             mVictoryEffect.SetActive(true);
-            ObjActiver aver = mVictoryEffect.GetComponent<ObjActiver>();
+            ObjActiver activer = mVictoryEffect.GetComponent<ObjActiver>();
             // The effect lives exactly as long as the delay before the follow-up window opens.
-            aver.mAliveTime = delayTime;
+            activer.mAliveTime = delayTime;
             Animator anim = mVictoryEffect.GetComponent<Animator>();
             // Unscaled time keeps the victory animation playing even when Time.timeScale is 0.
             anim.updateMode = AnimatorUpdateMode.UnscaledTime;
