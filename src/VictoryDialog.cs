@@ -67,18 +67,18 @@ public class VictoryDialog : MonoBehaviour
             }
         }
 
-        BattleScene curr_battle_scene = ToolUtility.GetBattleScene();
-        BattleMode btlMode = ToolUtility.GetBattleMode();
+        BattleScene battleScene = ToolUtility.GetBattleScene();
+        BattleMode battleMode = ToolUtility.GetBattleMode();
 
-        int nextInsertId = 0;
-        if(btlMode != null)
+        int nextFubenId = 0;
+        if(battleMode != null)
         {
-            nextInsertId = PlayerSelf.Instance.fbManager.GetNextFubenId(btlMode.mSceneId);
+            nextFubenId = PlayerSelf.Instance.fbManager.GetNextFubenId(battleMode.mSceneId);
         }
         
         // The next button is hidden in trial play or when there is no next stage (id 0). It is
         // never re-shown here, so it stays hidden on later displays.
-        if (curr_battle_scene != null && curr_battle_scene.ShiWan || nextInsertId == 0)
+        if (battleScene != null && battleScene.ShiWan || nextFubenId == 0)
             mNextBtn.gameObject.SetActive(false);
 
         GuideManager.Instance.VictoryUIOpen();
@@ -87,7 +87,7 @@ public class VictoryDialog : MonoBehaviour
     void OnExitClick(GameObject go)
     {
         GuideManager.Instance.OnButtonClick(go);
-        ToolUtility.ChangeScene(-1, Global.LobbyScene, "Loading");
+        ToolUtility.ChangeScene(-1, Global.LobbyScene, Global.LoadingScene);
     }
 
     void OnAgainClick(GameObject go)
@@ -96,34 +96,34 @@ public class VictoryDialog : MonoBehaviour
 
         if (curScene != null)
         {
-            ToolUtility.ChangeScene(curScene.mSceneId, Global.FightScene, "Loading");
+            ToolUtility.ChangeScene(curScene.mSceneId, Global.FightScene, Global.LoadingScene);
         }
     }
 
     void OnNextClick(GameObject go)
     {
-        int nextInsertId = 0;
-        BattleMode bm = ToolUtility.GetBattleMode();
-        if (bm != null)
+        int nextFubenId = 0;
+        BattleMode battleMode = ToolUtility.GetBattleMode();
+        if (battleMode != null)
         {
-            nextInsertId = PlayerSelf.Instance.fbManager.GetNextFubenId(bm.mSceneId);
+            nextFubenId = PlayerSelf.Instance.fbManager.GetNextFubenId(battleMode.mSceneId);
         }
         // When there is no next stage or it is still locked, the player returns to the lobby
         // instead.
-        if (nextInsertId == 0)
+        if (nextFubenId == 0)
         {
-            ToolUtility.ChangeScene(-1, Global.LobbyScene, "Loading");
+            ToolUtility.ChangeScene(-1, Global.LobbyScene, Global.LoadingScene);
         }
         else
         {
-            FubenManagerNew.FBState myStateNextInFB = PlayerSelf.Instance.fbManager.GetTargetState(nextInsertId);
-            if (myStateNextInFB == FubenManagerNew.FBState.Locked)
+            FubenManagerNew.FBState nextState = PlayerSelf.Instance.fbManager.GetTargetState(nextFubenId);
+            if (nextState == FubenManagerNew.FBState.Locked)
             {
-                ToolUtility.ChangeScene(-1, Global.LobbyScene, "Loading");
+                ToolUtility.ChangeScene(-1, Global.LobbyScene, Global.LoadingScene);
             }
             else
             {
-                ToolUtility.ChangeScene(nextInsertId, Global.FightScene, "Loading");
+                ToolUtility.ChangeScene(nextFubenId, Global.FightScene, Global.LoadingScene);
             }
         }
     }
