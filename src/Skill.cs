@@ -147,7 +147,7 @@ public class Skill
         // The projectile name comes from column effect3, not from a dedicated shoot column.
         mShootObj = data.effect3;	
         mHitBoxAniName = data.hitBoxAni;	
-        // ABName exposes this value.
+        // AttBackAniName exposes this value.
         mAttBackAniName = data.backAni;	
         mBeHitEffName = data.beHitEffect;	
         mHitDirectionType = data.hitDir;    
@@ -257,7 +257,7 @@ public class Skill
     /// 攻击效果名字
     /// </summary>
     /// <returns></returns>
-    public string ABName
+    public string AttBackAniName
     {
         get 
         {

@@ -106,7 +106,7 @@ public class SkillBattleMgr
 
     /// <summary>
     /// The last skill in the list picks the state queue, so list must hold at least one skill.
-    /// Combo queues one attack per skill, plus an attack-back of 0.15 when ABName is set. BaPing
+    /// Combo queues one attack per skill, plus an attack-back of 0.15 when AttBackAniName is set. BaPing
     /// queues only the last skill's attack, followed by the full-screen state.
     /// </summary>
     public void DoSkillCast(List<Skill> list)
@@ -117,14 +117,14 @@ public class SkillBattleMgr
 
             if (mLastSkill.Type == SkillType.Combo)
             {
-                if (mLastSkill.ABName != null && mLastSkill.ABName.Length > 0)
+                if (mLastSkill.AttBackAniName != null && mLastSkill.AttBackAniName.Length > 0)
                 {
                     FSMStateQueue<Role> stateQueue = new FSMStateQueue<Role>();
                     foreach (Skill skill in list)
                     {
                         stateQueue.AddState(new RoleStateAttack(new RoleSkillEnterData(skill), mOwner.fsm));
                     }
-                    stateQueue.AddState(new RoleStateAttackBack(new RoleAttBackEnterData(0.15f,mLastSkill.ABName), mOwner.fsm));
+                    stateQueue.AddState(new RoleStateAttackBack(new RoleAttBackEnterData(0.15f,mLastSkill.AttBackAniName), mOwner.fsm));
                     mOwner.fsm.StartQueue(stateQueue);
                 }
                 else
