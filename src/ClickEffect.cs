@@ -18,7 +18,7 @@ public class ClickEffect : MonoBehaviour {
     {
         if ((Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began) || Input.GetMouseButtonDown(0))
         {
-            GameObject obj = GameObject.Instantiate(mClickEffectObj) as GameObject;
+            GameObject obj = GameObject.Instantiate(mClickEffectObj);
 
             RectTransform rt = GetComponent<RectTransform>();
 
