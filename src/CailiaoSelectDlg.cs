@@ -123,7 +123,7 @@ public class CailiaoSelectDlg : MonoBehaviour
             {
                 if (gridPrefab != null)
                 {
-                    GameObject grid = GameObject.Instantiate(gridPrefab) as GameObject;
+                    GameObject grid = GameObject.Instantiate(gridPrefab);
                     AddChild(grid);
                     GoodsGrid gg = grid.GetComponent<GoodsGrid>();
                     mGoodsGrids.Add(gg);
