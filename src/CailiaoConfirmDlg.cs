@@ -178,7 +178,7 @@ public class CailiaoConfirmDlg : MonoBehaviour
         {
             for (int i = 0; i < mItemList.Count; ++i)
             {
-                GameObject grid = GameObject.Instantiate(gridPrefab) as GameObject;
+                GameObject grid = GameObject.Instantiate(gridPrefab);
                 // AddChild resets the position, scale and rotation after reparenting so the prefab
                 // sits normally under the root.
                 AddChild(grid);
