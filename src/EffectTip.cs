@@ -30,17 +30,17 @@ public class EffectTip : MonoBehaviour
             RemoveItem(itemList[0]);
         }
 
-        GameObject go = BattleResMgr.Instance.GetUIGameobject("EffectTipItem");
-        if (go != null)
+        GameObject prefab = BattleResMgr.Instance.GetUIGameobject("EffectTipItem");
+        if (prefab != null)
         {
-            GameObject go1 = GameObject.Instantiate(go) as GameObject;
-            RectTransform rTran = go1.GetComponent<RectTransform>();
+            GameObject tipObj = GameObject.Instantiate(prefab);
+            RectTransform rTran = tipObj.GetComponent<RectTransform>();
             rTran.SetParent(this.GetComponent<RectTransform>());
             rTran.anchoredPosition = new Vector2(0, 120);
             rTran.localScale = Vector3.one;
             rTran.localEulerAngles = Vector3.zero;
 
-            EffectTipItem eff = go1.GetComponent<EffectTipItem>();
+            EffectTipItem eff = tipObj.GetComponent<EffectTipItem>();
             if (eff != null)
             {
                 itemList.Add(eff);
