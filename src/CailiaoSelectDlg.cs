@@ -150,9 +150,9 @@ public class CailiaoSelectDlg : MonoBehaviour
 
     private void ClearAllGrids()
     {
-        foreach (GoodsGrid go in mGoodsGrids)
+        foreach (GoodsGrid grid in mGoodsGrids)
         {
-            GameObject.DestroyImmediate(go.gameObject);
+            GameObject.DestroyImmediate(grid.gameObject);
         }
         mGoodsGrids.Clear();
     }
