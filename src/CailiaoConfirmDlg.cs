@@ -51,20 +51,20 @@ public class CailiaoConfirmDlg : MonoBehaviour
     {
         ClearAllGrids();
         mEquipTarget = equip;
-        // Every bag material is grouped by EditId into iics, kept so that higher per-item exp
+        // Every bag material is grouped by EditId into kinds, kept so that higher per-item exp
         // comes first and the greedy pass below tries the largest materials first.
         List<Item> bagItems = ToolUtility.GetAllPropsByType(ItemBigType.Cailiao);
-        List<ItemCL> iics = new List<ItemCL>();
+        List<ItemCL> kinds = new List<ItemCL>();
         foreach (Item it in bagItems)
         {
-            if (iics.Count == 0)
+            if (kinds.Count == 0)
             {
-                ItemCL icl = new ItemCL();
-                icl.eid = it.EditId;
-                icl.exp = it.Exp;
-                icl.number = it.Number;
-                icl.totalAdd = icl.exp * icl.number;
-                iics.Add(icl);
+                ItemCL kind = new ItemCL();
+                kind.eid = it.EditId;
+                kind.exp = it.Exp;
+                kind.number = it.Number;
+                kind.totalAdd = kind.exp * kind.number;
+                kinds.Add(kind);
             }
             else
             {
@@ -72,18 +72,18 @@ public class CailiaoConfirmDlg : MonoBehaviour
                 // found, insertPos ends at Count and the item is appended.
                 int insertPos = 0;
                 bool isProcess = false;
-                foreach (ItemCL iciItem in iics)
+                foreach (ItemCL kind in kinds)
                 {
-                    if (iciItem.eid == it.EditId)
+                    if (kind.eid == it.EditId)
                     {
-                        iciItem.number += it.Number;
-                        iciItem.totalAdd = iciItem.exp * iciItem.number;
+                        kind.number += it.Number;
+                        kind.totalAdd = kind.exp * kind.number;
                         isProcess = true;
                         break;
                     }
                     else
                     {
-                        if (iciItem.exp < it.Exp)
+                        if (kind.exp < it.Exp)
                         {
                             //这里逻辑有点小问题，下一个元素是有可能比这个元素的标准经验大的，这样就不满足链表有序了。
                             //但效果应该没太大关系，因为标准经验也不大。经验值大的都是包含之后总经验大的。
@@ -97,48 +97,48 @@ public class CailiaoConfirmDlg : MonoBehaviour
 
                 if (!isProcess)
                 {
-                    ItemCL icl = new ItemCL();
-                    icl.eid = it.EditId;
-                    icl.exp = it.Exp;
-                    icl.number = it.Number;
-                    icl.totalAdd = icl.exp * icl.number;
-                    iics.Insert(insertPos, icl);
+                    ItemCL kind = new ItemCL();
+                    kind.eid = it.EditId;
+                    kind.exp = it.Exp;
+                    kind.number = it.Number;
+                    kind.totalAdd = kind.exp * kind.number;
+                    kinds.Insert(insertPos, kind);
                 }
             }
         }
         bagItems.Clear();
         // Experience is capped by what the player's gold can pay for. isLimitByGold records that
         // the gold, not the target, is the cap.
-        int userExp = GameCalculate.Instance.GetExpByGold(PlayerSelf.Instance.Gold);
-        int expHave = Mathf.Min(userExp, totalExp);
+        int expByGold = GameCalculate.Instance.GetExpByGold(PlayerSelf.Instance.Gold);
+        int expHave = Mathf.Min(expByGold, totalExp);
         int expRemain = expHave;
-        bool isLimitByGold = userExp < totalExp;/////////是否金钱不足
-        for (int i = 0; i < iics.Count; ++i)
+        bool isLimitByGold = expByGold < totalExp;/////////是否金钱不足
+        for (int i = 0; i < kinds.Count; ++i)
         {
             // Greedy pass from the largest exp down. For example, with expRemain 250 and exp 100,
             // maxUse is 2 and 50 is left for smaller materials.
-            int maxUse = expRemain / iics[i].exp;
-            iics[i].use = iics[i].number >= maxUse ? maxUse : iics[i].number;
-            expRemain -= iics[i].use * iics[i].exp;
+            int maxUse = expRemain / kinds[i].exp;
+            kinds[i].use = kinds[i].number >= maxUse ? maxUse : kinds[i].number;
+            expRemain -= kinds[i].use * kinds[i].exp;
         }
 
         // 计算有余但是不足以满足的情况 增加最小物品补足
         if (expRemain > 0)
         {
             bool completeAdd = false;
-            for (int i = iics.Count - 1; i >= 0; --i)
+            for (int i = kinds.Count - 1; i >= 0; --i)
             {
-                if (iics[i].number > iics[i].use)
+                if (kinds[i].number > kinds[i].use)
                 {
                     // When gold is the cap, an overshooting unit could not be paid for, so it is
                     // only added if it fits in what remains.
-                    if (isLimitByGold && (expRemain < iics[i].exp))
+                    if (isLimitByGold && (expRemain < kinds[i].exp))
                     {
                         break;///最后一击
                     }
 
-                    expRemain -= iics[i].exp;
-                    iics[i].use += 1;
+                    expRemain -= kinds[i].exp;
+                    kinds[i].use += 1;
                     completeAdd = true;
                     break;
                 }
@@ -158,18 +158,18 @@ public class CailiaoConfirmDlg : MonoBehaviour
         mGoldTotal = GameCalculate.Instance.GetGoldNeedByExp(mExpTotal);
         mGoldNeed.text = "X " + mGoldTotal.ToString();///显示消耗金币
         ///显示数量
-        foreach (ItemCL iic in iics)
+        foreach (ItemCL kind in kinds)
         {
             // Kinds the choice did not use get no grid and are not sent on confirm.
-            if (iic.use <= 0)
+            if (kind.use <= 0)
             {
                 continue;
             }
-            DataProps dp = DataCache.GetPropsById(iic.eid);
+            DataProps dp = DataCache.GetPropsById(kind.eid);
             if (dp != null)
             {
                 Item it = new Item(dp);
-                it.Number = iic.use;
+                it.Number = kind.use;
                 mItemList.Add(it);
             }
         }
