@@ -9,42 +9,42 @@ public class DebugUtility
     {
         // Each flag sets its own gate, and an empty or unknown flag leaves the gate false. A
         // message prints only when the gate is true.
-        bool fff = false;
+        bool show = false;
         switch (flag)
         {
             case "BoxTrigger":
-                fff = false;
+                show = false;
                 break;
 
             case "RoleStateChange":
-                fff = false;
+                show = false;
                 break;
 
             case "Damage":
-                fff = false;
+                show = false;
                 break;
 
             case "BackPack":
-                fff = false;
+                show = false;
                 break;
 
             case "UI":
-                fff = false;
+                show = false;
                 break;
 
             case "Role":
-                fff = false;
+                show = false;
                 break;
 
             case "LevelLoad":
-                fff = false;
+                show = false;
                 break;
             case "Scene":
-                fff = false;
+                show = false;
                 break;
         }
 
-        if (fff)
+        if (show)
             Debug.Log(msg);
     }
 }
