@@ -57,7 +57,7 @@ public class FunctionManager : MainRoleNotifier.Listener
 				item = new FunctionItem ();
 				// idx must equal the FunctionType integer value, since CheckFunctionOpen compares
 				// against a cast.
-				item.idx = 1;
+				item.idx = (int)FunctionType.Role;
 				item.isOpen = true;
 				funcs.Add (item);
 				
@@ -69,7 +69,7 @@ public class FunctionManager : MainRoleNotifier.Listener
 
 				//技能系统
 				item = new FunctionItem ();
-				item.idx = 2;
+				item.idx = (int)FunctionType.Skill;
 				item.isOpen = true;
 				funcs.Add (item);
 				
@@ -81,7 +81,7 @@ public class FunctionManager : MainRoleNotifier.Listener
 				
 				//装备系统
 				item = new FunctionItem ();
-				item.idx = 8;
+				item.idx = (int)FunctionType.EquipStrength;
 				item.isOpen = true;
 				funcs.Add (item);
 				
@@ -93,12 +93,12 @@ public class FunctionManager : MainRoleNotifier.Listener
 				funcs.Add (item);
 
 				item = new FunctionItem ();
-				item.idx = 9;
+				item.idx = (int)FunctionType.EquipJinjie;
 				item.isOpen = true;
 				funcs.Add (item);
 				
 				item = new FunctionItem ();
-				item.idx = 10;
+				item.idx = (int)FunctionType.EquipJinjieFull;
 				item.isOpen = true;
 				funcs.Add (item);
 		}
