@@ -178,7 +178,7 @@ public class GameCalculate
         if (pInfo != null && sc != null)
         {
             //技能伤害值 = ((技能等级 - 1) * 成长系数 + 伤害系数) * 100
-            ret = (float)((((sc.mLevel - 1) * sc.mGrowUpFactor + sc.mDamageFactor) * 100));
+            ret = ((sc.mLevel - 1) * sc.mGrowUpFactor + sc.mDamageFactor) * 100;
         }
         return ret;
     }
@@ -189,7 +189,7 @@ public class GameCalculate
         if (pInfo != null && sc != null)
         {
             //技能伤害值 = ((技能等级 - 1) * 成长系数 + 伤害系数) * 100
-            ret = (float)((((level - 1) * sc.mGrowUpFactor + sc.mDamageFactor) * 100));
+            ret = ((level - 1) * sc.mGrowUpFactor + sc.mDamageFactor) * 100;
         }
         return ret;
     }
