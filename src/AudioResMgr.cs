@@ -42,8 +42,7 @@ public class AudioResMgr
 
     private AudioClip LoadAudio(string path)
     {
-        AudioClip clip = Resources.Load(path) as AudioClip;
-        return clip;
+        return Resources.Load(path) as AudioClip;
     }
 
     public AudioClip GetAudio(String name)
