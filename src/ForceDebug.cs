@@ -5,17 +5,17 @@ public class ForceDebug : MonoBehaviour
 {
     public GameObject go;
 
-    int length = 0;
+    int pointCount = 0;
 
-    Vector3[] arr = new Vector3[100];
+    Vector3[] points = new Vector3[100];
 
 	void Start ()
     {
         DOTween.Init();
         // Slot 0 holds the start position, and each raycast hit from a click is appended after it
         // while a slot is left.
-        arr[0] = this.transform.position;
-        length++;
+        points[0] = this.transform.position;
+        pointCount++;
     }
 	
 	void Update ()
@@ -24,10 +24,10 @@ public class ForceDebug : MonoBehaviour
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hitInfo;
-            if (length < arr.Length && Physics.Raycast(ray, out hitInfo))
+            if (pointCount < points.Length && Physics.Raycast(ray, out hitInfo))
             {
-                arr[length] = hitInfo.point;
-                length++;
+                points[pointCount] = hitInfo.point;
+                pointCount++;
             }
         }
 
@@ -35,14 +35,14 @@ public class ForceDebug : MonoBehaviour
         {
             // Always uses the first four slots. With fewer than three clicks, the unused slots are
             // zero vectors.
-            Vector3[] p = new Vector3[4];
+            Vector3[] path = new Vector3[4];
 
             for (int i = 0; i < 4; i ++)
             {
-                p[i] = arr[i];
+                path[i] = points[i];
             }
             // One-second path with an exponential ease-in.
-            this.transform.DOPath(p, 1.0f).SetEase(Ease.InExpo).OnUpdate(ItweenAnimationUpdate).OnComplete(ItweenAnimationEnd);
+            this.transform.DOPath(path, 1.0f).SetEase(Ease.InExpo).OnUpdate(ItweenAnimationUpdate).OnComplete(ItweenAnimationEnd);
         }
     }
 
@@ -51,8 +51,7 @@ public class ForceDebug : MonoBehaviour
         // Holds x at 3 or less for the whole tween.
         if (this.transform.position.x > 3.0f)
         {
-            var temp = new Vector3(3.0f, this.transform.position.y, this.transform.position.z);
-            this.transform.position = temp;
+            this.transform.position = new Vector3(3.0f, this.transform.position.y, this.transform.position.z);
         }
     }
 
