@@ -170,30 +170,30 @@ public class DataCache
                 GroupList = JsonConvert.DeserializeObject<List<DataGroup>>(content);
                 // Rows must come grouped by mosters_Id: a new id starts a group and matching ids
                 // join it. A group id that reappears after another group throws on Add. Rows with
-                // group id 0 match the starting tmpIndex, and since no group 0 is in the map, they
+                // group id 0 match the starting curGroupId, and since no group 0 is in the map, they
                 // are dropped.
-                int tmpIndex =0;
+                int curGroupId =0;
                 foreach (DataGroup group in GroupList)
                 { 
-                    MonsterInfo m = new MonsterInfo();
-                    m.mMonsterId = group.moster_Id;
-                    m.mGoldKilled = group.gold_1;
+                    MonsterInfo info = new MonsterInfo();
+                    info.mMonsterId = group.moster_Id;
+                    info.mGoldKilled = group.gold_1;
                     // Only a boss value of 1 marks a boss.
-                    m.mIsBoss = group.boss == 1 ? true : false;
-                    m.mDrops = group.props_1;
-                    m.mHpLines = group.hpNum;
-                    m.scale = group.scale;
-                    if (tmpIndex != group.mosters_Id)
+                    info.mIsBoss = group.boss == 1 ? true : false;
+                    info.mDrops = group.props_1;
+                    info.mHpLines = group.hpNum;
+                    info.scale = group.scale;
+                    if (curGroupId != group.mosters_Id)
                     {
-                        tmpIndex = group.mosters_Id;
+                        curGroupId = group.mosters_Id;
                         MonsterGroup team = new MonsterGroup();
                         team.mGroupId = group.mosters_Id;
-                        team.mMonstersList.Add(m);
+                        team.mMonstersList.Add(info);
                         MonsterGroupMap.Add(group.mosters_Id, team);
                     }
-                    else if (MonsterGroupMap.ContainsKey(tmpIndex))
+                    else if (MonsterGroupMap.ContainsKey(curGroupId))
                     {
-                        MonsterGroupMap[tmpIndex].mMonstersList.Add(m);
+                        MonsterGroupMap[curGroupId].mMonstersList.Add(info);
                     }
                 }
 
@@ -391,16 +391,16 @@ public class DataCache
     /// </summary>
     public static List<int> GetAllFubenId()
     {
-        List<int> _list = new List<int>();
+        List<int> ids = new List<int>();
         foreach (KeyValuePair<int, DataFuben> item in FubenMap)
         {
             //目前该类型副本不可接人
             if (!item.Value.shiwan)
             {
-                _list.Add(item.Value.id);
+                ids.Add(item.Value.id);
             }
         }
-        return _list;
+        return ids;
     }
     #endregion
     public static MonsterGroup GetMonsterGroupById(int id)
