@@ -98,7 +98,7 @@ public class BackPack
             DebugUtility.Log("删除数量超出现有数量,id = " + id, "BackPack");
             return false;
         }
-        List<int> mListToDelete = new List<int>();
+        List<int> indexesToDelete = new List<int>();
         int i = 0;
         foreach (var item in itemList)
         {
@@ -113,7 +113,7 @@ public class BackPack
                 }
                 else
                 {
-                    mListToDelete.Add(i);
+                    indexesToDelete.Add(i);
                     // Stacks that are fully used up are recorded and emptied through removal
                     // below.
                     number -= item.Number;
@@ -123,9 +123,9 @@ public class BackPack
         }
         // Removal runs from the highest index down so earlier removals do not shift the indices
         // still pending.
-        for (int j = mListToDelete.Count - 1; j >= 0; j--)
+        for (int j = indexesToDelete.Count - 1; j >= 0; j--)
         {
-            itemList.RemoveAt(mListToDelete[j]);
+            itemList.RemoveAt(indexesToDelete[j]);
         }
         return true;
     }
@@ -182,15 +182,15 @@ public class BackPack
 
     public List<Item> GetAllPropsByType(ItemBigType type)
     {
-        List<Item> mList = new List<Item>();
+        List<Item> result = new List<Item>();
         foreach (var item in itemList)
         {
             if (item.BType == type)
             {
-                mList.Add(item);
+                result.Add(item);
             }
         }
-        return mList;
+        return result;
     }
     public void ClearItem()
     {
