@@ -39,10 +39,10 @@ public class Client  {
             // The flag is cleared before the lookup, so an unknown id leaves it false.
             mLastInShiWanMode = false;
             // 根据副本类型进入副本或试玩副本
-            DataFuben fu = DataCache.GetFubenById(id);
-            if (fu != null)
+            DataFuben fuben = DataCache.GetFubenById(id);
+            if (fuben != null)
             {
-                if (fu.shiwan)
+                if (fuben.shiwan)
                 {
                     GameModeChange(new BattleSWMode(id));
                     mLastInShiWanMode = true;
