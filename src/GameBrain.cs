@@ -76,8 +76,8 @@ public class GameBrain
         int number = PlayerSelf.Instance.mBackPack.GetTotalNumById(eid);
         if (number > 0)
         {
-            DataProps pss = DataCache.GetPropsById(eid);
-            DataBuff buffData = DataCache.GetBuffById(pss.buffId);
+            DataProps propsData = DataCache.GetPropsById(eid);
+            DataBuff buffData = DataCache.GetBuffById(propsData.buffId);
             if (buffData != null)
             {
                 Partner p = RoleUtility.GetCurControlPartner();
@@ -99,7 +99,7 @@ public class GameBrain
                     if (PlayerSelf.Instance.mBackPack.DeleteProp(eid, 1))
                     {
                         TDController.Instance.useItem(DataCache.GetPropsById(eid).name, 1);
-                        Buff buff = new Buff(pss.buffId);
+                        Buff buff = new Buff(propsData.buffId);
                         p.mBuffManager.AddBuff(buff);
                         bMode.BuffEffectTip(buffData);
                         if (PlayerSelf.Instance.FirstUseBuff)
@@ -207,21 +207,21 @@ public class GameBrain
                     while (addExp > 0)
                     {
                         //这里检查装备是否已经是最大级
-                        DataEquip p = DataCache.GetEquipById(tmpEid);
+                        DataEquip levelData = DataCache.GetEquipById(tmpEid);
                         // At levelMax the rest of this unit's exp is dropped. Only the current
                         // material's units stop; each later material still runs once and stops at
                         // the cap.
-                        if (p.level >= p.levelMax)
+                        if (levelData.level >= levelData.levelMax)
                         {
                             isMax = true;
                             break;
                         }
-                        int tmpNeed = p.expneed - tmpExp;
+                        int tmpNeed = levelData.expneed - tmpExp;
                         if (addExp >= tmpNeed)
                         {
                             addExp -= tmpNeed;
                             tmpExp = 0;
-                            tmpEid = p.nextId;
+                            tmpEid = levelData.nextId;
                         }
                         else
                         {
@@ -290,18 +290,18 @@ public class GameBrain
                 while (addExp > 0)
                 {
                     //这里检查装备是否已经是最大级
-                    DataEquip p = DataCache.GetEquipById(tmpEid);
-                    if (p.level >= p.levelMax)
+                    DataEquip levelData = DataCache.GetEquipById(tmpEid);
+                    if (levelData.level >= levelData.levelMax)
                     {
                         isMax = true;
                         break;
                     }
-                    int tmpNeed = p.expneed - tmpExp;
+                    int tmpNeed = levelData.expneed - tmpExp;
                     if (addExp >= tmpNeed)
                     {
                         addExp -= tmpNeed;
                         tmpExp = 0;
-                        tmpEid = p.nextId;
+                        tmpEid = levelData.nextId;
                     }
                     else
                     {
@@ -546,16 +546,16 @@ public class GameBrain
         if (bScene != null)
         {
             bScene.CreateRoles();
-            List<Partner> parteners = GameSystem.Instance.mClient.mRoleManager.mPartners;
-            foreach (Partner p in parteners)
+            List<Partner> partners = GameSystem.Instance.mClient.mRoleManager.mPartners;
+            foreach (Partner p in partners)
             {
                 p.fsm.ChangeSingleState(new RoleStateRevive(p.fsm));
-                Buff buff = new Buff(1004);
+                Buff buff = new Buff(Global.ReviveWudiId);
                 p.mBuffManager.AddBuff(buff);
                 BattleMode bMode = ToolUtility.GetBattleMode();
                 if (bMode != null)
                 {
-                    DataBuff buffData = DataCache.GetBuffById(1004);
+                    DataBuff buffData = DataCache.GetBuffById(Global.ReviveWudiId);
                     bMode.BuffEffectTip(buffData);
                 }
             }
