@@ -266,9 +266,9 @@ public class GuideManager
         }
         else if (item.actionType == 2)
         {
-            int buyId = 0;
-            Int32.TryParse(item.focusId, out buyId);
-            GameObject go = UIBag.Instance.GetItemObjectById(buyId);
+            int itemId = 0;
+            Int32.TryParse(item.focusId, out itemId);
+            GameObject go = UIBag.Instance.GetItemObjectById(itemId);
             if (go != null)
             {
                 FunctionUtility.ShowGuide(go);
@@ -344,7 +344,7 @@ public class GuideManager
                     {
                         continue;
                     }
-                    if ( item.levelLimit > (int)(RoleUtility.GetPartnersMaxLevel()))
+                    if ( item.levelLimit > RoleUtility.GetPartnersMaxLevel())
                     {
                         continue;
                     }
@@ -473,20 +473,20 @@ public class GuideManager
                         {
                             if (index < gcList.Count - 1)
                             {
-                                GuideChain gcTem = gcList[index + 1];
-                                GuideItem itemTem = gcTem.isOver ? null : gcTem.GetCurItem();
-                                if (itemTem != null)
+                                GuideChain nextChain = gcList[index + 1];
+                                GuideItem nextItem = nextChain.isOver ? null : nextChain.GetCurItem();
+                                if (nextItem != null)
                                 {
-                                    if (itemTem.triggerEvent == TriggerEvent.LobbySceneLoaded)
+                                    if (nextItem.triggerEvent == TriggerEvent.LobbySceneLoaded)
                                     {
-                                        itemTem.state = GuideItemState.Ing;
-                                        RunGuideAction(itemTem);
+                                        nextItem.state = GuideItemState.Ing;
+                                        RunGuideAction(nextItem);
                                     }
                                 }
 
-                                if (itemTem != null)
+                                if (nextItem != null)
                                 {
-                                    if (itemTem.state == GuideItemState.Ing)
+                                    if (nextItem.state == GuideItemState.Ing)
                                     {
                                         curInIng = true;
                                     }
@@ -503,18 +503,18 @@ public class GuideManager
                         }
                         else
                         {
-                            GuideItem itemTem = gc.GetCurItem();
-                            if (itemTem != null)
+                            GuideItem nextItem = gc.GetCurItem();
+                            if (nextItem != null)
                             {
-                                if (itemTem.triggerEvent == TriggerEvent.LobbySceneLoaded)
+                                if (nextItem.triggerEvent == TriggerEvent.LobbySceneLoaded)
                                 {
-                                    itemTem.state = GuideItemState.Ing;
-                                    RunGuideAction(itemTem);
+                                    nextItem.state = GuideItemState.Ing;
+                                    RunGuideAction(nextItem);
                                 }
                             }
-                            if (itemTem != null)
+                            if (nextItem != null)
                             {
-                                if (itemTem.state == GuideItemState.Ing)
+                                if (nextItem.state == GuideItemState.Ing)
                                 {
                                     curInIng = true;
                                 }
@@ -588,19 +588,19 @@ public class GuideManager
             // if its trigger is LobbySceneLoaded.
             if (index < gcList.Count - 1)
             {
-                GuideChain gcTem = gcList[index + 1];
-                GuideItem itemTem = gcTem.isOver ? null : gcTem.GetCurItem();
-                if (itemTem != null)
+                GuideChain nextChain = gcList[index + 1];
+                GuideItem nextItem = nextChain.isOver ? null : nextChain.GetCurItem();
+                if (nextItem != null)
                 {
-                    if (itemTem.triggerEvent == TriggerEvent.LobbySceneLoaded)
+                    if (nextItem.triggerEvent == TriggerEvent.LobbySceneLoaded)
                     {
-                        itemTem.state = GuideItemState.Ing;
-                        RunGuideAction(itemTem);
+                        nextItem.state = GuideItemState.Ing;
+                        RunGuideAction(nextItem);
                     }
                 }
-                if (itemTem != null)
+                if (nextItem != null)
                 {
-                    if (itemTem.state == GuideItemState.Ing)
+                    if (nextItem.state == GuideItemState.Ing)
                     {
                         curInIng = true;
                     }
@@ -690,8 +690,6 @@ public class GuideManager
     {
         // The part type is passed as its integer value in text. For example, a part with value 3
         // is matched by endId "3".
-        int etype = (int)type;
-
-        CheckTrigger(TriggerEvent.EquipStrengthSelect, etype.ToString());
+        CheckTrigger(TriggerEvent.EquipStrengthSelect, ((int)type).ToString());
     }
 }
