@@ -96,15 +96,15 @@ public class Item
     /// </summary>
     public int Add(int count, bool force = false)
     {
-        int temp = mNumber + count;
-        if (temp > mNumberMax && !force)
+        int total = mNumber + count;
+        if (total > mNumberMax && !force)
         {
             this.mNumber = mNumberMax;
-            return temp - mNumberMax;
+            return total - mNumberMax;
         }
         else
         {
-            this.mNumber = temp;
+            this.mNumber = total;
             return 0;
         }
     }
@@ -270,12 +270,12 @@ public class Item
     {
         get
         {
-            return mLevel;
+            return mUseLevel;
         }
 
         set
         {
-            mLevel = value;
+            mUseLevel = value;
         }
     }
 
@@ -407,7 +407,7 @@ public class Item
 
     private string mIcon;
 
-    private int mLevel = 0;
+    private int mUseLevel = 0;
     /// <summary>
     /// 大类型 
     /// </summary>
