@@ -44,7 +44,7 @@ public class ItemContainer
     {
         //寻找列表里面的同唯一id道具
         bool isAdd = true;
-        Item targetItem = this.FineById(item.UniqueId);
+        Item targetItem = this.FindById(item.UniqueId);
         if (targetItem != null)
         {
             //同样道具，替换
@@ -109,7 +109,7 @@ public class ItemContainer
     /// </summary>
     /// <param name="id"></param>
     /// <returns></returns>
-    public Item FineById(int id)
+    public Item FindById(int id)
     {
         foreach (Item cur in this.itemList)
         {
