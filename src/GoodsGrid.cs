@@ -22,11 +22,11 @@ public class GoodsGrid : MonoBehaviour
         EventTriggerListener.Get(mTouch.gameObject).onClick = OnClick;
     }
 
-    public void SetItem(Item item, int index, GameObject go)
+    public void SetItem(Item item, int index, GameObject owner)
     {
         mIndex = index;
         mItem = item;
-        mBelongTo = go;
+        mBelongTo = owner;
         // Any reassignment clears the selection; callers reselect after filling.
         SetSelected(false);
         if (item != null)
