@@ -213,8 +213,7 @@ public class PartnerInfo
             DataSkillChain skillChain = DataCache.GetSkillChainById(ids [i]);
             if (skillChain != null)
             {
-                SkillChain ska = new SkillChain(skillChain, i ,this);
-                mSkillChains.Add(ska);
+                mSkillChains.Add(new SkillChain(skillChain, i ,this));
             }
         }
     }
@@ -246,11 +245,11 @@ public class PartnerInfo
         ids.Add(baseHero.equip_3);
         ids.Add(baseHero.equip_4);
 
-        foreach (int _eid in ids)
+        foreach (int equipId in ids)
         {
-            DataEquip eb = DataCache.GetEquipById(_eid);
-            Equipment e = new Equipment(eb);
-            mEquipments.Add(e);
+            DataEquip equipData = DataCache.GetEquipById(equipId);
+            Equipment equip = new Equipment(equipData);
+            mEquipments.Add(equip);
         }
     }
     #endregion
@@ -344,12 +343,12 @@ public class PartnerInfo
 
     public int GetSkillLevelTotal()
     {
-        int re =0;
+        int total =0;
         foreach(var item in mSkillChains)
         {
-            re = re + item.mLevel;
+            total = total + item.mLevel;
         }
-        return re;
+        return total;
     }
 
     public int GetAttackByEquip()
