@@ -61,7 +61,7 @@ public class PlayerSelf
         mBackPack.ClearItem();
         mBackPack.ItemAddById(10001, 1);//add exp item test
 
-        fbManager.mStepId = 10001;
+        fbManager.mStepId = Global.DefaultFbId;
 
         XianshiTime = 86400f;
     }
