@@ -108,74 +108,74 @@ public class PlayerSelf
     /// </summary>
     public List<PartnerInfo> GetPartnersBySort()
     {
-        List<PartnerInfo> temParts = new List<PartnerInfo>();
+        List<PartnerInfo> sortedParts = new List<PartnerInfo>();
         for (int i = 0; i < mPartners.Count; i++)
         {
-            bool mark = false;
+            bool found = false;
             int indexToInsert = 0;
-            for (int j = 0; j < temParts.Count; j++)
+            for (int j = 0; j < sortedParts.Count; j++)
             {
-                if (mPartners[i].FightPoint > temParts[j].FightPoint)
+                if (mPartners[i].FightPoint > sortedParts[j].FightPoint)
                 {
                     indexToInsert = j;
-                    mark = true;
+                    found = true;
                     break;
                 }
-                else if (mPartners[i].FightPoint == temParts[j].FightPoint)
+                else if (mPartners[i].FightPoint == sortedParts[j].FightPoint)
                 {
-                    if (mPartners[i].Level > temParts[j].Level)
+                    if (mPartners[i].Level > sortedParts[j].Level)
                     {
                         indexToInsert = j;
-                        mark = true;
+                        found = true;
                         break;
                     }
                 }
             }
-            if (!mark)
+            if (!found)
             {
-                temParts.Add(mPartners[i]);
+                sortedParts.Add(mPartners[i]);
             }
             else
             {
-                temParts.Insert(indexToInsert, mPartners[i]);
+                sortedParts.Insert(indexToInsert, mPartners[i]);
             }
         }
-        return temParts;
+        return sortedParts;
     }
 
     /// <summary>
-    /// Same insertion by level, highest first. idRelults gets the same insert index as temParts, so
+    /// Same insertion by level, highest first. idResults gets the same insert index as sortedParts, so
     /// the ids line up with the sorted heroes.
     /// </summary>
     public List<int> GetPartnersIdByLevel()
     {
-        List<PartnerInfo> temParts = new List<PartnerInfo>();
-        List<int> idRelults = new List<int>();
+        List<PartnerInfo> sortedParts = new List<PartnerInfo>();
+        List<int> idResults = new List<int>();
         for (int i = 0; i < mPartners.Count; i++)
         {
-            bool mark = false;
+            bool found = false;
             int indexToInsert = 0;
-            for (int j = 0; j < temParts.Count; j++)
+            for (int j = 0; j < sortedParts.Count; j++)
             {
-                if (mPartners[i].Level > temParts[j].Level)
+                if (mPartners[i].Level > sortedParts[j].Level)
                 {
                     indexToInsert = j;
-                    mark = true;
+                    found = true;
                     break;
                 }
             }
-            if (!mark)
+            if (!found)
             {
-                temParts.Add(mPartners[i]);
-                idRelults.Add(mPartners[i].EditId);
+                sortedParts.Add(mPartners[i]);
+                idResults.Add(mPartners[i].EditId);
             }
             else
             {
-                temParts.Insert(indexToInsert, mPartners[i]);
-                idRelults.Insert(indexToInsert, mPartners[i].EditId);
+                sortedParts.Insert(indexToInsert, mPartners[i]);
+                idResults.Insert(indexToInsert, mPartners[i].EditId);
             }
         }
-        return idRelults;
+        return idResults;
     }
 
     /// <summary>
@@ -186,11 +186,11 @@ public class PlayerSelf
         return mPartners[0];
     }
 
-    public PartnerInfo GetPartnerInfo(int _eid)
+    public PartnerInfo GetPartnerInfo(int eid)
     {
         foreach (var item in mPartners)
         {
-            if (item.EditId == _eid)
+            if (item.EditId == eid)
             {
                 return item;
             }
@@ -248,12 +248,12 @@ public class PlayerSelf
                 }
                 else
                 {
-                    DataHero _hero = DataCache.GetHeroById(item);
-                    if (_hero != null)
+                    DataHero hero = DataCache.GetHeroById(item);
+                    if (hero != null)
                     {
                         pInfo = new PartnerInfo(item);
                         pInfo.Level = 1;
-                        pInfo.JueXing = _hero.juexing;
+                        pInfo.JueXing = hero.juexing;
                         pInfo.InitById();
                         tempPInfos.Add(pInfo);
                     }
@@ -262,12 +262,12 @@ public class PlayerSelf
         }
         else
         {
-            DataHero _hero = DataCache.GetHeroById(ShiWanEId);
-            if (_hero != null)
+            DataHero hero = DataCache.GetHeroById(ShiWanEId);
+            if (hero != null)
             {
                 PartnerInfo pInfo = new PartnerInfo(ShiWanEId);
                 pInfo.Level = 1;
-                pInfo.JueXing = _hero.juexing;
+                pInfo.JueXing = hero.juexing;
                 pInfo.InitById();
                 tempPInfos.Add(pInfo);
             }
@@ -279,16 +279,16 @@ public class PlayerSelf
 
     public bool HasTargetPartner(int eid)
     {
-        bool mark = false;
+        bool found = false;
         foreach (var item in mPartners)
         {
             if (item.EditId == eid)
             {
-                mark = true;
+                found = true;
                 break;
             }
         }
-        return mark;
+        return found;
     }
 
     //添加英雄
