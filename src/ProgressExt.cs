@@ -108,8 +108,7 @@ public class ProgressExt : MonoBehaviour
             Debug.LogError("Must set more line colors");
             return;
         }
-        Color c = lineColor[index];
-        fillObj.color = c;
+        fillObj.color = lineColor[index];
         Color cDefault = defaultColor;
         // The background shows the colour of the segment below, so a drained segment reveals the
         // next colour. Segment 0 shows defaultColor, which is transparent by default.
@@ -140,14 +139,14 @@ public class ProgressExt : MonoBehaviour
             // between frames. The float comparison above may stay true for a long while before
             // values match exactly.
             curValue = Mathf.Lerp(curValue, targetValue, 0.1f);//generate动画的重要代码
-            int cal_index = (int)curValue / maxValuePerLine;
-            if (cal_index > 0 && curValue % maxValuePerLine == 0)
+            int nextLineIndex = (int)curValue / maxValuePerLine;
+            if (nextLineIndex > 0 && curValue % maxValuePerLine == 0)
             {
-                cal_index--;
+                nextLineIndex--;
             }
-            if (cal_index != curLineIndex)
+            if (nextLineIndex != curLineIndex)
             {
-                ChangeLine(cal_index);
+                ChangeLine(nextLineIndex);
             }
             progressObj.value = curValue;
         }
