@@ -17,8 +17,8 @@ public class ProgressWithGradient : MonoBehaviour
     // Use this for initialization
 	void Awake ()
     {
-        RectTransform obj_rect = mMaskImage.gameObject.GetComponent<RectTransform>();
-        mMaskWidthMax = obj_rect.rect.width;
+        RectTransform maskRect = mMaskImage.gameObject.GetComponent<RectTransform>();
+        mMaskWidthMax = maskRect.rect.width;
 	}
 
     public void SetRange(int min, int max)
@@ -38,8 +38,8 @@ public class ProgressWithGradient : MonoBehaviour
 
         // Casts avoid integer division, e.g. 25 of 0..100 hides 75% of the width.
         float hide_width = mMaskWidthMax * ((float)(mMaxValue - mValue) / (float)(mMaxValue - mMinValue)); 
-        RectTransform obj_rect = mMaskImage.gameObject.GetComponent<RectTransform>();
-        obj_rect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, mMaskWidthMax - hide_width); 
+        RectTransform maskRect = mMaskImage.gameObject.GetComponent<RectTransform>();
+        maskRect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, mMaskWidthMax - hide_width); 
     }
 
     void Update()
