@@ -50,8 +50,8 @@ public class RoleAttrAndSkill : MonoBehaviour
     public void SetSkills(List<SkillChain> skillChains)
     {
         // At least four skill grids are needed; with fewer nothing is filled.
-        int skillIndex = mSkillGrids.Length;
-        if (skillIndex < 4)///加保护 目前我没有给新手提供滚动界面，每次显示4技能
+        int gridCount = mSkillGrids.Length;
+        if (gridCount < 4)///加保护 目前我没有给新手提供滚动界面，每次显示4技能
         {
             Debug.LogError("Please check mEquipGrids counts");
             return;
