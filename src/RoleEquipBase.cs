@@ -78,9 +78,9 @@ public class RoleEquipBase : MonoBehaviour
                 mEquips.Add(e);
             }
         }
-        int gridIndex = mEquipGrids.Length;
+        int gridCount = mEquipGrids.Length;
         ///加保护 目前我没有给新手提供空界面。。。
-        if (gridIndex < Global.PartnersEquipNum)
+        if (gridCount < Global.PartnersEquipNum)
         {
             return;
         }
@@ -167,8 +167,7 @@ public class RoleEquipBase : MonoBehaviour
     /// </summary>
     public void OnEquipmentStrengthen(Equipment oldEquip, Equipment newEquip, PartnerInfo belong)
     {
-        PartnerInfo p = mPartnerInfo;
-        if (belong.EditId == p.EditId)
+        if (belong.EditId == mPartnerInfo.EditId)
         {
             Display(belong);
         }
