@@ -79,31 +79,31 @@ public class RoleEquipJinJie : MonoBehaviour
         int desEquipId = equip.UpToId;
         // The next tier is read from static equipment data by UpToId; if it is not found the
         // target side keeps its old content.
-        DataEquip de = DataCache.GetEquipById(desEquipId);
-        if (de != null)
+        DataEquip desEquip = DataCache.GetEquipById(desEquipId);
+        if (desEquip != null)
         {
         	////显示下一个进阶装备的详细属性
-	        mEquipIconDes.sprite = AssetUtility.GetEquipIcon(de.icon);
+	        mEquipIconDes.sprite = AssetUtility.GetEquipIcon(desEquip.icon);
 	        mEquipIconDes.SetNativeSize();
-	        mEquipNameDes.text = de.name;
-			mEquipLevelDes.text = string.Format("{0}/{1}", de.level, de.levelMax);
-	        switch ((EPartType)de.partType)
+	        mEquipNameDes.text = desEquip.name;
+			mEquipLevelDes.text = string.Format("{0}/{1}", desEquip.level, desEquip.levelMax);
+	        switch ((EPartType)desEquip.partType)
 	        {
 	            case EPartType.Toukui:
 	                mEquipAttrDes.text = Global.HPName;
-					mEquipAttrValueDes.text = de.hp.ToString();
+					mEquipAttrValueDes.text = desEquip.hp.ToString();
 	                break;
 	            case EPartType.Wuqi:
 	                mEquipAttrDes.text = Global.AttackName;
-	                mEquipAttrValueDes.text = de.attakc.ToString();
+	                mEquipAttrValueDes.text = desEquip.attakc.ToString();
 	                break;
 	            case EPartType.Kaijia:
 	                mEquipAttrDes.text = Global.DefenseName;
-	                mEquipAttrValueDes.text = de.defense.ToString();
+	                mEquipAttrValueDes.text = desEquip.defense.ToString();
 	                break;
 	            case EPartType.Jiezhi:
 	                mEquipAttrDes.text = Global.CritName;
-	                mEquipAttrValueDes.text = string.Format("{0}%", de.crit*100);
+	                mEquipAttrValueDes.text = string.Format("{0}%", desEquip.crit*100);
 	                break;
 	            default:
 	                break;
@@ -125,33 +125,33 @@ public class RoleEquipJinJie : MonoBehaviour
         if (dp != null)
         {
             int totalNum = PlayerSelf.Instance.mBackPack.GetTotalNumById(needCailiaoId);
-            Item it = new Item(dp);
-            it.Number = totalNum;
-            FunctionUtility.ShowDetailDlg(it);
+            Item item = new Item(dp);
+            item.Number = totalNum;
+            FunctionUtility.ShowDetailDlg(item);
         }
     }
     private void OnJinJieClick(GameObject go)
     {
-        Button b = go.GetComponent<Button>();
-        if (b == null)
+        Button btn = go.GetComponent<Button>();
+        if (btn == null)
         {
             return;
         }
         // The guide is told of the click before the interactable check, so it also sees clicks on
         // a disabled button.
         GuideManager.Instance.OnButtonClick(go);///引导
-        if (!b.interactable)
+        if (!btn.interactable)
         {
             return;
         }
         if (mCurSelEquip != null)
         {
             int needCailiaoId = mCurSelEquip.UpToCL;
-            int cailiaoNium = mCurSelEquip.UpCLNum;
+            int cailiaoNum = mCurSelEquip.UpCLNum;
             int totalNum = PlayerSelf.Instance.mBackPack.GetTotalNumById(needCailiaoId);
             // The material check comes first, so when both are short only the material message is
             // shown.
-            if (totalNum < cailiaoNium)
+            if (totalNum < cailiaoNum)
             {
                 //tishi 材料不足
                 SystemTip.Instance.Display(Global.JinJieError1, 2);
