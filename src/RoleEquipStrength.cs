@@ -33,9 +33,9 @@ public class RoleEquipStrength : MonoBehaviour
             // Each material grid gets its array position so that clicks on it can be reported back
             // by index.
             int i = 0;
-            foreach(var item in mCLGrids)
+            foreach(var grid in mCLGrids)
             {
-                item.Init(this, i);
+                grid.Init(this, i);
                 ++i;
             }
  
