@@ -113,21 +113,21 @@ public class RoleEquipStrengthNew : MonoBehaviour
         int curId = equip.EditId;
         while (curLevel < maxLevel)
         {
-            DataEquip de = DataCache.GetEquipById(curId);
-            if (de == null)
+            DataEquip curEquip = DataCache.GetEquipById(curId);
+            if (curEquip == null)
             {
                 break;
             }
-            needTotalExp += de.expneed;
-            curId = de.nextId;
+            needTotalExp += curEquip.expneed;
+            curId = curEquip.nextId;
 
-            DataEquip de2 = DataCache.GetEquipById(curId);
-            if (de2 == null)
+            DataEquip nextEquip = DataCache.GetEquipById(curId);
+            if (nextEquip == null)
             {
                 break;
             }
-            curLevel = de2.level;
-            maxLevel = de2.levelMax;
+            curLevel = nextEquip.level;
+            maxLevel = nextEquip.levelMax;
         }
 
         // Experience beyond the total is clamped so the result is never negative.
