@@ -32,10 +32,10 @@ public class Scene
     /// </summary>
     public void Init()
     {
-        GameObject go = Resources.Load("Perfabs/Maps/Map0") as GameObject;
-        if (go != null)
+        GameObject mapPrefab = Resources.Load("Perfabs/Maps/Map0") as GameObject;
+        if (mapPrefab != null)
         {
-            GameObject map = MonoBehaviour.Instantiate(go) as GameObject;
+            GameObject map = MonoBehaviour.Instantiate(mapPrefab);
             map.transform.parent = GameSystem.Instance.mClient.mCurrentGameMode.mGameScene.mGameLayer.transform;
             map.transform.localPosition = Vector3.zero;
             mMapConfig = map.GetComponent<MapConfig>();
