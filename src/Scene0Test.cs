@@ -42,13 +42,13 @@ public class Scene0Test : MonoBehaviour {
         WWW www = new WWW(filePath);
         yield return www;
         // FileMode.Create overwrites an earlier copy on every run.
-        FileStream sw = new FileStream(Application.persistentDataPath + "/" + file, FileMode.Create);
-        sw.Write(www.bytes, 0, www.bytes.Length);
+        FileStream stream = new FileStream(Application.persistentDataPath + "/" + file, FileMode.Create);
+        stream.Write(www.bytes, 0, www.bytes.Length);
         if (www.isDone)
         {
             loadFileNum++;
         }
-        sw.Close();
+        stream.Close();
         // Only the coroutine that finishes last starts loading, so the data is loaded once, after
         // every file has been written.
         if (loadFileNum == fileName.Length)
@@ -56,10 +56,10 @@ public class Scene0Test : MonoBehaviour {
             DataSource.InitDataSource();
             foreach (var pair in DataSource.vfMap)
             {
-                string[] arr = pair.Key.Split('/');
+                string[] pathParts = pair.Key.Split('/');
                 // The cache key is the file name without folders or extension; for example
                 // "a/b/skill.txt" becomes "skill".
-                DataCache.LoadData(arr[arr.Length - 1].Split('.')[0], pair.Value);
+                DataCache.LoadData(pathParts[pathParts.Length - 1].Split('.')[0], pair.Value);
                 
             }
             DataCache.PreLoadRes();
