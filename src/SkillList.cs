@@ -11,9 +11,8 @@ public class SkillList  {
 
     public void AddAndUpdateSkill(Skill skill, bool needNotify = false)
     {
-        // Despite its name, hasSkill is true when the id is new; false means an existing skill was
-        // replaced.
-        bool hasSkill = true;
+        // isNew is true when the id is new; false means an existing skill was replaced.
+        bool isNew = true;
         Skill old = null;
         foreach (Skill s in skillList)
         {
@@ -26,14 +25,14 @@ public class SkillList  {
         if (old != null)
         {
             skillList.Remove(old);
-            hasSkill = false;
+            isNew = false;
         }
         // The new skill is appended at the end, so a replacement loses its old position in the
         // list.
         skillList.Add(skill);
         if (needNotify)
         {
-            if (hasSkill)
+            if (isNew)
             {
                 SkillNotify.Instance.OnSkillAdd(skill);
             }
