@@ -272,14 +272,14 @@ public class ObvaVikSDK : MonoBehaviour {
 	
 	public string getInternalPath () {
 		AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject obj = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-		return obj.Call<string> ("getInternalPath");
+		AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+		return activity.Call<string> ("getInternalPath");
 	}
 	
 	public string getExternalPath () {
 		AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject obj = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-		return obj.Call<string> ("getExternalPath");
+		AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+		return activity.Call<string> ("getExternalPath");
 	}
 	
 	void Start () {
