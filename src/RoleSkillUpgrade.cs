@@ -76,8 +76,8 @@ public class RoleSkillUpgrade : MonoBehaviour
     {
         for (int i = 0; i < mSkillUpItems.Length; ++i)
         {
-            SkillChain item = mSkillUpItems[i].GetSkillChain();
-            if (item != null && item.Id == sc.Id)
+            SkillChain shownChain = mSkillUpItems[i].GetSkillChain();
+            if (shownChain != null && shownChain.Id == sc.Id)
             {
                 if (mSkillUpItems[i] != null)
                 {
