@@ -230,7 +230,7 @@ public class Global
     public static string PlayerLimitedState = "PlayerLimitedState";
     public static string PlayerDieState = "PlayerDieState";
 
-    public static string EnemyGlobaalState = "EnemyGlobalState";
+    public static string EnemyGlobalState = "EnemyGlobalState";
     public static string EnemyPatrolState = "EnemyPatrolState";
     public static string EnemyChaseState = "EnemyChaseState";
     public static string EnemyAttackState = "EnemyAttackState";
