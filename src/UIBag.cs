@@ -151,7 +151,7 @@ public class UIBag : UIWindow,BackPackUpdateNotify.Listener
             {
                 if (gridPrefab != null)
                 {
-                    GameObject iconObj = Instantiate(gridPrefab) as GameObject;
+                    GameObject iconObj = Instantiate(gridPrefab);
                     AddChild(iconObj);
                     GoodsGrid grid = iconObj.GetComponent<GoodsGrid>();
                     mGoodsGrids.Add(grid);
@@ -221,7 +221,7 @@ public class UIBag : UIWindow,BackPackUpdateNotify.Listener
             {
                 for (int i = 0; i < count; ++i)
                 {
-                    GameObject iconObj = Instantiate(gridPrefab) as GameObject;
+                    GameObject iconObj = Instantiate(gridPrefab);
                     AddChild(iconObj);
                     GoodsGrid grid = iconObj.GetComponent<GoodsGrid>();
                     mGoodsGrids.Add(grid);
