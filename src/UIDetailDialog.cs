@@ -55,7 +55,7 @@ public class UIDetailDialog : UIWindow
             List<int> fubenIds = item.SourceIds;
             for (int i = 0; i < fubenIds.Count; i++)
             {
-                GameObject iconObj = Instantiate(gridPrefab) as GameObject;
+                GameObject iconObj = Instantiate(gridPrefab);
                 BagItemSrcItem iconItem = iconObj.GetComponent<BagItemSrcItem>();
                 // Instances without the component are neither parented nor tracked, so they stay
                 // in the scene at the root.
