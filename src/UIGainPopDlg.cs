@@ -77,7 +77,7 @@ public class UIGainPopDlg : UIWindow
 		{
 			foreach(Item item in itemList)
 			{
-				GameObject obj = GameObject.Instantiate(res) as GameObject;
+				GameObject obj = GameObject.Instantiate(res);
 				AddChild(obj);
                 GoodsGrid grid = obj.GetComponent<GoodsGrid>();
                 grid.SetItem(item, 0, null);
