@@ -191,7 +191,7 @@ public class UIJiuGuan : UIWindow
         Dictionary<int, DataHero> dataHeros = DataCache.GetAllHeros();
         foreach (KeyValuePair<int, DataHero> kvp in dataHeros)
         {
-            GameObject obj = GameObject.Instantiate(res) as GameObject;
+            GameObject obj = GameObject.Instantiate(res);
             JiuGuanItem item = obj.GetComponent<JiuGuanItem>();
             if (item == null)
             {
