@@ -250,7 +250,7 @@ public class LobbyUIEffect : MonoBehaviour
 		}
 
 		AudioManager.Instance.PlayEffectAudio(Global.SkillUpAudio);
-		GameObject obj = GameObject.Instantiate(mSkillUpEffect) as GameObject;
+		GameObject obj = GameObject.Instantiate(mSkillUpEffect);
 		RectTransform rc = obj.GetComponent<RectTransform>();
 		rc.SetParent(gameObject.GetComponent<RectTransform>());
 		rc.anchoredPosition3D = Vector3.zero;
