@@ -96,7 +96,7 @@ public class UIMall : UIWindow
 		foreach (var kvp in mallItems)
 		{
 			// Rows whose prefab lacks MallItem would add null to the list and fail at SetItem.
-			GameObject go = (GameObject)Instantiate(prefab);
+			GameObject go = Instantiate(prefab);
 			AddChild(go);
 			MallItem mall = go.GetComponent<MallItem>();
 			mMallList.Add(mall);
