@@ -200,7 +200,7 @@ public class UIRecharge : UIWindow
 
     void AddChargeItem(GameObject chargeItemPrefab, int coinValue, CoinType type, int RMB, Sprite icon, int index)
     {
-        GameObject prefab = (GameObject)Instantiate(chargeItemPrefab);
+        GameObject prefab = Instantiate(chargeItemPrefab);
         AddChild(prefab, index);
         ChargeItem charge = prefab.GetComponent<ChargeItem>();
         if (charge != null)
