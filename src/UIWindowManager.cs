@@ -99,7 +99,7 @@ public class UIWindowManager
 
             if (go != null)
             {
-                GameObject winObj = UnityEngine.Object.Instantiate(go) as GameObject;
+                GameObject winObj = UnityEngine.Object.Instantiate(go);
 
                 if (winObj != null)
                 {
