@@ -15,7 +15,7 @@ public class UseDialog : MonoBehaviour
     public Button mUseBtn;
 
     private Item mItem;
-    private int mCurSellNum;
+    private int mCurUseNum;
 
     void Awake()
     {
@@ -34,8 +34,8 @@ public class UseDialog : MonoBehaviour
         mIcon.color = new Color(1, 1, 1, 1);
         mName.text = mItem.Name;
         mNumber.text = mItem.Number.ToString();
-        mCurSellNum = 1;
-        SetSellNumber();
+        mCurUseNum = 1;
+        SetUseNumber();
 		//指引通知
 		GuideManager.Instance.UseUIOpen ();
     }
@@ -44,29 +44,29 @@ public class UseDialog : MonoBehaviour
     {
         if (add)
         {
-            mCurSellNum++;
+            mCurUseNum++;
         }
         else
         {
-            mCurSellNum--;
+            mCurUseNum--;
         }
 
-        SetSellNumber();
+        SetUseNumber();
     }
 
-    void SetSellNumber()
+    void SetUseNumber()
     {
-        mCurSellNum = Mathf.Clamp(mCurSellNum, 1, mItem.Number);
-        mUseNum.text = mCurSellNum.ToString();
-        mMinus.interactable = (mCurSellNum > 1);
-        mAdd.interactable = (mCurSellNum < mItem.Number);
+        mCurUseNum = Mathf.Clamp(mCurUseNum, 1, mItem.Number);
+        mUseNum.text = mCurUseNum.ToString();
+        mMinus.interactable = (mCurUseNum > 1);
+        mAdd.interactable = (mCurUseNum < mItem.Number);
     }
 
 
     void OnMaxNumberClick(GameObject go)
     {
-        mCurSellNum = mItem.Number;
-        SetSellNumber();
+        mCurUseNum = mItem.Number;
+        SetUseNumber();
     }
 
     void OnAddClick(GameObject go)
@@ -88,7 +88,7 @@ public class UseDialog : MonoBehaviour
     {
 		//指引事件
 		GuideManager.Instance.OnButtonClick(go);
-        GameBrain.Instance.UseProps(mItem, mCurSellNum);
+        GameBrain.Instance.UseProps(mItem, mCurUseNum);
         this.gameObject.SetActive(false);
     }
 
