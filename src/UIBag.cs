@@ -134,12 +134,12 @@ public class UIBag : UIWindow,BackPackUpdateNotify.Listener
         ItemBigType type = GetTypeByTabIndex(mCurTabIndex);
         List<Item> props = ToolUtility.GetAllPropsByType(type);
         int count = props.Count;
-        int gridCoount = mGoodsGrids.Count;
+        int gridCount = mGoodsGrids.Count;
         // The grid count never shrinks here. Slots beyond the item count are cleared rather than
         // destroyed. For 20 items with 16 grids, 4 are added.
-        int totalCount = Mathf.Max(Mathf.Max(GridsNumMin, count), gridCoount);
+        int totalCount = Mathf.Max(Mathf.Max(GridsNumMin, count), gridCount);
         GameObject gridPrefab = null;
-        if (totalCount > gridCoount)
+        if (totalCount > gridCount)
         {
             // The prefab comes from BattleResMgr here, but from Resources in ShowTargetTab.
             gridPrefab = BattleResMgr.Instance.GetUIGameobject("GoodsGrid");
@@ -147,7 +147,7 @@ public class UIBag : UIWindow,BackPackUpdateNotify.Listener
 
         for (int i = 0; i < totalCount; ++i)
         {
-            if (i >= gridCoount)
+            if (i >= gridCount)
             {
                 if (gridPrefab != null)
                 {
