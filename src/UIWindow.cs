@@ -48,7 +48,7 @@ public class UIWindow : MonoBehaviour
 
     }
 
-    protected object gw;
+    protected object mShowData;
 
     /// <summary>
     /// 窗口开始显示
@@ -58,7 +58,7 @@ public class UIWindow : MonoBehaviour
     {
         mCallback = callback;
 
-        gw = data;
+        mShowData = data;
 
         if(!isShown)
         {
