@@ -143,8 +143,8 @@ public class SkillUpItem : MonoBehaviour
             mFlashObj.SetActive(true);
 
             // The flash object needs an Animator with a "SkillUpgrade" state.
-            Animator ator = mFlashObj.GetComponent<Animator>();
-            ator.Play("SkillUpgrade");
+            Animator animator = mFlashObj.GetComponent<Animator>();
+            animator.Play("SkillUpgrade");
         }
     }
 
