@@ -13,7 +13,7 @@ public class TestAni : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		ani = GetComponent<Animation> ();
-		bool f= GetComponent<Animation>().Play(clip.name);
+		GetComponent<Animation>().Play(clip.name);
 		AnimationState animationState = GetComponent<Animation> () [clip.name];
 		if (animationState != null)
 		{
