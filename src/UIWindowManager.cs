@@ -55,24 +55,24 @@ public class UIWindowManager
     {
         WindowType type = win.WinType;
 
-        GameObject d = NormalUIWindowRoot;
+        GameObject root = NormalUIWindowRoot;
 
         switch (type)
         {
             case WindowType.Fixed:
-                d = FixedUIWindowRoot;
+                root = FixedUIWindowRoot;
                 break;
 
             case WindowType.Normal:
-                d = NormalUIWindowRoot;
+                root = NormalUIWindowRoot;
                 break;
 
             case WindowType.Popup:
-                d = PopupUIWindowRoot;
+                root = PopupUIWindowRoot;
                 break;
         }
 
-        return d;
+        return root;
     }
 
     /// <summary>
