@@ -203,9 +203,9 @@ public class UILobby : UIWindow, BackPackUpdateNotify.Listener , RActivityHandle
     /// </summary>
     public bool CheckToukuiCanStrengthen()
     {
-        PartnerInfo part = PlayerSelf.Instance.GetFirstPartner();
-        Equipment info = part.GetEquipByType(EPartType.Toukui);
-        if (info.Level < info.LevelMax)
+        PartnerInfo partner = PlayerSelf.Instance.GetFirstPartner();
+        Equipment toukui = partner.GetEquipByType(EPartType.Toukui);
+        if (toukui.Level < toukui.LevelMax)
         {
             return true;
         }
