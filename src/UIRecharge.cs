@@ -200,9 +200,9 @@ public class UIRecharge : UIWindow
 
     void AddChargeItem(GameObject chargeItemPrefab, int coinValue, CoinType type, int RMB, Sprite icon, int index)
     {
-        GameObject prefab = Instantiate(chargeItemPrefab);
-        AddChild(prefab, index);
-        ChargeItem charge = prefab.GetComponent<ChargeItem>();
+        GameObject chargeObj = Instantiate(chargeItemPrefab);
+        AddChild(chargeObj, index);
+        ChargeItem charge = chargeObj.GetComponent<ChargeItem>();
         if (charge != null)
         {
             mChargeItemList.Add(charge);
