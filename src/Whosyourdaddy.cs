@@ -7,7 +7,7 @@ public class Whosyourdaddy : MonoBehaviour
 {
     public bool mSwitch;
 
-    private bool IsEnabel;
+    private bool IsEnabled;
 
 	// Use this for initialization
 	void Start ()
@@ -17,12 +17,12 @@ public class Whosyourdaddy : MonoBehaviour
 
     void LateUpdate()
     {
-        if (mSwitch != IsEnabel)
+        if (mSwitch != IsEnabled)
         {
-            IsEnabel = mSwitch;
+            IsEnabled = mSwitch;
             // Turning off restores stats from the player's saved partner info; nothing is restored
             // on turning on.
-            if (!IsEnabel)
+            if (!IsEnabled)
             {
                 Partner role = RoleUtility.GetCurControlPartner();
 
@@ -33,7 +33,7 @@ public class Whosyourdaddy : MonoBehaviour
             }
         }
     
-        if (IsEnabel)
+        if (IsEnabled)
         {
             Partner role = RoleUtility.GetCurControlPartner();
 
