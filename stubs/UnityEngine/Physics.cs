@@ -17,7 +17,6 @@ namespace UnityEngine
         public Vector3 center, size = Vector3.one;
         Vector3 Corner(float sign)
         {
-            Vector3 s = transform.lossyScale;
             Vector3 a = transform.TransformPoint(center - size * 0.5f), b = transform.TransformPoint(center + size * 0.5f);
             return sign < 0 ? new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z))
                             : new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z));
