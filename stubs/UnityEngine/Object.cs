@@ -79,8 +79,7 @@ namespace UnityEngine
             foreach (Component c in source.components)
             {
                 if (c is Transform) continue;
-                Component nc = go.Attach(c.GetType());
-                map[c] = nc;
+                map[c] = go.Attach(c.GetType());
             }
             foreach (Transform child in st.children)
             {
