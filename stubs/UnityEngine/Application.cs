@@ -55,15 +55,15 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static Dictionary<string, string> values;
-        static string File_ { get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); } }
+        static string PrefsFile { get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); } }
         static Dictionary<string, string> Values
         {
             get
             {
                 if (values != null) return values;
                 values = new Dictionary<string, string>();
-                if (File.Exists(File_))
-                    foreach (string line in File.ReadAllLines(File_))
+                if (File.Exists(PrefsFile))
+                    foreach (string line in File.ReadAllLines(PrefsFile))
                     {
                         int i = line.IndexOf('=');
                         if (i > 0) values[line.Substring(0, i)] = line.Substring(i + 1);
@@ -77,7 +77,7 @@ namespace UnityEngine
         {
             Values[key] = value.ToString();
             Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllLines(File_, Values.Select(p => p.Key + "=" + p.Value));
+            File.WriteAllLines(PrefsFile, Values.Select(p => p.Key + "=" + p.Value));
         }
     }
 }
