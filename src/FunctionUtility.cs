@@ -114,7 +114,7 @@ public class FunctionUtility
         {
             UIMessageBox.Message message = new UIMessageBox.Message();
             message.mContext2 = context2;
-            message.mContext1 = context1;
+            message.mContent1 = context1;
             message.mData = data;
             message.mCallback = callback;
             messageBox.InitContent(message);
@@ -131,7 +131,7 @@ public class FunctionUtility
         if (win != null)
         {
             UIShiWanBox.Message message = new UIShiWanBox.Message();
-            message.mContext1 = context1;
+            message.mContent1 = context1;
             message.mContext2 = context2;
             message.mData = data;
             message.mCallback = callback;

@@ -18,7 +18,7 @@ public class UIMessageBox : UIWindow
     public class Message
     {
         public string mContext2;
-        public string mContext1;
+        public string mContent1;
         public object mData;
         public Callback mCallback;
     }
@@ -45,7 +45,7 @@ public class UIMessageBox : UIWindow
         if (msg != null)
         {
             mContent2.text = msg.mContext2;
-            mContent1.text = msg.mContext1;
+            mContent1.text = msg.mContent1;
             mCallback = msg.mCallback;
             mData = msg.mData;
         }

@@ -51,7 +51,7 @@ public class UIShiWanBox : UIWindow
     {
         if (msg != null)
         {
-            mContent1.text = msg.mContext1;
+            mContent1.text = msg.mContent1;
 
             mContent2.text = msg.mContext2;
 
@@ -124,7 +124,7 @@ public class UIShiWanBox : UIWindow
     {
         public string mTitle;
 
-        public string mContext1;
+        public string mContent1;
 
         public string mContext2;
 
