@@ -113,7 +113,7 @@ public class FunctionUtility
         if (win != null)
         {
             UIMessageBox.Message message = new UIMessageBox.Message();
-            message.mContext2 = context2;
+            message.mContent2 = context2;
             message.mContent1 = context1;
             message.mData = data;
             message.mCallback = callback;
@@ -132,7 +132,7 @@ public class FunctionUtility
         {
             UIShiWanBox.Message message = new UIShiWanBox.Message();
             message.mContent1 = context1;
-            message.mContext2 = context2;
+            message.mContent2 = context2;
             message.mData = data;
             message.mCallback = callback;
             box.InitContent(message);

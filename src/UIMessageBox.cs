@@ -17,7 +17,7 @@ public class UIMessageBox : UIWindow
     }
     public class Message
     {
-        public string mContext2;
+        public string mContent2;
         public string mContent1;
         public object mData;
         public Callback mCallback;
@@ -44,7 +44,7 @@ public class UIMessageBox : UIWindow
     {
         if (msg != null)
         {
-            mContent2.text = msg.mContext2;
+            mContent2.text = msg.mContent2;
             mContent1.text = msg.mContent1;
             mCallback = msg.mCallback;
             mData = msg.mData;

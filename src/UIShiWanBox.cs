@@ -53,7 +53,7 @@ public class UIShiWanBox : UIWindow
         {
             mContent1.text = msg.mContent1;
 
-            mContent2.text = msg.mContext2;
+            mContent2.text = msg.mContent2;
 
             mCallback = msg.mCallback;
 
@@ -126,7 +126,7 @@ public class UIShiWanBox : UIWindow
 
         public string mContent1;
 
-        public string mContext2;
+        public string mContent2;
 
         public object mData;
 
