@@ -58,7 +58,7 @@ public class GameBrain
             BackPackUpdateNotify.Instance.NotifyBackPackUpdate();
             BackPackUpdateNotify.Instance.NotifyPropsUsed(item.EditId);//传递使用的物品eid
             //需要通知获取了道具等
-            BackPackUpdateNotify.Instance.NotifyPorpsGain(gainItems, item.GainGold * count, item.GainDiamond * count);
+            BackPackUpdateNotify.Instance.NotifyPropsGain(gainItems, item.GainGold * count, item.GainDiamond * count);
             DelegateEventHandle.ResUpdateNotify();
         }
     }
@@ -776,7 +776,7 @@ public class GameBrain
             // The day is marked claimed only after the rewards were granted.
             DailyTimer.Instance.GainCurSucc();
             DelegateEventHandle.SDayMarkNotify();
-            BackPackUpdateNotify.Instance.NotifyPorpsGain(items, item.gainGold, item.gainDiamond);
+            BackPackUpdateNotify.Instance.NotifyPropsGain(items, item.gainGold, item.gainDiamond);
         }
         else
         {

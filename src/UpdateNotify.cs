@@ -47,7 +47,7 @@ public class BackPackUpdateNotify
     /// <summary>
     /// The item list, gold and diamond are passed to each listener as given.
     /// </summary>
-    public void NotifyPorpsGain(List<Item> itemList, int gold, int diamond)
+    public void NotifyPropsGain(List<Item> itemList, int gold, int diamond)
     {
         foreach (Listener listener in listeners)
         {
