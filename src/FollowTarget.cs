@@ -51,7 +51,7 @@ public class FollowTarget : MonoBehaviour {
          follow = isFollow;
      }
 
-     public void SetMoveImmidately()
+     public void SetMoveImmediately()
      {
          Vector3 targetPos = new Vector3(baseX, baseY, this.target.position.z + offset.z); //目标
          targetPos = CheckRegionLegal(targetPos);

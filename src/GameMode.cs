@@ -56,7 +56,7 @@ public class GameMode : GameScene.GameSceneBuildListener, RoleBuildNotify.Listen
         FollowTarget ft = Camera.main.GetComponent<FollowTarget>();
         if (ft)
         {
-            ft.SetMoveImmidately();
+            ft.SetMoveImmediately();
         }
     }
 
