@@ -51,7 +51,7 @@ public class GameMode : GameScene.GameSceneBuildListener, RoleBuildNotify.Listen
         }
     }
 
-    public void SetCameraFollowImmidately()
+    public void SetCameraFollowImmediately()
     {        
         FollowTarget ft = Camera.main.GetComponent<FollowTarget>();
         if (ft)

@@ -70,7 +70,7 @@ public class RoleStateSpurt : RoleStateBase
         CheckAxisAndDirection(target.mRoleControl.transform.position.z, mTargetPos.z, target);
         mAniControl.Start(target.mRoleBase.SpurtAni, false, false, target.mRoleBase.SpurtEffect1, target.mRoleBase.SpurtEffect2, String.Empty, false, 1.0f, 1.0f);
 
-        GameSystem.Instance.mClient.mCurrentGameMode.SetCameraFollowImmidately();
+        GameSystem.Instance.mClient.mCurrentGameMode.SetCameraFollowImmediately();
     }
 
     public override void OnAnimationPlayEnd(string name)
