@@ -300,7 +300,7 @@ public class BattleScene : GameScene
             data.mDefense = p.Defense;
             data.mCrit = p.Crit;
             data.mTough = p.Tough;
-            data.mEuqipAttack = p.GetAttackByEquip();
+            data.mEquipAttack = p.GetAttackByEquip();
             data.mFightPoint = p.FightPoint;
             data.mMoveSpeed = p.MoveSpeed;
             data.mDeathEffect = p.DeathEffect;
@@ -358,7 +358,7 @@ public class BattleScene : GameScene
         data.mDefense = monster.defense;
         data.mCrit = (float)monster.crit;
         data.mTough = monster.tough;
-        data.mEuqipAttack = 0;        
+        data.mEquipAttack = 0;        
         data.mFightPoint = 0;
 
         data.mKillExp = monster.killExp;

@@ -138,7 +138,7 @@ public class Role
         mRoleBase.Defense = mData.mDefense;
         mRoleBase.Crit = mData.mCrit;
         mRoleBase.Tough = mData.mTough;
-        mRoleBase.EquipAttack = mData.mEuqipAttack;
+        mRoleBase.EquipAttack = mData.mEquipAttack;
         mRoleBase.FightPoint = mData.mFightPoint;
         mRoleBase.KillExp = mData.mKillExp;
         mRoleBase.KillGold = mData.mKillGold;

@@ -31,7 +31,7 @@ public class RoleCreateData
     public float mCrit;
     public float mTough;
 
-    public int mEuqipAttack;
+    public int mEquipAttack;
     public int mFightPoint;
 
     public List<SkillChain> mSkillChains;
