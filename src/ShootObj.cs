@@ -95,14 +95,14 @@ public class ShootObj : MonoBehaviour {
         // Other alive types keep flying after a hit.
         if (mType == ShootAliveType.BeOnce)
         {
-            DistroySelf();
+            DestroySelf();
         }
     }
     /// <summary>
     /// The flag makes this run once. The collider goes off at once so no more hits register during
     /// the 0.1 s before the object is destroyed.
     /// </summary>
-    private void DistroySelf()
+    private void DestroySelf()
     {
         if (mDistroy == false)
         {
@@ -146,7 +146,7 @@ public class ShootObj : MonoBehaviour {
          
         if (reachedMax)
         {
-            DistroySelf();
+            DestroySelf();
         }
         // Translate moves in local space, so the z direction also follows the projectile's own
         // rotation.
