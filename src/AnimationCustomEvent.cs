@@ -45,7 +45,7 @@ public class AnimationCustomEvent : MonoBehaviour {
                 if (shootObj != null)
                 {
                     ShootCreateParam param = new ShootCreateParam();
-                    param.mSorRole = mRoleControl.mOwner;
+                    param.mSourceRole = mRoleControl.mOwner;
                     param.mBornPos = mRoleControl.mShootPoint.position;
                     param.mDir = mRoleControl.CurDir;
                     param.mSkill = mRoleControl.mOwner.mSkillBattleMgr.mLastSkill;
@@ -83,7 +83,7 @@ public class AnimationCustomEvent : MonoBehaviour {
                 if (faZhenObj != null)
                 {
                     FaZhenCreateParam param = new FaZhenCreateParam();
-                    param.mSorRole = mRoleControl.mOwner;
+                    param.mSourceRole = mRoleControl.mOwner;
                     param.mLiveTime = 5;
                     param.mSkill = mRoleControl.mOwner.mSkillBattleMgr.mLastSkill;
                     faZhenObj.Init(param);

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 public class FaZhenCreateParam
 {
-	public Role mSorRole;
+	public Role mSourceRole;
 	public Skill mSkill;
 	public float mLiveTime;
 }
@@ -24,7 +24,7 @@ public class FaZhenObj : MonoBehaviour
     {
         if (param != null)
         {
-            mOwner = param.mSorRole;
+            mOwner = param.mSourceRole;
             mSkill = param.mSkill;
             mLiveTime = param.mLiveTime;
             mEllapsed = 0;

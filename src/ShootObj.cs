@@ -9,7 +9,7 @@ public class ShootCreateParam
     /// <summary>
     /// 谁发出的
     /// </summary>
-    public Role mSorRole;
+    public Role mSourceRole;
     /// <summary>
     /// 出身点的位置
     /// </summary>
@@ -80,7 +80,7 @@ public class ShootObj : MonoBehaviour {
     /// <param name="param"></param>
     public void Init(ShootCreateParam param)
     {
-        mOwner = param.mSorRole;
+        mOwner = param.mSourceRole;
         mDir = param.mDir;
         mSkill = param.mSkill;
         mTarget = param.mTarget;
