@@ -28,7 +28,7 @@ public class BgMove : MonoBehaviour
         // Half the view width in world units. The camera scrolls along z, so this is used as its
         // starting z.
         CameraStartZ = Camera.main.orthographicSize * (Camera.main.aspect);
-        float baseMapDiff = BaseBgLayer.width - Screen.width / Global.PiexlsPerUnit;
+        float baseMapDiff = BaseBgLayer.width - Screen.width / Global.PixelsPerUnit;
         foreach (BgLayerParam layer in BgLayers)
         {
             layer.startPoint = layer.layerTr.localPosition;

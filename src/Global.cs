@@ -49,7 +49,7 @@ public class Global
     /// <summary>
     /// 100 pixels per world unit, so a 250-pixel sprite spans 2.5 units.
     /// </summary>
-    public static int PiexlsPerUnit = 100;//比例尺  1米=100像素
+    public static int PixelsPerUnit = 100;//比例尺  1米=100像素
 
     // 战斗进行的时间
     public static float TimeScale = 1.0f;

@@ -28,8 +28,8 @@ public class Hud : MonoBehaviour
         RectTransform r = sub.GetComponent<RectTransform>();
         r.SetParent(GetComponent<RectTransform>());
         r.localPosition = Vector3.zero;
-        // Divides the scale by Global.PiexlsPerUnit to convert pixel size into world units.
-        r.localScale *= (1.0f / (Global.PiexlsPerUnit));
+        // Divides the scale by Global.PixelsPerUnit to convert pixel size into world units.
+        r.localScale *= (1.0f / (Global.PixelsPerUnit));
         r.localEulerAngles = Vector3.zero;
         var hudText = sub.GetComponent<HudText>();
         if (hudText != null)
