@@ -94,7 +94,7 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void PlayEffectAudio(AudioClip clip)
     {
-        if (!Global.AudioSwith)
+        if (!Global.AudioSwitch)
         {
             return;
         }
@@ -111,7 +111,7 @@ public class AudioManager : MonoBehaviour
 
     public void PlayEffectAudio(string audioId)
     {
-        if (!Global.AudioSwith)
+        if (!Global.AudioSwitch)
         {
             return;
         }

@@ -67,7 +67,7 @@ public class Global
     public static int DefPartId = 10001;
 
     public static bool BGMSwitch = true;
-    public static bool AudioSwith = true;
+    public static bool AudioSwitch = true;
 
     public static MOBILE mobileOp = MOBILE.CM;
     public static bool isBuffGiftShow = false;

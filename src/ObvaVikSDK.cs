@@ -197,10 +197,10 @@ public class ObvaVikSDK : MonoBehaviour {
 		isSoundOn = result == "true" ? true : false ;
 		if (isSoundOn) {
 			Global.BGMSwitch = true;
-			Global.AudioSwith = true;
+			Global.AudioSwitch = true;
 		}else{
 			Global.BGMSwitch = false;
-			Global.AudioSwith = false;
+			Global.AudioSwitch = false;
 		}
 	}
 	

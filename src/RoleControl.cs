@@ -335,7 +335,7 @@ public class RoleControl : MonoBehaviour
     public void PlayAudio(string name)
     {
         // A global audio switch that is off silences every role before any clip is looked up.
-        if (!Global.AudioSwith)
+        if (!Global.AudioSwitch)
         {
             return;
         }

@@ -43,7 +43,7 @@ public class UISetting : UIWindow {
         m_AboutText.text = m_AboutStr;
 
         // Music counts as on only when both the audio and BGM switches are on.
-        m_IsOn = Global.AudioSwith && Global.BGMSwitch;
+        m_IsOn = Global.AudioSwitch && Global.BGMSwitch;
         m_MusicOn.gameObject.SetActive(m_IsOn);
         m_MusicOff.gameObject.SetActive(!m_IsOn);
         // The about button appears only for the CT mobile operator.
@@ -61,7 +61,7 @@ public class UISetting : UIWindow {
         {
             AudioManager.Instance.StopMusic();
         }
-        Global.AudioSwith = m_IsOn;
+        Global.AudioSwitch = m_IsOn;
         Global.BGMSwitch = m_IsOn;
 
         if (m_IsOn)

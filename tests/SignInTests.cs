@@ -120,10 +120,10 @@ public class SignInTests
         GameRun.Tap("UILobby/mSetting");
         Assert.False(GameObject.Find(Setting + "m_AboutBtn"));
         GameRun.Tap(Setting + "m_MusicBtn");
-        Assert.False(Global.AudioSwith || Global.BGMSwitch || AudioManager.Instance.mBGMPlayer.isPlaying);
+        Assert.False(Global.AudioSwitch || Global.BGMSwitch || AudioManager.Instance.mBGMPlayer.isPlaying);
         Assert.Contains(Setting + "m_MusicOff", Player.Screen());
         GameRun.Tap(Setting + "m_MusicBtn");
-        Assert.True(Global.AudioSwith && Global.BGMSwitch && AudioManager.Instance.mBGMPlayer.isPlaying);
+        Assert.True(Global.AudioSwitch && Global.BGMSwitch && AudioManager.Instance.mBGMPlayer.isPlaying);
         GameRun.Tap(Setting + "m_Touch");
         Assert.False(UIWindowManager.Instance.CheckUIIsOpen(WindowID.WindowID_Setting));
     }
