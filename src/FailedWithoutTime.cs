@@ -11,6 +11,6 @@ public class FailedWithoutTime : MonoBehaviour {
 
     void OnConfirmClick(GameObject go)
     {
-        ToolUtility.ChangeScene(-1, Global.LobbyScene, "Loading");
+        ToolUtility.ChangeScene(-1, Global.LobbyScene, Global.LoadingScene);
     }
 }

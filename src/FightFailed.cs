@@ -80,6 +80,6 @@ public class FightFailed : MonoBehaviour , ReviveHandleNotify.Listener {
 
     void OnExitClick(GameObject go)
     {
-        ToolUtility.ChangeScene(-1, Global.LobbyScene, "Loading");
+        ToolUtility.ChangeScene(-1, Global.LobbyScene, Global.LoadingScene);
     }
 }

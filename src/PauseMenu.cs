@@ -28,7 +28,7 @@ public class PauseMenu : MonoBehaviour {
         Time.timeScale = Global.TimeScale;
         AudioManager.Instance.ResumeBGM();
         this.gameObject.SetActive(false);
-        ToolUtility.ChangeScene(-1, Global.LobbyScene, "Loading");
+        ToolUtility.ChangeScene(-1, Global.LobbyScene, Global.LoadingScene);
     }
 
 

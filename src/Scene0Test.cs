@@ -77,7 +77,7 @@ public class Scene0Test : MonoBehaviour {
 	IEnumerator JumpToNewScene(float time)
 	{
 		yield return new WaitForSeconds(time);
-        ToolUtility.ChangeScene(-1, Global.LobbyScene, "Loading");
+        ToolUtility.ChangeScene(-1, Global.LobbyScene, Global.LoadingScene);
 	}
 
     void Update()

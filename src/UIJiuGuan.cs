@@ -303,7 +303,7 @@ public class UIJiuGuan : UIWindow
 
         GameSystem.Instance.mClient.LastShiWanFromJiuGuan = true;
         PlayerSelf.Instance.SetPartnerForShiWan(mCurSelect.GetEId());
-        ToolUtility.ChangeScene(Global.ShiWanFbId, Global.FightScene, "Loading");
+        ToolUtility.ChangeScene(Global.ShiWanFbId, Global.FightScene, Global.LoadingScene);
     }
 
 	private void OnBuyClick(GameObject go)
